@@ -1,0 +1,6 @@
+using PelviRio;
+
+public class AddMask : CitrusGameEvent
+{
+
+}

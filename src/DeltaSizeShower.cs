@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[ExecuteInEditMode]
+public class DeltaSizeShower : MonoBehaviour
+{
+    public Vector2 sizeDelta;
+}

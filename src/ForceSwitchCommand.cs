@@ -1,0 +1,6 @@
+using PelviRio;
+
+public class ForceSwitchCommand : CitrusGameEvent
+{
+    public Puzzle.ActionCommand command;
+}

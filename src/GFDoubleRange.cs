@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class GFDoubleRange : MonoBehaviour {
+    public double minValue;
+    public double maxValue;
+
+    // Use this for initialization
+    void Awake () {
+		
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class GamePuzzleNodeItemMergedAreaCross : GamePuzzleNodeItemCross
+{
+    protected override bool NeedSetRow()
+    {
+        return false;
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class GamePuzzleNodeItemMergedLineCross : GamePuzzleNodeItemCross
+{
+    protected override bool NeedSetRow()
+    {
+        return false;
+    }
+}

@@ -1,0 +1,7 @@
+namespace HutongGames.PlayMaker {
+    public class UpdateHelper {
+        public static void SetDirty(Fsm fsm) {
+
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class PuzzleTestMain : MonoBehaviour {
+
+	void Start ()
+    {
+
+    }
+	
+
+	void Update ()
+    {
+
+    }
+}

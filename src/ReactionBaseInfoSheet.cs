@@ -1,0 +1,21 @@
+using UnityEngine;
+using XLua;
+
+[LuaCallCSharp]
+public class ReactionBaseInfoSheet : RespositoryBase<ReactionBaseInfoSheet,ReactionBaseInfoData>
+{
+    public void InitDictionary()
+    {
+    }
+
+    public ReactionBaseInfoData GetReactionBaseInfoData(string key)
+    {
+        return GetData(key);
+    }
+
+    public virtual void Init()
+    {
+        InitDictionary();
+    }
+    
+}

@@ -1,0 +1,4 @@
+using PelviRio;
+
+public class SpecialGenerator {
+}
