@@ -1,0 +1,43 @@
+// Stand-in for Unity's UnityEngine.Random (engine not available here): deterministic xorshift128, fixed start seed.
+namespace UnityEngine
+{
+    public static class Random
+    {
+        private static uint s0, s1, s2, s3;
+
+        static Random()
+        {
+            InitState(0);
+            EngineLoop.Resetting += () => InitState(0);
+        }
+
+        public static void InitState(int seed)
+        {
+            s0 = (uint)seed;
+            s1 = s0 * 1812433253u + 1u;
+            s2 = s1 * 1812433253u + 1u;
+            s3 = s2 * 1812433253u + 1u;
+        }
+
+        private static uint Next()
+        {
+            uint t = s0 ^ (s0 << 11);
+            s0 = s1; s1 = s2; s2 = s3;
+            s3 = s3 ^ (s3 >> 19) ^ t ^ (t >> 8);
+            return s3;
+        }
+
+        // Both ends included.
+        public static float value => (Next() & 0x7FFFFFu) / 8388607f;
+
+        public static float Range(float minInclusive, float maxInclusive) => minInclusive + (maxInclusive - minInclusive) * value;
+
+        // The max is excluded; equal bounds give the min.
+        public static int Range(int minInclusive, int maxExclusive)
+        {
+            if (minInclusive == maxExclusive) return minInclusive;
+            if (minInclusive < maxExclusive) return (int)(minInclusive + Next() % (long)((long)maxExclusive - minInclusive));
+            return (int)(minInclusive - Next() % (long)((long)minInclusive - maxExclusive));
+        }
+    }
+}
