@@ -24,6 +24,7 @@ namespace UnityEngine
 
         public static void Step()
         {
+            s_Frame++;
             Time.s_DeltaTime = StepSeconds * Time.timeScale;
             Time.s_UnscaledDeltaTime = StepSeconds;
             RunStarts();
@@ -39,7 +40,6 @@ namespace UnityEngine
             SceneManagement.SceneManager.LoadPending();
             s_Time += Time.s_DeltaTime;
             s_UnscaledTime += StepSeconds;
-            s_Frame++;
         }
 
         public static void Run(float seconds)
