@@ -1,6 +1,7 @@
 // Stand-in for the Facebook SDK for Unity (Facebook.Unity: FB, AccessToken, IResult, ILoginResult).
 using System;
 using System.Collections.Generic;
+using System.Text.Json;
 using UnityEngine;
 
 namespace Facebook.Unity
@@ -60,11 +61,11 @@ namespace Facebook.Unity
 			if (string.IsNullOrEmpty(userId))
 			{
 				string error = "No test user: the setting " + UserIdSetting + " is not set";
-				result = new LoginResult(error, "{\"error\":\"" + error + "\"}", null);
+				result = new LoginResult(error, JsonSerializer.Serialize(new { error }), null);
 			}
 			else
 			{
-				string raw = "{\"user_id\":\"" + userId + "\",\"permissions\":\"" + string.Join(",", permissions ?? new string[0]) + "\"}";
+				string raw = JsonSerializer.Serialize(new { user_id = userId, permissions = string.Join(",", permissions ?? new string[0]) });
 				result = new LoginResult(null, raw, new AccessToken(userId));
 			}
 			Answer(() =>
