@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 
-public static class ArrayExtend
+public static partial class ArrayExtend
 {
     public static bool IsNullOrEmpty<T>(this T[] array)
     {

@@ -1,0 +1,6 @@
+namespace PelviRio
+{
+    public delegate void Callback();
+
+    public delegate void Callback<T>(T arg);
+}
