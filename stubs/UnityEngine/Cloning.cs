@@ -144,8 +144,8 @@ namespace UnityEngine
         }
 
         static bool IsSerializableClass(Type t) =>
-            t.IsDefined(typeof(SerializableAttribute), false) && !t.IsAbstract && !t.IsInterface &&
-            !typeof(Delegate).IsAssignableFrom(t) && t.Namespace?.StartsWith("System") != true;
+            (t.IsDefined(typeof(SerializableAttribute), false) || (t.Assembly == typeof(Object).Assembly && t.Namespace == "UnityEngine")) &&
+            !t.IsAbstract && !t.IsInterface && !typeof(Delegate).IsAssignableFrom(t) && t.Namespace?.StartsWith("System") != true;
 
         static bool IsSerializableElement(Type t) =>
             t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t) ||

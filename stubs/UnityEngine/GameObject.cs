@@ -16,11 +16,6 @@ namespace UnityEngine
 
         public GameObject(string name) : this(name, true) { }
 
-        public GameObject(string name, params Type[] components) : this(name, true)
-        {
-            foreach (var t in components) AddComponent(t);
-        }
-
         internal GameObject(string name, bool inScene)
         {
             this.name = name;
@@ -88,12 +83,10 @@ namespace UnityEngine
         }
 
         public T[] GetComponents<T>() => Gather<T>(false, false, true);
-        public Component[] GetComponents(Type type) => Array.ConvertAll(Gather<object>(false, false, true, type), o => (Component)o);
         public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
         public T GetComponentInChildren<T>(bool includeInactive) => First(Gather<T>(true, includeInactive, false));
         public T[] GetComponentsInChildren<T>() => Gather<T>(true, false, false);
         public T[] GetComponentsInChildren<T>(bool includeInactive) => Gather<T>(true, includeInactive, false);
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> result) { result.Clear(); result.AddRange(Gather<T>(true, includeInactive, false)); }
         public T GetComponentInParent<T>() => First(GetComponentsInParent<T>());
         public T[] GetComponentsInParent<T>(bool includeInactive = false)
         {
@@ -107,10 +100,10 @@ namespace UnityEngine
 
         static T First<T>(T[] all) => all.Length > 0 ? all[0] : default;
 
-        T[] Gather<T>(bool children, bool includeInactive, bool selfOnly, Type type = null)
+        T[] Gather<T>(bool children, bool includeInactive, bool selfOnly)
         {
             var result = new List<T>();
-            GatherInto(this, type ?? typeof(T), children, includeInactive, selfOnly, result);
+            GatherInto(this, typeof(T), children, includeInactive, selfOnly, result);
             return result.ToArray();
         }
 
