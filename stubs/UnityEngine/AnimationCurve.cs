@@ -36,9 +36,9 @@ namespace UnityEngine
     public class AnimationCurve
     {
         // Kept sorted by time.
-        private List<Keyframe> m_Curve = new List<Keyframe>();
-        private WrapMode m_PreInfinity = WrapMode.ClampForever;
-        private WrapMode m_PostInfinity = WrapMode.ClampForever;
+        [SerializeField] private List<Keyframe> m_Curve = new List<Keyframe>();
+        [SerializeField] private WrapMode m_PreInfinity = WrapMode.ClampForever;
+        [SerializeField] private WrapMode m_PostInfinity = WrapMode.ClampForever;
 
         public AnimationCurve() { }
 
