@@ -71,8 +71,6 @@ namespace UnityEngine
             m_Center = min + m_Extents;
         }
 
-        public void Encapsulate(Vector3 point) => SetMinMax(Vector3.Min(min, point), Vector3.Max(max, point));
-
         public bool Contains(Vector3 point)
         {
             Vector3 lo = min, hi = max;
