@@ -54,8 +54,8 @@ namespace UnityEngine
 
     public struct Bounds : IEquatable<Bounds>
     {
-        private Vector3 m_Center;
-        private Vector3 m_Extents;
+        [SerializeField] private Vector3 m_Center;
+        [SerializeField] private Vector3 m_Extents;
 
         public Bounds(Vector3 center, Vector3 size) { m_Center = center; m_Extents = size * 0.5f; }
 
@@ -70,8 +70,6 @@ namespace UnityEngine
             m_Extents = (max - min) * 0.5f;
             m_Center = min + m_Extents;
         }
-
-        public void Encapsulate(Vector3 point) => SetMinMax(Vector3.Min(min, point), Vector3.Max(max, point));
 
         public bool Contains(Vector3 point)
         {
