@@ -42,7 +42,7 @@ public class ActiveFoamNodeManager
             BlockListHelper.FilterActiveSceneBlock,
             BlockListHelper.FilterIdleNodeBlock,
             BlockListHelper.FilterCanMatchBlock,
-            BlockListHelper.GetSpecificTypeNodeTypeBlock(NodeType.Foam, NodeValue.None));
+            BlockListHelper.GetSpecificTypeNodeTypeBlock(NodeType.Foam, NodeValue.None, false));
         bool isAdd = _currentFoamBlocks.Count != tmp.Count;
         _currentFoamBlocks = tmp;
         return !isAdd;
@@ -64,7 +64,7 @@ public class ActiveFoamNodeManager
 
         // 若无常规块，取道具块
         positionsForChoose = BlockListHelper.GetBlocks(
-            BlockListHelper.GetActiveItemBlocks(itor.GetAllBlocks()),
+            BlockListHelper.GetActiveItemBlocks(itor.GetAllBlocks(), NodeType.None),
             BlockListHelper.FilterBareBlock,
             BlockListHelper.GetNeighbourBlockFilter(_currentFoamBlocks)
         );

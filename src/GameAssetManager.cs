@@ -117,7 +117,7 @@ public class GameAssetManager : Singleton<GameAssetManager>
             abTestType = ABTestType.None;   
         }
 
-        if (Singleton<GameSetting>.Instance.EditorABTestType == GameSetting.ABTestType.BuildNone)
+        if (Singleton<GameSetting>.Instance.EditorABTestType == GameSetting.ABTestType.ServerDecide)
         {
             switch (userAbTestId)
             {
@@ -714,7 +714,7 @@ public class GameAssetManager : Singleton<GameAssetManager>
 
         if (sprite != null)
         {
-            bool contains = ExtensionUtility.Contains(WHITE_LIST_MATERIAL, sprite.texture.name);
+            bool contains = ArrayExtend.Contains(WHITE_LIST_MATERIAL, sprite.texture.name);
             if (contains)
             {
                 materialStr = "Material/" + sprite.texture.name;

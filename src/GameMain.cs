@@ -221,7 +221,7 @@ public class GameMain : UnityScene
 
     public void OpenLevelCompleteView()
     {
-        GamePuzzleScene.UpdateBonusCoin(0);
+        GamePuzzleScene.UpdateBonusCoin(0, 0);
 
         Garvora.Lua.LuaManager.OpenLuaPanel("LevelComplete");
 

@@ -10,7 +10,6 @@ using System.Collections.Generic;
 using PelviRio;
 using UnityEngine.SceneManagement;
 using Spine.Unity;
-using GameConfig;
 
 public class GameUtility
 {

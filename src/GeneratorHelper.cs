@@ -7,7 +7,7 @@ public static class GeneratorHelper {
             limit1 => limit1.Prop.Value == initProp.Value
             && limit1.Prop.Type == initProp.Type);
         if (limit != null) {
-            var filter = BlockListHelper.GetSpecificTypeNodeTypeBlock(limit.Prop.Type, limit.Prop.Value);
+            var filter = BlockListHelper.GetSpecificTypeNodeTypeBlock(limit.Prop.Type, limit.Prop.Value, false);
             var count = BlockListHelper.GetBlocks(
                 PuzzleGameMain.PuzzleScene.CurrentBoard.GetAllBlockEnumerator().GetAllBlocks(),
                 filter).Count;

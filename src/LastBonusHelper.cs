@@ -210,7 +210,7 @@ public static class LastBonusHelper
 		for (int i = 0; i < count; i++)
 		{
 			PlayLastBonusFly(blocks[i], generateNode);
-			SimpleSingleton<PuzzleGameMain>.Instance.Level.AddLimitCounter(GameMain.LimitType.Move);
+			SimpleSingleton<PuzzleGameMain>.Instance.Level.AddLimitCounter(GameMain.LimitType.Move, 1);
 			yield return new WaitForSeconds(config.LastBonusCreateInternal);
 		}
 		yield return new WaitForSeconds(config.LastBonusBeginDelay + config.FlyTime);
@@ -314,7 +314,7 @@ public static class LastBonusHelper
 	private static void AddGuessCoin()
 	{
 		PowerConfiguration purchaseConfig = RuntimeSingleton<PowerConfiguration>.Instance;
-		LevelData.DropProp dropProp = NodeFactory.GetRandomProp(new List<LevelData.DropProp>(purchaseConfig.TransformItems));
+		LevelData.DropProp dropProp = NodeFactory.GetRandomProp(new List<LevelData.DropProp>(purchaseConfig.TransformItems), null);
 		LastBonusItemPopEvent e = new LastBonusItemPopEvent
 		{
 			type = dropProp.Prop.Type

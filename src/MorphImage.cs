@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.UI;
+using PelviRio;
 
 public class MorphImage : Image
 {
@@ -28,10 +29,10 @@ public class MorphImage : Image
 
         if (nodeCoord.x < triggerCoord.x)
         {
-            return nodeCoord.y >= triggerCoord.y ? SwitchConfiguration.TwistDirection.LeftDown : SwitchConfiguration.TwistDirection.LeftTop;
+            return nodeCoord.y >= triggerCoord.y ? SwitchConfiguration.TwistDirection.LeftDown : SwitchConfiguration.TwistDirection.LeftUp;
         }
 
-        return nodeCoord.y >= triggerCoord.y ? SwitchConfiguration.TwistDirection.RightDown : SwitchConfiguration.TwistDirection.RightTop;
+        return nodeCoord.y >= triggerCoord.y ? SwitchConfiguration.TwistDirection.RightDown : SwitchConfiguration.TwistDirection.RightUp;
     }
 
     public bool StartTwist(FastVector2Int nodeCoord, FastVector2Int triggerCoord, Callback cb)

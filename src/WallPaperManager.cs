@@ -92,8 +92,8 @@ public class WallPaperManager
             return dir;
         }
 
-        PuzzleScene.PuzzleDir vertical = wallBlock.Coord.y <= trigger.Coord.y ? PuzzleScene.PuzzleDir.UP : PuzzleScene.PuzzleDir.DOWN;
-        PuzzleScene.PuzzleDir horzontal = wallBlock.Coord.x <= trigger.Coord.x ? PuzzleScene.PuzzleDir.RIGHT: PuzzleScene.PuzzleDir.LEFT;
+        PuzzleScene.PuzzleDir vertical = wallBlock.Coord.y <= trigger.Coord.y ? PuzzleScene.PuzzleDir.Up : PuzzleScene.PuzzleDir.Down;
+        PuzzleScene.PuzzleDir horzontal = wallBlock.Coord.x <= trigger.Coord.x ? PuzzleScene.PuzzleDir.Right: PuzzleScene.PuzzleDir.Left;
 
         if (trigger.Coord.x == wallBlock.Coord.x)
         {

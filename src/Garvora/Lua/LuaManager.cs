@@ -99,7 +99,7 @@ namespace Garvora.Lua
         /// </summary>
         /// <param name="eventName">事件名</param>
         /// <param name="data">事件数据</param>
-        public static void FireLuaEvent(string eventName, LuaTable data)
+        public static void FireLuaEvent(string eventName, LuaTable data = null)
         {
             if (fireLuaEvent == null)
             {
@@ -112,7 +112,7 @@ namespace Garvora.Lua
             fireLuaEvent(eventName, data);
         }
 
-        public static Transform OpenLuaPanel(string panelType, LuaTable panelData)
+        public static Transform OpenLuaPanel(string panelType, LuaTable panelData = null)
         {
             if (sUIManagerShowPanel == null)
             {
