@@ -155,7 +155,7 @@ public class WindAlongDropPathEffect
         List<PuzzleBlockInstance> nexts = new List<PuzzleBlockInstance>();
         for (int i = 0; i < current.DropOutPriority.Count; i++)
         {
-            if (current.DropOutPriority[i].Priority == PuzzleDropOutPriorityDefine.DropOutPriority.Normal)
+            if (current.DropOutPriority[i].Priority == DropPriorityType.Normal)
             {
                 PuzzleBlockInstance next = current.GetCoordNeighbour(current.DropOutPriority[i].Dir);
                 if (!next.InvalidBlock)
@@ -192,7 +192,7 @@ public class WindAlongDropPathEffect
         PuzzleScene.PuzzleDir edgeDir = PuzzleScene.PuzzleDir.None;
         for (int i = 0; i < block.DropOutPriority.Count; i++)
         {
-            if (block.DropOutPriority[i].Priority == PuzzleDropOutPriorityDefine.DropOutPriority.Normal)
+            if (block.DropOutPriority[i].Priority == DropPriorityType.Normal)
             {
                 edgeDir = PuzzleDirUtility.GetOppositeDir(block.DropOutPriority[i].Dir);
             }

@@ -95,7 +95,7 @@ namespace Garvora.Construct
                 TimerUtility.Instance.AddDelay("ConstructAudio_" + ConstructUtility.GetTimeStamp(), AudioDelay, () =>
                 {
                     Singleton<ConstructManager>.Instance.SendAudioEvent(AudioEventName);
-                });
+                }, null);
             }
         }
 

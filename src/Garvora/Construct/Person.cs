@@ -630,7 +630,7 @@ namespace Garvora.Construct
 			drawableObject.SetHeadDegreeTarget(degree, isImmediate);
 		}
 
-		public void SetBodyDegree(float degree, bool isImmediate, bool isUseAnimation = false)
+		public void SetBodyDegree(float degree, bool isImmediate = false, bool isUseAnimation = false)
 		{
 			float originDegree = drawableObject.TargetBodyDegree;
 			drawableObject.SetBodyDegreeTarget(degree, isImmediate);
@@ -1065,7 +1065,7 @@ namespace Garvora.Construct
 			return null;
 		}
 
-		public void SetAlpha(float alpha, bool isImmediate)
+		public void SetAlpha(float alpha, bool isImmediate = false)
 		{
 			drawableObject.SetAlphaTarget(alpha, isImmediate);
 			for (int i = 0; i < _currrentLinkObjList.Count; i++)

@@ -129,7 +129,7 @@ namespace Garvora.Construct
 		/// The steps run in a fixed order: new-user defaults, then life update, then volumes, then
 		/// the callback.
 		/// </summary>
-		public void LoadData(Action OnFinish)
+		public void LoadData(Action OnFinish = null)
         {
 			Debug.LogWarning("LoadData");
             IsLoading = true;

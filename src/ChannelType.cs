@@ -1,0 +1,6 @@
+public enum ChannelType
+{
+    None,
+    iOS,
+    GooglePlay,
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public static class DeviceUtility
+{
+    public static string GetDeviceId()
+    {
+        return SystemInfo.deviceUniqueIdentifier;
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class GFBoolDefinition : MonoBehaviour
+{
+    public string trueName = "True";
+    public string falseName = "False";
+}

@@ -1,0 +1,5 @@
+public interface IPuzzleDumpWorker
+{
+    void Start();
+    void Destroy();
+}

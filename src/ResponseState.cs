@@ -1,0 +1,8 @@
+public enum ResponseState
+{
+    None,
+    Downloading,
+    Success,
+    Error,
+    Timeout,
+}

@@ -1,0 +1,45 @@
+using UnityEngine;
+
+namespace TalbeDex
+{
+	/// <summary>
+	/// RoninPlayerPref的存储层：按键读写PlayerPrefs
+	/// </summary>
+	public static class EncryPlayerPrefs
+	{
+		public static void SetInt(string key, int value)
+		{
+			PlayerPrefs.SetInt(key, value);
+		}
+
+		public static int GetInt(string key, int defaultValue)
+		{
+			return PlayerPrefs.GetInt(key, defaultValue);
+		}
+
+		public static void SetFloat(string key, float value)
+		{
+			PlayerPrefs.SetFloat(key, value);
+		}
+
+		public static float GetFloat(string key, float defaultValue)
+		{
+			return PlayerPrefs.GetFloat(key, defaultValue);
+		}
+
+		public static void SetString(string key, string value)
+		{
+			PlayerPrefs.SetString(key, value);
+		}
+
+		public static string GetString(string key, string defaultValue)
+		{
+			return PlayerPrefs.GetString(key, defaultValue);
+		}
+
+		public static void DeleteKey(string key)
+		{
+			PlayerPrefs.DeleteKey(key);
+		}
+	}
+}
