@@ -10,8 +10,8 @@ namespace DG.Tweening
 
     public abstract class Tween : ABSSequentiable
     {
-        public object id;
-        public object target;
+        internal object id;
+        internal object target;
         internal float duration;
         internal int loops = 1;
         internal LoopType loopType;
