@@ -4,3 +4,4 @@ namespace WingRoot { }
 namespace ConditionalExpression { }
 namespace AssetModule { }
 namespace TableConfig { }
+namespace NodeData { }

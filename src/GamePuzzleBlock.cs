@@ -69,7 +69,7 @@ public class GamePuzzleBlock : MonoBehaviourEx
 
     private Transform CreateGameNodeInternal(string path)
     {
-        GameObject node = PoolManager.Spawn(path, Vector3.zero, Quaternion.identity);
+        GameObject node = PoolManager.Spawn(path, Vector3.zero, Quaternion.identity).gameObject;
 
         return node.transform;
     }

@@ -77,7 +77,7 @@ public class GamePuzzleHPNode : GamePuzzleNode
     protected virtual void OnHPDown()
     {
         SetHPScene();
-        GamePuzzleEffect.PlayHPDownEffcet(this, GetPoppingEffName());
+        GamePuzzleEffect.PlayHPDownEffcet(this, GetPoppingEffName(), 5f);
     }
 
     public override void DoInfluenceAni(InfluenceParam influPara)
@@ -87,7 +87,7 @@ public class GamePuzzleHPNode : GamePuzzleNode
             Singleton<WwiseAudioManager>.Instance.PostEvent(ClickEvent);
             if (ClickEffectName.Length >=NodeInstance.HitPoint)
             {
-                GamePuzzleEffect.PlayEffect(ClickEffectName[NodeInstance.HitPoint - 1], transform.position);
+                GamePuzzleEffect.PlayEffect(ClickEffectName[NodeInstance.HitPoint - 1], transform.position, 5f);
             }
         }
         else if (influPara.InfluType == InfluenceType.Wind)

@@ -658,7 +658,7 @@ public class GamePuzzleNode : MonoBehaviourEx
         {
             GamePuzzleEffect.PlayNodeDropOutAnimation(target, transform, () => 
             {
-                NodeInstance.DoDropOutDone();
+                NodeInstance.DoDropOutDone(true);
                 Singleton<WwiseAudioManager>.Instance.PostEvent(WwiseAudioManager.EventType.Match3Counter);
             });
         });

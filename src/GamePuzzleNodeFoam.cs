@@ -34,7 +34,7 @@ public class GamePuzzleNodeFoam : GamePuzzleNode
         _startDropOutDelay = RuntimeSingleton<EliminateConfiguration>.Instance.FoamLeaveBlockDelay;
         _dieDelay = _startDropOutDelay;
         base.DoPop(method, finishCallBack);
-        GamePuzzleEffect.PlayEffect("FX_Foam_Animation", _ownerBlock.SceneBlock.transform.position);
+        GamePuzzleEffect.PlayEffect("FX_Foam_Animation", _ownerBlock.SceneBlock.transform.position, 5f);
         RefreshFoamPan();
 
         Singleton<WwiseAudioManager>.Instance.PostEvent(WwiseAudioManager.EventType.PopHoney);
@@ -62,6 +62,6 @@ public class GamePuzzleNodeFoam : GamePuzzleNode
 
     public override void PlayNodeDropOutAnimation(Vector3 target)
     {
-        NodeInstance.DoDropOutDone();
+        NodeInstance.DoDropOutDone(true);
     }
 }

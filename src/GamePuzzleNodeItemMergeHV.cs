@@ -13,7 +13,7 @@ public class GamePuzzleNodeItemMergeHV : GamePuzzleNodeItemMerged
 
     public void ShowTriggerItemPopEffect(PuzzlePopGroupLine group, FastVector2Int direction, System.Action<GamePuzzleLineFX> finishCallback)
     {
-        SimpleSingleton<PelviRio.UnityLogicTimer>.Instance.StartTimer(RuntimeSingleton<EliminateConfiguration>.Instance.LineEffectProperty.LineLineDelayBeforeMissileAppear,
+        SimpleSingleton<UnityLogicTimer>.Instance.StartTimer(RuntimeSingleton<EliminateConfiguration>.Instance.LineEffectProperty.LineLineDelayBeforeMissileAppear,
             () =>
             {
                 finishCallback(GamePuzzleEffect.PlayLineEffect(this.transform, direction, Vector2.zero, false));

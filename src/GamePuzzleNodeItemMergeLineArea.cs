@@ -34,7 +34,7 @@ public class GamePuzzleNodeItemMergeLineArea : GamePuzzleNodeItemMerged
     {
         EliminateConfiguration.ItemLineEffectProperty param = RuntimeSingleton<EliminateConfiguration>.Instance.LineEffectProperty;
         Vector2 vec = PuzzleItemNodeMergedLineArea.PatternDictionary[pattern][index].Key;
-        SimpleSingleton<PelviRio.UnityLogicTimer>.Instance.StartTimer(param.LineAreaDelayBeforeMissileAppear +
+        SimpleSingleton<UnityLogicTimer>.Instance.StartTimer(param.LineAreaDelayBeforeMissileAppear +
             param.LineAreaDelayBetweenLine * Cal(vec), () => 
             {
                 finishCallBack(GamePuzzleEffect.PlayLineEffect(this.gameObject.transform, PuzzleItemNodeMergedLineArea.PatternDirDic[pattern], vec, false));

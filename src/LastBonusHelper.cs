@@ -166,7 +166,7 @@ public static class LastBonusHelper
 		SortAlgorithm.Shuffle(blockList);
 		for (int i = 0; i < blockList.Count; i++)
 		{
-			PuzzlePopGroupSelf.CreateAndPop(blockList[i].StayingNode, isGraved: true, null, num);
+			PuzzlePopGroupSelf.CreateAndPop(blockList[i].StayingNode, forcePop: true, null, num);
 			num += config.PopItemDelay;
 		}
 		return num;
@@ -181,7 +181,7 @@ public static class LastBonusHelper
 		}
 		for (int i = 0; i < blockList.Count; i++)
 		{
-			PuzzlePopGroupSelf.CreateAndPop(blockList[i].StayingNode, isGraved: true);
+			PuzzlePopGroupSelf.CreateAndPop(blockList[i].StayingNode, forcePop: true);
 		}
 		return true;
 	}

@@ -1,7 +1,6 @@
 /// <summary>
 /// 节点类型。数值写在关卡数据里，不要改动顺序。
 /// 道具按威力排序（Cross < H1,V1 < Area3 < All），NodeTypeUtils.TryMergeToItem 用大小比较。
-/// 后面的别名是匹配形状的名字（MatchPatternManager），形状对应合成出的道具。
 /// </summary>
 public enum NodeType
 {
@@ -18,12 +17,23 @@ public enum NodeType
     SnowMan,
     DiscolorBall,
     Preset,
-    Cross,
-    H1,
-    V1,
-    HV1,
-    Area3,
-    All,
+
+    // 道具。同值的别名：S/L/R/T/Line 是匹配形状（MatchPatternManager），Small/Tiny 是两个方向的火箭。
+    // 同值名字的先后顺序决定 ToString() 取到哪个名字（特效名用到），现在的顺序取到的是道具名，不要调换。
+    Cross = 13,
+    S = 13,
+    Small = 14,
+    H1 = 14,
+    Tiny = 15,
+    V1 = 15,
+    L = 16,
+    HV1 = 16,
+    R = 16,
+    Area3 = 17,
+    T = 17,
+    Line = 18,
+    All = 18,
+
     Merged_HV1,
     Merged_HV3,
     Merged_Area5,
@@ -32,17 +42,6 @@ public enum NodeType
     Merged_Cross_Cross,
     Merged_All_All,
     Merged_All_Changing,
-
-    // 形状
-    S = Cross,
-    L = HV1,
-    R = HV1,
-    T = Area3,
-    Line = All,
-
-    // 火箭的两个方向
-    Small = H1,
-    Tiny = V1,
 }
 
 /// <summary>

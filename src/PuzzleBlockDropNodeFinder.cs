@@ -24,7 +24,7 @@ public class PuzzleBlockDropNodeFinder
                 _dropInPriorityList.Add(blockData.dropPrioritys[i]);
             }
         }
-        if (blockData.TeleType == LevelData.TeleportType.Out || blockData.TeleportOutGroup != -1)
+        if (blockData.TeleType == LevelData.TeleportType.TeleportOut || blockData.TeleportOutGroup != -1)
         {
             _dropInPriorityList.Add(new DroppingPriority(PuzzleScene.PuzzleDir.TeleportFrom, DropPriorityType.Highest));
         }

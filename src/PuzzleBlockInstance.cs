@@ -58,11 +58,11 @@ public class PuzzleBlockInstance : IPoppable
 
     private void InitTeleport(LevelData.BlockData data)
     {
-        if (data.TeleType == LevelData.TeleportType.In)
+        if (data.TeleType == LevelData.TeleportType.TeleportIn)
         {
             TeleportInID = data.TeleGroup;
         }
-        if (data.TeleType == LevelData.TeleportType.Out)
+        if (data.TeleType == LevelData.TeleportType.TeleportOut)
         {
             TeleportOutID = data.TeleGroup;
         }

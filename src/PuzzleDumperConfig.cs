@@ -11,7 +11,7 @@ public class PuzzleDumperConfig : CSVAutoTypeVar<PuzzleDumperConfig>
     {
         string csvPath = Application.dataPath + "/../TestConfig.csv";
         string content = File.ReadAllText(csvPath);
-        PuzzleDumperConfig.ParseCSVFileWithContent<PuzzleDumperConfig>(content);
+        CSVReader.ParseCSVFileWithContent<PuzzleDumperConfig>(content);
     }
 
     public static readonly string TestLevelName = string.Empty;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using PelviRio;
-using AthenaSDK;
 
 public abstract class PuzzleNodeState : FSMState
 {

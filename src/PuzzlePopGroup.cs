@@ -222,7 +222,7 @@ public abstract class PuzzlePopGroup
         mPoppingMethod.IsPopingNeighbour = false;
     }
 
-    protected void PopBlockList(PopBlockList list, bool unlockNode, bool popNodeScene, List<PuzzleBlockInstance> destroyedBlocks, bool forcePopNeighbour = false)
+    protected void PopBlockList(PopBlockList list, bool unlockNode, bool popNodeScene, List<PuzzleBlockInstance> destroyedBlocks = null, bool forcePopNeighbour = false)
     {
         for (int i = 0; i < list.DirectPopList.Count; i++)
         {

@@ -55,7 +55,7 @@ public abstract class PuzzlePopGroupPattern : PuzzlePopGroup
 	{
 		foreach (PuzzleBlockInstance lockedBlock in _lockedBlocks)
 		{
-			lockedBlock.Lock(value: true);
+			lockedBlock.Lock(true);
 		}
 		postFinishCB.Invoke();
 	}
@@ -100,7 +100,7 @@ public abstract class PuzzlePopGroupPattern : PuzzlePopGroup
 	{
 		foreach (PuzzleBlockInstance lockedBlock in _lockedBlocks)
 		{
-			lockedBlock.Lock(value: false);
+			lockedBlock.Lock(false);
 		}
 		postFinishCB.Invoke();
 	}
@@ -123,7 +123,7 @@ public abstract class PuzzlePopGroupPattern : PuzzlePopGroup
 		PopedResult popResult = new PopedResult(PopResult.NotAppear);
 		SimpleSingleton<UnityLogicTimer>.Instance.StartTimer(_delayBeforeUnlock - _delayBeforePop, delegate
 		{
-			block.Lock(value: false);
+			block.Lock(false);
 		});
 		if (block.IsActiveSceneBlock())
 		{
@@ -194,7 +194,7 @@ public abstract class PuzzlePopGroupPattern : PuzzlePopGroup
 
 	protected virtual PopBlockListInfo GetPopListInfo(PuzzleBlockInstance triggerBlock, PuzzleNodeInstance moveTarget, EliminateType eliminateType)
 	{
-		PuzzlePatternGroup puzzlePatternGroup = new PuzzlePatternGroup(triggerBlock, pattern, patOffset, patRange, this, NodeValue.None, noSortDis: true);
+		PuzzlePatternGroup puzzlePatternGroup = new PuzzlePatternGroup(triggerBlock, pattern, patOffset, patRange, this, NodeValue.None, true);
 		PopBlockListInfo blockInfo = puzzlePatternGroup.BlockInfo;
 		for (int i = 0; i < puzzlePatternGroup.BlockList.Count; i++)
 		{

@@ -68,7 +68,7 @@ public class PuzzlePopGroupPlane : PuzzlePopGroup
 
 	private void PopPlane(PopBlockList list, Action finishCallBack)
 	{
-		PopBlockList(list);
+		PopBlockList(list, true, true);
 		finishCallBack();
 	}
 

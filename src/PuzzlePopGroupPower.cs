@@ -30,7 +30,7 @@ public class PuzzlePopGroupPower : PuzzlePopGroupPattern
 
 	protected override void OnPopFinish(System.Action postFinishCB)
 	{
-		PuzzleGameMain.PuzzleScene.ResetIndicates(removeSequence: true);
+		PuzzleGameMain.PuzzleScene.ResetIndicates(true);
 		base.OnPopFinish(postFinishCB);
 	}
 }

@@ -90,15 +90,15 @@ public class PuzzlePopGroupSelf : PuzzlePopGroup
 
 	private void Lock(System.Action finishCallBack)
 	{
-		mInfo.SetMainPopListLock(value: true);
-		mInfo.LockNodeInPopList(value: false);
+		mInfo.SetMainPopListLock(true);
+		mInfo.LockNodeInPopList(false);
 		finishCallBack();
 	}
 
 	private void PopInternal(PopBlockList list, System.Action finishCallBack)
 	{
-		list.SetLock(value: false);
-		PopBlockList(list, popIronBlock: true);
+		list.SetLock(false);
+		PopBlockList(list, true, true);
 		finishCallBack();
 	}
 

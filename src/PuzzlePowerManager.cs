@@ -95,7 +95,7 @@ public class PuzzlePowerManager
         string aniName;
         if (sPowerTypeToAniName.TryGetValue(type, out aniName))
         {
-            effect = GamePuzzleEffect.PlayEffect(aniName, _triggerBlock.SceneBlock.transform.position);
+            effect = GamePuzzleEffect.PlayEffect(aniName, _triggerBlock.SceneBlock.transform.position, 5f);
         }
         // 打击声
         WwiseAudioManager.Instance.PostEvent(WwiseAudioManager.EventType.HammerHit);

@@ -311,7 +311,7 @@ public class PuzzleSceneInstance : PuzzleScene, IPuzzleTargetHandlerOwner
 	{
 		mFSM.TransitionTo(PuzzleSceneFSM.StateUniqueId.Locked);
 		yield return null;
-		SimpleSingleton<PuzzleGameMain>.Instance.Level.EndGame(isWin: false);
+		SimpleSingleton<PuzzleGameMain>.Instance.Level.EndGame(false);
 	}
 
 	private bool IsSceneIdle()
@@ -337,7 +337,7 @@ public class PuzzleSceneInstance : PuzzleScene, IPuzzleTargetHandlerOwner
 		{
 			yield return null;
 		}
-		SimpleSingleton<PuzzleGameMain>.Instance.Level.EndGame(isWin: true);
+		SimpleSingleton<PuzzleGameMain>.Instance.Level.EndGame(true);
 		PuzzleGameMain.PuzzleScene.PlayerClicked = PlayerClickType.None;
 		mFSM.TransitionTo(PuzzleSceneFSM.StateUniqueId.Idle);
 	}

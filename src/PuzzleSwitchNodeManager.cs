@@ -334,7 +334,7 @@ public class PuzzleSwitchNodeManager : MonoBehaviourEx, IPointerDownHandler, IDr
 			ResetGameNodeTransform(block.StayingNode);
 			block.StayingNode.Lock();
 		}
-		block.Lock();
+		block.Lock(true);
 	}
 
 	private bool DoubleClickSrcBlock()
@@ -354,7 +354,7 @@ public class PuzzleSwitchNodeManager : MonoBehaviourEx, IPointerDownHandler, IDr
 			});
 
 			PuzzleGameMain.PuzzleScene.PlayerClicked = PuzzleSceneInstance.PlayerClickType.Puzzle;
-			SimpleSingleton<PuzzleGameMain>.Instance.AddMoveStep();
+			SimpleSingleton<PuzzleGameMain>.Instance.AddMoveStep(1);
 			group.Pop();
 		}
 

@@ -263,7 +263,7 @@ namespace HutongGames.PlayMaker.Actions
 
         public override void OnEnter()
         {
-            GarvoraBAHelper.SendEventQuestMissionStepEnd(State.Fsm.OwnerName, text.Value);
+            Garvora.GarvoraBAHelper.SendEventQuestMissionStepEnd(State.Fsm.OwnerName, text.Value);
 
             Finish();
         }

@@ -139,7 +139,7 @@ namespace Garvora
                         // 读表
                         ReactionBaseInfoData data = ConfManager.Instance.LoadReactionBaseInfoSheet().GetReactionBaseInfoData(((Condition)i).ToString());
 
-                        float probability = data.Probability;
+                        float probability = (float)data.Probability;
                         float randomValue = RandomManager.Instance.RandomFloat(0, 100);
 
                         // 按概率扔剧本

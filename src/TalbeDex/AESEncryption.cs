@@ -99,7 +99,9 @@ namespace TalbeDex
 			
 			try{
 				byte[] buffer = new byte[decryptData.Length + 32];
-				int dataLength = cryptoStream.Read(buffer,0,decryptData.Length + 32);
+				int dataLength = 0, onceLength;
+				while ((onceLength = cryptoStream.Read(buffer,dataLength,buffer.Length - dataLength)) > 0)
+					dataLength += onceLength;
 				byte[] _Data = new byte[dataLength];
 				System.Array.Copy(buffer,0,_Data,0,dataLength);
 				

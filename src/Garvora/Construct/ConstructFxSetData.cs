@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using PelviRio;
 using UnityEngine;
 
 namespace Garvora.Construct

@@ -352,7 +352,7 @@ namespace Garvora.Construct
         }
 
         // 即效性事件
-        public void SetLaterEffectVisible(bool isVisible, Vector3 worldPos, string strContent, Action onComplete)
+        public void SetLaterEffectVisible(bool isVisible, Vector3 worldPos, string strContent, Action onComplete = null)
         {
             Vector3 pos = WorldToCanvas(worldPos);
             pos.z = 0f;

@@ -120,8 +120,8 @@ namespace Garvora.Construct
 		public void Init(string personId)
 		{
 			PersonConf = SimpleSingleton<ConfManager>.Instance.LoadPersonBaseInfoSheet().GetPersonBaseInfoData(personId);
-			AnimationMoveSpeed = PersonConf.WalkSpeed;
-			AnimationRunSpeed = PersonConf.RunSpeed;
+			AnimationMoveSpeed = (float)PersonConf.WalkSpeed;
+			AnimationRunSpeed = (float)PersonConf.RunSpeed;
 
 			PersonSeeker = gameObject.GetComponent<Seeker>();
 			if (PersonSeeker == null)
@@ -159,7 +159,7 @@ namespace Garvora.Construct
 
 			drawableObject.OnAnimationKeyTrigger = OnAnimationKeyTrigger;
 
-			if (drawableObject.DrawableDrawType == DrawableObject.DrawType.SkinnedMesh)
+			if (drawableObject.DrawableDrawType == DrawableObject.DrawType.Model)
 			{
 				Animator animator = drawableObject.MyTransform.GetComponentInChildren<Animator>();
 				if (animator != null)
@@ -179,7 +179,7 @@ namespace Garvora.Construct
 				}
 			}
 
-			UseFootShadow = (drawableObject.DrawableDrawType == DrawableObject.DrawType.SkinnedMesh) &&
+			UseFootShadow = (drawableObject.DrawableDrawType == DrawableObject.DrawType.Model) &&
 			                PersonConf.IsUseFootShadow;
 			TransFootShadow.gameObject.SetActive(UseFootShadow);
 			TransShadow.gameObject.SetActive(!UseFootShadow);

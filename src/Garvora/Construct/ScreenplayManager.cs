@@ -12,7 +12,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
-using Garvora.GameTutorialEvent;
 using PelviRio;
 using UnityEngine;
 using XLua;

@@ -10,7 +10,6 @@
 using System;
 using UnityEngine;
 using System.Text.RegularExpressions;
-using MsgPack.Serialization;
 using XLua;
 using UnityEngine.SceneManagement;
 using Garvora.Lua;
