@@ -8,7 +8,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using PelviRio;
 using Garvora.Construct;
-using UnityTimer;
 using Garvora.Lua;
 using SoundManager;
 

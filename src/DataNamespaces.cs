@@ -1,3 +1,4 @@
-// Namespaces that GameDataManager imports but takes no type from.
+// Namespaces that GameDataManager and ApplicationRestarter import but take no type from.
 namespace Garvora.Audio { }
 namespace Garvora.View { }
+namespace SoundManager { }

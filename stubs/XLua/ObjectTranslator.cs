@@ -119,12 +119,21 @@ namespace XLua
                     else if (t.FullName == "XLua.DelegateBridge" && t.IsSubclassOf(typeof(DelegateBridgeBase)))
                         delegateBridgeType = t;
                 }
+            var byShortName = new Dictionary<string, List<Type>>();
             if (wrapsByName.Count > 0)
                 foreach (Assembly asm in asms)
                     foreach (Type t in TypesOf(asm))
-                        if (t.FullName != null && !t.IsGenericTypeDefinition && t.Namespace != "XLua.CSObjectWrap"
-                            && wrapsByName.TryGetValue(t.FullName.Replace(".", "").Replace("+", ""), out MethodInfo reg))
-                            registers[t] = reg;
+                        if (t.FullName != null && !t.IsGenericTypeDefinition && t.Namespace != "XLua.CSObjectWrap")
+                        {
+                            if (wrapsByName.TryGetValue(t.FullName.Replace(".", "").Replace("+", ""), out MethodInfo reg))
+                                registers[t] = reg;
+                            else if (wrapsByName.ContainsKey(t.Name))
+                                (byShortName.TryGetValue(t.Name, out var same) ? same : byShortName[t.Name] = new List<Type>()).Add(t);
+                        }
+            // A wrap named after the bare class name (QuestDataWrap for Garvora.Construct.QuestData) joins the one type of that name.
+            foreach (var w in wrapsByName)
+                if (!registers.ContainsValue(w.Value) && byShortName.TryGetValue(w.Key, out var types) && types.Count == 1)
+                    registers[types[0]] = w.Value;
             wrapRegisters = registers;
             bridgeCreators = creators;
         }

@@ -5,7 +5,7 @@ using UnityEngine;
 namespace Garvora.Construct
 {
     /// <summary>
-    /// 返回键：先交给SDK的退出流程，SDK没有退出界面时（ShowExit）再按一次返回键退出游戏
+    /// 返回键退出：SDK没有退出界面时（ShowExit），两秒内再按一次返回键退出游戏
     /// </summary>
     public class KeypadManager : Singleton<KeypadManager>
     {
@@ -28,20 +28,11 @@ namespace Garvora.Construct
                 _isExitShowing = false;
             }
 
-            if (!Input.GetKeyUp(KeyCode.Escape))
-            {
-                return;
-            }
-
-            if (_isExitShowing)
+            if (_isExitShowing && Input.GetKeyUp(KeyCode.Escape))
             {
                 _isExitShowing = false;
                 GarvoraBAHelper.SendEventExitGame();
                 LoginHelper.ExitGame();
-            }
-            else
-            {
-                LoginHelper.TryExit();
             }
         }
     }

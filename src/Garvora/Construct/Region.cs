@@ -84,6 +84,10 @@ namespace Garvora.Construct
                     f.ParentRegion = this;
                 }
                 _facilityList.Add(f);
+                if (f.ParentRegion == this && f.IsStaticFacility && f.DrawLayerSelf == Facility.Layer.Adornment)
+                {
+                    StaticAdornmentList.Add(f);
+                }
                 f.DoWhileRegionLoad();
             }
             RefreshBounds();
@@ -92,7 +96,7 @@ namespace Garvora.Construct
         private void RefreshBounds()
         {
             bool hasPoint = false;
-            _bounds = new Bounds(transform.position, Vector3.zero);
+            _bounds = new Bounds(new Vector3(transform.position.x, transform.position.y, 0f), Vector3.zero);
             for (int i = 0; i < GroundPolygon.Length; i++)
             {
                 Encapsulate(transform.TransformPoint(GroundPolygon[i]), ref hasPoint);
@@ -107,6 +111,8 @@ namespace Garvora.Construct
 
         private void Encapsulate(Vector3 point, ref bool hasPoint)
         {
+            // 与镜头范围比较，只取平面
+            point.z = 0f;
             if (!hasPoint)
             {
                 _bounds = new Bounds(point, Vector3.zero);

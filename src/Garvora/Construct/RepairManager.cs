@@ -52,9 +52,15 @@ namespace Garvora.Construct
             }
         }
 
-        public void SaveData()
+        /// <summary>
+        /// 保存到本地；isChanged表示有待上传服务器的修改
+        /// </summary>
+        private void SaveData(bool isChanged)
         {
-            hasDataChanged = true;
+            if (isChanged)
+            {
+                hasDataChanged = true;
+            }
             RoninPlayerPref.SaveObjectList<RepairData>(string.Empty, RepairDataKey, new List<RepairData>(RepairDataDict.Values));
         }
 
@@ -78,7 +84,7 @@ namespace Garvora.Construct
                 ListUtility.AddElementsToList<bool>(data.BuyFlag, protoList[i].BuyFlag);
                 RepairDataDict[data.RepairID] = data;
             }
-            SaveData();
+            SaveData(false);
         }
 
         /// <summary>
@@ -160,7 +166,7 @@ namespace Garvora.Construct
             }
 
             _currentData.LastIndex = index;
-            SaveData();
+            SaveData(true);
             SetListDrawIndex(index);
             Finish(true);
         }

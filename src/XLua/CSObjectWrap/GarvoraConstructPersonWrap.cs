@@ -2423,7 +2423,7 @@ namespace XLua.CSObjectWrap
 			    Garvora.Construct.Person gen_to_be_invoked = (Garvora.Construct.Person)translator.FastGetCSObj(L, 1);
 				// The Seeker type is the A* Pathfinding Project component; GetObject reads index 2
 				// with that type before assignment.
-				gen_to_be_invoked.PersonSeeker = (Seeker)translator.GetObject(L, 2, typeof(Seeker));
+				gen_to_be_invoked.PersonSeeker = (Pathfinding.Seeker)translator.GetObject(L, 2, typeof(Pathfinding.Seeker));
             } catch(System.Exception gen_e) {
                 return LuaAPI.luaL_error(L, "c# exception:" + gen_e);
             }

@@ -1,5 +1,6 @@
 using System;
 using XLua;
+using LuaAPI = XLua.LuaDLL.Lua;
 
 
 namespace XLua.CSObjectWrap
@@ -44,7 +45,7 @@ namespace XLua.CSObjectWrap
         static int __CreateInstance(IntPtr L)
         {
             
-			return LuaDLL.luaL_error(L, "LastBonusHelper does not have a constructor!");
+			return LuaAPI.luaL_error(L, "LastBonusHelper does not have a constructor!");
         }
         
 		
@@ -72,7 +73,7 @@ namespace XLua.CSObjectWrap
 				
                 return 1;
             } catch (System.Exception gen_e) {
-                return LuaDLL.luaL_error(L, "c# exception:" + gen_e);
+                return LuaAPI.luaL_error(L, "c# exception:" + gen_e);
             }
         }
         
@@ -91,7 +92,7 @@ namespace XLua.CSObjectWrap
                 
                 return 0;
             } catch (System.Exception gen_e) {
-                return LuaDLL.luaL_error(L, "c# exception:" + gen_e);
+                return LuaAPI.luaL_error(L, "c# exception:" + gen_e);
             }
         }
         
@@ -114,7 +115,7 @@ namespace XLua.CSObjectWrap
 				
                 return 1;
             } catch (System.Exception gen_e) {
-                return LuaDLL.luaL_error(L, "c# exception:" + gen_e);
+                return LuaAPI.luaL_error(L, "c# exception:" + gen_e);
             }
         }
         
@@ -136,7 +137,7 @@ namespace XLua.CSObjectWrap
                 
                 return 0;
             } catch (System.Exception gen_e) {
-                return LuaDLL.luaL_error(L, "c# exception:" + gen_e);
+                return LuaAPI.luaL_error(L, "c# exception:" + gen_e);
             }
         }
         
@@ -159,7 +160,7 @@ namespace XLua.CSObjectWrap
 				
                 return 1;
             } catch (System.Exception gen_e) {
-                return LuaDLL.luaL_error(L, "c# exception:" + gen_e);
+                return LuaAPI.luaL_error(L, "c# exception:" + gen_e);
             }
         }
         
@@ -173,7 +174,7 @@ namespace XLua.CSObjectWrap
 			
                 translator.Push(L, LastBonusHelper.sLastBonusItemPopEvent);
 			} catch(System.Exception gen_e) {
-				return LuaDLL.luaL_error(L, "c# exception:" + gen_e);
+				return LuaAPI.luaL_error(L, "c# exception:" + gen_e);
 			}
             return 1;
         }
@@ -187,7 +188,7 @@ namespace XLua.CSObjectWrap
 				LastBonusHelper.sLastBonusItemPopEvent = (LastBonusItemPopEvent)translator.GetObject(L, 1, typeof(LastBonusItemPopEvent));
             
 			} catch(System.Exception gen_e) {
-				return LuaDLL.luaL_error(L, "c# exception:" + gen_e);
+				return LuaAPI.luaL_error(L, "c# exception:" + gen_e);
 			}
             return 0;
         }

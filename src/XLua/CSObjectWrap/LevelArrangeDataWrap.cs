@@ -1,5 +1,6 @@
 using System;
 using XLua;
+using LuaAPI = XLua.LuaDLL.Lua;
 using System.Collections.Generic;
 
 
@@ -53,9 +54,9 @@ namespace XLua.CSObjectWrap
                 
 			}
 			catch(System.Exception gen_e) {
-				return LuaDLL.luaL_error(L, "c# exception:" + gen_e);
+				return LuaAPI.luaL_error(L, "c# exception:" + gen_e);
 			}
-            return LuaDLL.luaL_error(L, "invalid arguments to LevelArrangeData constructor!");
+            return LuaAPI.luaL_error(L, "invalid arguments to LevelArrangeData constructor!");
             
         }
         
@@ -88,7 +89,7 @@ namespace XLua.CSObjectWrap
                 }
                 
             } catch (System.Exception gen_e) {
-                return LuaDLL.luaL_error(L, "c# exception:" + gen_e);
+                return LuaAPI.luaL_error(L, "c# exception:" + gen_e);
             }
         }
         
@@ -114,7 +115,7 @@ namespace XLua.CSObjectWrap
                 }
                 
             } catch (System.Exception gen_e) {
-                return LuaDLL.luaL_error(L, "c# exception:" + gen_e);
+                return LuaAPI.luaL_error(L, "c# exception:" + gen_e);
             }
         }
         
@@ -128,7 +129,7 @@ namespace XLua.CSObjectWrap
 			    LevelArrangeData gen_to_be_invoked = (LevelArrangeData)translator.FastGetCSObj(L, 1);
                 translator.Push(L, gen_to_be_invoked.Datas);
             } catch(System.Exception gen_e) {
-                return LuaDLL.luaL_error(L, "c# exception:" + gen_e);
+                return LuaAPI.luaL_error(L, "c# exception:" + gen_e);
             }
             return 1;
         }
@@ -141,7 +142,7 @@ namespace XLua.CSObjectWrap
 			    LevelArrangeData gen_to_be_invoked = (LevelArrangeData)translator.FastGetCSObj(L, 1);
                 translator.Push(L, gen_to_be_invoked.ExtraLevels);
             } catch(System.Exception gen_e) {
-                return LuaDLL.luaL_error(L, "c# exception:" + gen_e);
+                return LuaAPI.luaL_error(L, "c# exception:" + gen_e);
             }
             return 1;
         }
@@ -156,7 +157,7 @@ namespace XLua.CSObjectWrap
                 gen_to_be_invoked.Datas = (System.Collections.Generic.List<LevelArrangeData.LevelArrangeItem>)translator.GetObject(L, 2, typeof(System.Collections.Generic.List<LevelArrangeData.LevelArrangeItem>));
             
             } catch(System.Exception gen_e) {
-                return LuaDLL.luaL_error(L, "c# exception:" + gen_e);
+                return LuaAPI.luaL_error(L, "c# exception:" + gen_e);
             }
             return 0;
         }
@@ -170,7 +171,7 @@ namespace XLua.CSObjectWrap
                 gen_to_be_invoked.ExtraLevels = (System.Collections.Generic.List<LevelArrangeData.LevelArrangeItem>)translator.GetObject(L, 2, typeof(System.Collections.Generic.List<LevelArrangeData.LevelArrangeItem>));
             
             } catch(System.Exception gen_e) {
-                return LuaDLL.luaL_error(L, "c# exception:" + gen_e);
+                return LuaAPI.luaL_error(L, "c# exception:" + gen_e);
             }
             return 0;
         }

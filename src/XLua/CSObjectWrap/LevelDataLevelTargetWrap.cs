@@ -1,5 +1,6 @@
 using System;
 using XLua;
+using LuaAPI = XLua.LuaDLL.Lua;
 
 
 namespace XLua.CSObjectWrap
@@ -53,9 +54,9 @@ namespace XLua.CSObjectWrap
                 
 			}
 			catch(System.Exception gen_e) {
-				return LuaDLL.luaL_error(L, "c# exception:" + gen_e);
+				return LuaAPI.luaL_error(L, "c# exception:" + gen_e);
 			}
-            return LuaDLL.luaL_error(L, "invalid arguments to LevelData.LevelTarget constructor!");
+            return LuaAPI.luaL_error(L, "invalid arguments to LevelData.LevelTarget constructor!");
             
         }
         
@@ -85,7 +86,7 @@ namespace XLua.CSObjectWrap
                 }
                 
             } catch (System.Exception gen_e) {
-                return LuaDLL.luaL_error(L, "c# exception:" + gen_e);
+                return LuaAPI.luaL_error(L, "c# exception:" + gen_e);
             }
         }
         
@@ -99,7 +100,7 @@ namespace XLua.CSObjectWrap
 			    LevelData.LevelTarget gen_to_be_invoked = (LevelData.LevelTarget)translator.FastGetCSObj(L, 1);
                 translator.PushGameTargetType(L, gen_to_be_invoked.Type);
             } catch(System.Exception gen_e) {
-                return LuaDLL.luaL_error(L, "c# exception:" + gen_e);
+                return LuaAPI.luaL_error(L, "c# exception:" + gen_e);
             }
             return 1;
         }
@@ -112,7 +113,7 @@ namespace XLua.CSObjectWrap
 			    LevelData.LevelTarget gen_to_be_invoked = (LevelData.LevelTarget)translator.FastGetCSObj(L, 1);
                 LuaAPI.xlua_pushinteger(L, gen_to_be_invoked.Count);
             } catch(System.Exception gen_e) {
-                return LuaDLL.luaL_error(L, "c# exception:" + gen_e);
+                return LuaAPI.luaL_error(L, "c# exception:" + gen_e);
             }
             return 1;
         }
@@ -128,7 +129,7 @@ namespace XLua.CSObjectWrap
 				gen_to_be_invoked.Type = gen_value;
             
             } catch(System.Exception gen_e) {
-                return LuaDLL.luaL_error(L, "c# exception:" + gen_e);
+                return LuaAPI.luaL_error(L, "c# exception:" + gen_e);
             }
             return 0;
         }
@@ -142,7 +143,7 @@ namespace XLua.CSObjectWrap
                 gen_to_be_invoked.Count = LuaAPI.xlua_tointeger(L, 2);
             
             } catch(System.Exception gen_e) {
-                return LuaDLL.luaL_error(L, "c# exception:" + gen_e);
+                return LuaAPI.luaL_error(L, "c# exception:" + gen_e);
             }
             return 0;
         }

@@ -90,7 +90,7 @@ namespace HutongGames.PlayMaker.Actions
 					{
 						_fxObject.OnComplete = OnComplete;
 					}
-				});
+				}, null);
 		}
 
 		// Code that runs every frame.

@@ -53,7 +53,7 @@ namespace HutongGames.PlayMaker.Actions
 					p.RemoveAllFx();
 
 					Finish();
-				});
+				}, null);
 		}
 
 		// Code that runs every frame.

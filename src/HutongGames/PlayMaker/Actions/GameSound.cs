@@ -25,7 +25,7 @@ namespace HutongGames.PlayMaker.Actions
 			{
 				TimerUtility.Instance.AddDelay("ActorShowTalk_" + System.Guid.NewGuid().ToString(),
 					Delay,
-					DoPlaySound);
+					DoPlaySound, null);
 			}
 			else
 			{
