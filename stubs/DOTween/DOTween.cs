@@ -48,6 +48,11 @@ namespace DG.Tweening
 
         public static void Clear() => KillAll();
 
+        public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
+        {
+            return To<float>(null, getter, setter, endValue, duration, (a, b, f) => a + (b - a) * f, (a, b) => a + b);
+        }
+
         internal static TweenerCore<T, T, VectorOptions> To<T>(object target, DOGetter<T> getter, DOSetter<T> setter, T endValue, float duration, Func<T, T, float, T> evaluate, Func<T, T, T> add = null)
         {
             return To<T, T>(target, getter, setter, endValue, duration, v => (T)(object)v, evaluate, add);

@@ -24,6 +24,10 @@ namespace UnityEngine
         public static bool isPlaying => true;
         public static RuntimePlatform platform => RuntimePlatform.LinuxEditor;
         public static int targetFrameRate { get; set; } = -1;
+
+        // The only network here is the local game-server stand-in: reachable when GAME_SERVER_URL points at it.
+        public static NetworkReachability internetReachability =>
+            string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_SERVER_URL")) ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
         public static bool quitRequested { get; internal set; }
 
         public static string dataPath => Path.Combine(Root, "Assets");
@@ -61,6 +65,25 @@ namespace UnityEngine
             for (var dir = new DirectoryInfo(start); dir != null; dir = dir.Parent)
                 if (Directory.Exists(Path.Combine(dir.FullName, "Assets"))) return dir.FullName;
             return null;
+        }
+    }
+
+    public enum NetworkReachability
+    {
+        NotReachable,
+        ReachableViaCarrierDataNetwork,
+        ReachableViaLocalAreaNetwork
+    }
+
+    public class SystemInfo
+    {
+        public static string deviceUniqueIdentifier
+        {
+            get
+            {
+                var id = Environment.GetEnvironmentVariable("GAME_DEVICE_ID");
+                return string.IsNullOrEmpty(id) ? "host-device" : id;
+            }
         }
     }
 }
