@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class AlphaMask : MonoBehaviour
 {
-    public const string MaskedShaderName = "Alpha Masked/FacilitySprites Alpha Masked - World Coords";
+    private const string MaskedShaderName = "Alpha Masked/FacilitySprites Alpha Masked - World Coords";
     private const string MaskTextureName = "_AlphaTex";
 
     /// <summary>

@@ -4,16 +4,10 @@ using UnityEngine;
 namespace Garvora.Construct
 {
     /// <summary>
-    /// 相机后处理：亮度、饱和度、对比度
+    /// 相机后处理（亮度、饱和度、对比度）；这里只有调用到的对比度
     /// </summary>
     public class BrightnessSaturationAndContrast : MonoBehaviour
     {
-        [Range(0f, 3f)]
-        public float brightness = 1f;
-
-        [Range(0f, 3f)]
-        public float saturation = 1f;
-
         [Range(0f, 3f)]
         public float contrast = 1f;
 
