@@ -205,7 +205,7 @@ public class PuzzleBlockInstance : IPoppable
     public List<PuzzleBlockInstance> GetNeighbourSameTypeBlocks(Func<PuzzleBlockInstance, bool> isSame)
     {
         List<PuzzleBlockInstance> blocks = new List<PuzzleBlockInstance>();
-        for (int i = (int)PuzzleScene.PuzzleDir.Left; i <= (int)PuzzleScene.PuzzleDir.Down; i++)
+        for (int i = (int)PuzzleScene.PuzzleDir.Down; i <= (int)PuzzleScene.PuzzleDir.Right; i++)
         {
             PuzzleBlockInstance block = GetCoordNeighbour((PuzzleScene.PuzzleDir)i);
             if (isSame(block))
@@ -217,7 +217,7 @@ public class PuzzleBlockInstance : IPoppable
     public List<PuzzleBlockInstance> GetActiveNeighbours()
     {
         List<PuzzleBlockInstance> ret = new List<PuzzleBlockInstance>();
-        for (int i = (int)PuzzleScene.PuzzleDir.Left; i <= (int)PuzzleScene.PuzzleDir.Down; i++)
+        for (int i = (int)PuzzleScene.PuzzleDir.Down; i <= (int)PuzzleScene.PuzzleDir.Right; i++)
         {
             PuzzleBlockInstance block = GetCoordNeighbour((PuzzleScene.PuzzleDir)i);
             if (block != null && block.IsCurrentBlock())

@@ -111,7 +111,7 @@ namespace UnityEngine
                 return list;
             }
             if (depth >= 10) return existing;
-            var obj = existing ?? Activator.CreateInstance(type, true);
+            var obj = existing ?? (type.IsValueType || type.GetConstructor(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null ? Activator.CreateInstance(type, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type));
             Overwrite(e, obj, depth + 1);
             return obj;
         }

@@ -1,0 +1,111 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Host
+{
+    // The `puzzle <level>` start: the puzzle scene, the board printed, and the player's commands.
+    public static class PuzzleStart
+    {
+        public static PuzzlePlay Play;
+
+        public static void Begin(HostConsole console, string[] args)
+        {
+            int level = HostConsole.Int(args, 0);
+            Play = PuzzlePlay.Start(level);
+            var o = console.Out;
+            if (!Play.Started)
+            {
+                console.FlushLog();
+                o.WriteLine("level " + level + " did not start (see the log above)");
+                return;
+            }
+            o.WriteLine("level " + level + ": " + Play.Board.Width + "x" + Play.Board.Height);
+            console.FlushLog();
+            PrintBoard(console);
+
+            console.AddCommand("swap", "swap x1 y1 x2 y2: drag the node at (x1,y1) onto (x2,y2)", a =>
+                Act(console, () => Play.Swap(HostConsole.Int(a, 0), HostConsole.Int(a, 1), HostConsole.Int(a, 2), HostConsole.Int(a, 3)),
+                    a, true));
+            console.AddCommand("tap", "tap x y: touch the cell (twice on an item pops it)", a =>
+                Act(console, () => Play.Tap(HostConsole.Int(a, 0), HostConsole.Int(a, 1)), a, false));
+            console.AddCommand("board", "board: print the board again", a => { });
+            console.AddCommand("wait", "wait <seconds>: run the player loop for that long", a =>
+                Act(console, () => HostEngine.Run(HostConsole.Float(a, 0)), a, false));
+            // A Lua chunk may act on the game (as a panel's script would): run on until the board waits again.
+            console.AddCommand("lua", "lua <chunk>: run a Lua chunk in the game's LuaEnv, then run until idle", a =>
+                Act(console, () => console.RunLua(a), new string[0], false));
+            console.AfterCommand = c => PrintBoard(console);
+        }
+
+        static void Act(HostConsole console, Action input, string[] args, bool isSwap)
+        {
+            var o = console.Out;
+            if (!Play.Started) { input(); return; }
+            var before = Play.Nodes();
+            int moves = Play.MovesLeft;
+            var targets = Play.TargetsLeft.ToDictionary(t => t.Type, t => t.Count);
+            var state = Play.State;
+            for (int i = 0; i < args.Length && i < 4; i += 2)
+            {
+                int x = HostConsole.Int(args, i), y = HostConsole.Int(args, i + 1);
+                if (Play.Block(x, y) == null || !Play.Block(x, y).IsSceneBlock())
+                    throw new HostUsageException("(" + x + "," + y + ") is not a cell of the board");
+            }
+            if (args.Length == 4)
+            {
+                int x1 = HostConsole.Int(args, 0), y1 = HostConsole.Int(args, 1), x2 = HostConsole.Int(args, 2), y2 = HostConsole.Int(args, 3);
+                var a = Play.Node(x1, y1);
+                bool swapped = false;
+                var target = Play.Block(x2, y2).SceneBlock.transform;
+                // what the screen shows: the node reaching the other cell (a swap that does not match is undone in the same frame)
+                Play.OnFrame = () => swapped |= a?.SceneNode != null && (a.SceneNode.transform.position - target.position).magnitude < 20f;
+                input();
+                Play.Settle();
+                Play.OnFrame = null;
+                bool back = a != null && Play.Node(x1, y1) == a;
+                if (Math.Abs(x1 - x2) + Math.Abs(y1 - y2) != 1)
+                    o.WriteLine("not swapped: the cells are not neighbours (the game selected (" + x2 + "," + y2 + "))");
+                else if (!swapped) o.WriteLine("not swapped");
+                else o.WriteLine(back ? "swapped, and back: no match" : "swapped");
+            }
+            else
+            {
+                input();
+                Play.Settle();
+            }
+            Report(console, before, moves, targets, state);
+        }
+
+        static void Report(HostConsole console, Dictionary<PuzzleNodeInstance, FastVector2Int> before, int moves,
+            Dictionary<GameTargetType, int> targets, GameState state)
+        {
+            var o = console.Out;
+            var after = Play.Nodes();
+            var popped = before.Keys.Where(n => !after.ContainsKey(n)).ToList();
+            int added = after.Keys.Count(n => !before.ContainsKey(n));
+            if (popped.Count > 0)
+                o.WriteLine("popped " + popped.Count + ": " + string.Join(" ", popped.GroupBy(PuzzlePlay.NodeCode).Select(g => g.Count() + g.Key)));
+            if (added > 0) o.WriteLine("new nodes came in: " + added);
+            if (Play.MovesLeft != moves) o.WriteLine("moves: " + moves + " -> " + Play.MovesLeft);
+            foreach (var t in Play.TargetsLeft)
+                if (targets.TryGetValue(t.Type, out var was) && was != t.Count) o.WriteLine("target " + t.Type + ": " + was + " -> " + t.Count);
+            if (Play.State != state) o.WriteLine("state: " + state + " -> " + Play.State + (Play.State >= GameState.Ending ? (Play.Won ? " (win)" : " (lose)") : ""));
+        }
+
+        public static void PrintBoard(HostConsole console)
+        {
+            var o = console.Out;
+            if (Play == null || !Play.Started) return;
+            var rows = Play.Rows();
+            o.WriteLine("    " + string.Join("", Enumerable.Range(0, Play.Board.Width).Select(x => (x % 10).ToString())));
+            int row = 0;
+            for (int y = Play.Board.Height - 1; y >= 0; y--)
+                if (Play.RowInScene(y)) o.WriteLine(y.ToString().PadLeft(3) + " " + rows[row++]);
+            o.WriteLine("moves left " + Play.MovesLeft + ", targets left: "
+                        + string.Join(", ", Play.TargetsLeft.Select(t => t.Type + " " + t.Count)) + "; state " + Play.State
+                        + (Play.State == GameState.GameOver ? (Play.Won ? " (win)" : " (lose)") : "")
+                        + (Play.WaitsForPlayer() ? "; your move" : ""));
+        }
+    }
+}
