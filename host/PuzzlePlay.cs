@@ -21,13 +21,14 @@ namespace Host
             PuzzleSceneBuilder.Register();
             SceneManager.LoadScene(PuzzleSceneBuilder.SceneName);
             EngineLoop.Step();
+            EngineLoop.Step();
             var play = new PuzzlePlay();
-            play.Settle();
+            if (play.Started) play.Settle(); // else the game has said why in its log (e.g. a level out of range)
             return play;
         }
 
         public PuzzleGameMain Main => PuzzleMainPeek.Current;
-        public bool Started => Main != null && Main.Level != null && PuzzleGameMain.PuzzleScene?.CurrentBoard != null;
+        public bool Started => Main != null && Main.Level?.Data != null && PuzzleGameMain.PuzzleScene?.Boards != null && PuzzleGameMain.PuzzleScene.Boards.Length > 0;
         public PuzzleBoard Board => PuzzleGameMain.PuzzleScene.CurrentBoard;
         public GameState State => Main == null ? GameState.None : Main.State;
         public int MovesLeft => Main.Level.LeftStep;

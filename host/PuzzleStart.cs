@@ -31,7 +31,7 @@ namespace Host
                 Act(console, () => Play.Tap(HostConsole.Int(a, 0), HostConsole.Int(a, 1)), a, false));
             console.AddCommand("board", "board: print the board again", a => { });
             console.AddCommand("wait", "wait <seconds>: run the player loop for that long", a =>
-                Act(console, () => HostEngine.Run(HostConsole.Float(a, 0)), a, false));
+                Act(console, () => HostEngine.Run(HostConsole.Float(a, 0)), new string[0], false));
             // A Lua chunk may act on the game (as a panel's script would): run on until the board waits again.
             console.AddCommand("lua", "lua <chunk>: run a Lua chunk in the game's LuaEnv, then run until idle", a =>
                 Act(console, () => console.RunLua(a), new string[0], false));
@@ -106,6 +106,8 @@ namespace Host
                         + string.Join(", ", Play.TargetsLeft.Select(t => t.Type + " " + t.Count)) + "; state " + Play.State
                         + (Play.State == GameState.GameOver ? (Play.Won ? " (win)" : " (lose)") : "")
                         + (Play.WaitsForPlayer() ? "; your move" : ""));
+            if (Play.State == GameState.Ending && Play.Won)
+                o.WriteLine("(the LevelComplete panel is Lua, absent here; its button goes on with: lua CS.GameMain.Instance:StartLastBonus())");
         }
     }
 }
