@@ -13,7 +13,9 @@ namespace Host
     {
         public const float MaxSettleSeconds = 120f;
 
-        public static PuzzlePlay Start(int level)
+        // seed: the game seeds its random generators from the clock's millisecond; a seed given here
+        // replaces it once the level has started, so what drops in next can be replayed.
+        public static PuzzlePlay Start(int level, uint? seed = null)
         {
             HostEngine.Reset();
             GameLevelManager.UseForceTestLevel = true;
@@ -22,6 +24,11 @@ namespace Host
             SceneManager.LoadScene(PuzzleSceneBuilder.SceneName);
             EngineLoop.Step();
             EngineLoop.Step();
+            if (seed.HasValue)
+            {
+                PelviRio.GarvoraRandom.InitState(seed.Value, seed.Value);
+                NodeFactory.InitState(seed.Value, seed.Value);
+            }
             var play = new PuzzlePlay();
             if (play.Started) play.Settle(); // else the game has said why in its log (e.g. a level out of range)
             return play;

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
+using Spine.Unity;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -245,6 +247,21 @@ namespace Host
                 ((RectTransform)presentation.transform).sizeDelta = PrefabKit.CellSize;
                 PrefabKit.SetField(c, "_presentationObj", presentation);
                 ((GamePuzzleNode)c).ImageForAni = PrefabKit.NewImage(name, presentation.transform);
+            }
+            if (c is GamePuzzleNodeItemCross cross)
+            {
+                int count = (int)typeof(GamePuzzleNodeItemCross).GetProperty("PlaneCount", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(cross);
+                cross.PresentationObj.AddComponent<Animator>();
+                cross.items = new GameObject[count];
+                for (int i = 0; i < count; i++)
+                {
+                    var planeGo = PrefabKit.NewObject("Plane" + i, go.transform);
+                    PrefabKit.NewImage("Plane", planeGo.transform);
+                    var plane = planeGo.AddComponent<GamePlane>();
+                    plane.SkeletonAni = PrefabKit.NewObject("Spine", planeGo.transform, false).AddComponent<SkeletonAnimation>();
+                    plane.SpineRender = plane.SkeletonAni.GetComponent<Renderer>();
+                    cross.items[i] = planeGo;
+                }
             }
             PrefabKit.FillDefaults(c);
             return go;

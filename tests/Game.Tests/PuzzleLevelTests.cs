@@ -11,10 +11,13 @@ using Xunit;
 [Collection("Engine")]
 public class PuzzleLevelTests
 {
+    // The game seeds its random generators from the clock; a fixed seed makes the refills repeatable.
+    const uint Seed = 1;
+
     static PuzzlePlay Start(int level, [CallerFilePath] string here = "")
     {
         Environment.SetEnvironmentVariable("GAME_ROOT", Path.GetFullPath(Path.Combine(Path.GetDirectoryName(here), "..", "..")));
-        var play = PuzzlePlay.Start(level);
+        var play = PuzzlePlay.Start(level, Seed);
         Assert.True(play.WaitsForPlayer());
         return play;
     }
