@@ -40,7 +40,8 @@ public static class IpConfig
 
     public static string CombineUrl(string opName, bool isPayMethod=false)
     {
-        string urlBase = !isPayMethod ? AESEncryption.Decrypt(SERVER_ADDRESS) : AESEncryption.Decrypt(SERVER_ADDRESS_PAY);
+        // GAME_SERVER_URL (a local server, e.g. http://127.0.0.1:port) stands for both addresses when set.
+        string urlBase = System.Environment.GetEnvironmentVariable("GAME_SERVER_URL") ?? (!isPayMethod ? AESEncryption.Decrypt(SERVER_ADDRESS) : AESEncryption.Decrypt(SERVER_ADDRESS_PAY));
         return urlBase + "/" + opName;
     }
 }
