@@ -16,6 +16,7 @@ namespace Host
         public static PuzzlePlay Start(int level)
         {
             HostEngine.Reset();
+            ServerSession.Begin();
             GameLevelManager.UseForceTestLevel = true;
             GameLevelManager.ForceTestLevel = level;
             PuzzleSceneBuilder.Register();

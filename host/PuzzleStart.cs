@@ -20,6 +20,7 @@ namespace Host
                 o.WriteLine("level " + level + " did not start (see the log above)");
                 return;
             }
+            if (ServerSession.On) o.WriteLine("server " + Environment.GetEnvironmentVariable("GAME_SERVER_URL") + ": player " + Garvora.Construct.UserInfoManager.Instance.Info.UDID);
             o.WriteLine("level " + level + ": " + Play.Board.Width + "x" + Play.Board.Height);
             console.FlushLog();
             PrintBoard(console);

@@ -1,9 +1,10 @@
 using System;
 using System.IO;
 using System.Net.Http;
+using System.Runtime.CompilerServices;
 using Garvora.Athena;
 using Garvora.Construct;
-using Garvora.Lua;
+using Host;
 using PelviRio;
 using UnityEngine;
 using Xunit;
@@ -13,33 +14,43 @@ using Xunit;
 [Collection("Engine")]
 public class GameServerTests : IClassFixture<GameServerFixture>, IDisposable
 {
+    private static readonly string DataRoot = Path.Combine(Path.GetTempPath(), "game-server-tests");
     private readonly GameServerFixture _server;
 
     public GameServerTests(GameServerFixture server)
     {
         _server = server;
+        Environment.SetEnvironmentVariable("GAME_ROOT", Root());
         Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
+    }
+
+    private static string Root([CallerFilePath] string here = "")
+    {
+        return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(here), "..", ".."));
     }
 
     public void Dispose()
     {
+        Forget();
         Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
         Environment.SetEnvironmentVariable("GAME_DEVICE_ID", null);
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
         Environment.SetEnvironmentVariable("GAME_FB_USER_ID", null);
+        Directory.Delete(DataRoot, true);
     }
 
     // A new install on the device: empty saves and no game manager built yet.
     private static void FreshStart(string device)
     {
-        EngineLoop.Reset();
-        LuaManager.Dispose();
-        var lua = new GameObject("LuaManagerInstance");
-        lua.SetActive(false);
-        lua.AddComponent<LuaManager>();
-        Resources.Register("Prefabs/LuaManagerInstance", lua);
+        HostEngine.Reset();
+        CommonPrefabs.Register();
         Environment.SetEnvironmentVariable("GAME_DEVICE_ID", device);
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "server-tests", device, Guid.NewGuid().ToString("N")));
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(DataRoot, Guid.NewGuid().ToString("N")));
+        Forget();
+    }
+
+    private static void Forget()
+    {
         UserInfoManager.Instance.Info.DeleteAllData();
         UserInfoManager.Instance.Destroy();
         LoginManager.Instance.Destroy();
