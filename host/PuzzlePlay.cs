@@ -18,6 +18,7 @@ namespace Host
         public static PuzzlePlay Start(int level, uint? seed = null)
         {
             HostEngine.Reset();
+            ServerSession.Begin();
             GameLevelManager.UseForceTestLevel = true;
             GameLevelManager.ForceTestLevel = level;
             PuzzleSceneBuilder.Register();
