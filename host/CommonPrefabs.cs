@@ -11,6 +11,11 @@ namespace Host
             var lua = PrefabKit.NewObject("LuaManagerInstance", null, false);
             lua.AddComponent<LuaManager>();
             PrefabKit.Register("Prefabs/LuaManagerInstance", lua);
+
+            // Prefab/AudioGameObject: the emitter of a positional sound, spawned through PoolBoss.
+            var audio = PrefabKit.NewObject("AudioGameObject", null, false);
+            audio.AddComponent<AudioGameObject>();
+            PrefabKit.Register("Prefab/AudioGameObject", audio);
         }
     }
 }

@@ -334,9 +334,17 @@ namespace Host
             main.Pools = new List<PoolBossEx> { BuildPool("Pools", mainGo.transform) };
             main.unimportantPools = new List<PoolConfig>();
 
+            // Audio: the two sound managers, and the scene's music (a match path: PlayBGM.Start plays it).
+            var audioGo = new[] { PrefabKit.NewObject("AudioManager", null, false), PrefabKit.NewObject("WwiseAudioManager", null, false),
+                PrefabKit.NewObject("PlayBGM", null, false) };
+            audioGo[0].AddComponent<AudioManager>();
+            audioGo[1].AddComponent<WwiseAudioManager>();
+            audioGo[2].AddComponent<PlayBGM>().bgm = "BGM_Match";
+
             // Scene load: every object is in place, then the roots wake (camera, UI, then GameMain).
             cameraGo.SetActive(true);
             canvasGo.SetActive(true);
+            foreach (var go in audioGo) go.SetActive(true);
             mainGo.SetActive(true);
             return main;
         }

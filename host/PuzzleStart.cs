@@ -22,6 +22,7 @@ namespace Host
             }
             o.WriteLine("level " + level + ": " + Play.Board.Width + "x" + Play.Board.Height);
             console.FlushLog();
+            PrintSounds(console);
             PrintBoard(console);
 
             console.AddCommand("swap", "swap x1 y1 x2 y2: drag the node at (x1,y1) onto (x2,y2)", a =>
@@ -75,6 +76,20 @@ namespace Host
                 Play.Settle();
             }
             Report(console, before, moves, targets, state);
+            PrintSounds(console);
+        }
+
+        // The sound events the game posted to the (stand-in) sound engine since the last print.
+        static int _soundsPrinted;
+
+        static void PrintSounds(HostConsole console)
+        {
+            var posted = AkSoundEngine.PostedEvents;
+            if (posted.Count < _soundsPrinted) _soundsPrinted = 0;
+            if (posted.Count > _soundsPrinted)
+                console.Out.WriteLine("sounds: " + string.Join(", ", posted.Skip(_soundsPrinted).GroupBy(e => e.eventName ?? "(none)")
+                    .Select(g => g.Key + (g.Count() > 1 ? " x" + g.Count() : ""))));
+            _soundsPrinted = posted.Count;
         }
 
         static void Report(HostConsole console, Dictionary<PuzzleNodeInstance, FastVector2Int> before, int moves,

@@ -57,9 +57,10 @@ namespace UnityEngine
 
         public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
 
+        // A null path finds nothing, as in Unity (only LoadAll refuses it).
         public static Object Load(string path, Type systemTypeInstance)
         {
-            var key = Key(path);
+            var key = Key(path ?? "");
             if (s_Registered.TryGetValue(key, out var asset) || s_Registered.TryGetValue(StripExtension(key), out asset))
                 return Adapt(asset, systemTypeInstance);
             var files = Files();
