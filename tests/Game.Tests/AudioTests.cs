@@ -57,6 +57,31 @@ public class AudioTests
     }
 
     [Fact]
+    public void MusicVolumeZeroInTheSettingsPausesTheMusicAndMutesTheSounds()
+    {
+        Root();
+        EngineLoop.Reset();
+        UserInfoManager.Instance.Destroy();
+        UserInfoManager.Instance.Setting.MusicVolume = 0f;
+        UserInfoManager.Instance.Setting.SaveMusicVolume();
+        UserInfoManager.Instance.Destroy();
+        try
+        {
+            UserInfoManager.Instance.InitConfig();
+            UserInfoManager.Instance.LoadData();
+            Assert.Equal(0f, AudioManager.Instance.GetVolume(AudioType.Bgm));
+
+            PlayBgm("BGM_Match");
+            Assert.Equal(new[] { "Play_Match_BGM_Container", "Pause_Music", "Mute_Sound" }, Posted());
+        }
+        finally
+        {
+            UserInfoManager.Instance.Setting.ClearMusicVolume();
+            UserInfoManager.Instance.Destroy();
+        }
+    }
+
+    [Fact]
     public void APositionalSoundFollowsItsTargetAndDespawnsAfterItsTime()
     {
         EngineLoop.Reset();
