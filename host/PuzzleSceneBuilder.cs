@@ -50,6 +50,7 @@ namespace Host
                 ("SubPopsicle", "GameStatePopsicle"),
                 ("Popsicle", "GameStatePopsicle"),
                 ("Grass", "GameStateGrass"),
+                ("PuzzleHighLightPan", "GamePuzzleNoMaskPan"),
                 // flying things
                 ("Plane", "GamePlane"),
                 ("CrackerLine", null),
@@ -246,6 +247,8 @@ namespace Host
                 PrefabKit.SetField(c, "_presentationObj", presentation);
                 ((GamePuzzleNode)c).ImageForAni = PrefabKit.NewImage(name, presentation.transform);
             }
+            if (c is GamePuzzleNoMaskPan pan)
+                for (int i = 0; i < 16; i++) pan.PanSpriteList.Add(PrefabKit.BlankSprite(name + i));
             PrefabKit.FillDefaults(c);
             return go;
         }
