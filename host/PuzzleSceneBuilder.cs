@@ -52,6 +52,7 @@ namespace Host
                 ("SubPopsicle", "GameStatePopsicle"),
                 ("Popsicle", "GameStatePopsicle"),
                 ("Grass", "GameStateGrass"),
+                ("PuzzleHighLightPan", "GamePuzzleNoMaskPan"),
                 // flying things
                 ("Plane", "GamePlane"),
                 ("CrackerLine", null),
@@ -263,6 +264,8 @@ namespace Host
                     cross.items[i] = planeGo;
                 }
             }
+            if (c is GamePuzzleNoMaskPan pan)
+                for (int i = 0; i < 16; i++) pan.PanSpriteList.Add(PrefabKit.BlankSprite(name + i));
             PrefabKit.FillDefaults(c);
             return go;
         }
