@@ -37,6 +37,7 @@ namespace Host
             AddCommand("quit", "quit: leave", a => Quit = true);
             AddCommand("help", "help: the commands", a => PrintHelp());
             AddStart("puzzle", "puzzle <level>: the puzzle scene playing that level", a => PuzzleStart.Begin(this, a));
+            AddStart("construct", "construct: the construct scene, loaded and entered", a => ConstructStart.Begin(this, a));
         }
 
         public void AddStart(string name, string usage, CommandHandler begin) => _starts[name] = new Entry { Usage = usage, Run = begin };

@@ -33,6 +33,7 @@ namespace Garvora
             public int RandomInt(int min, int max)
             {
                 int len = max - min;
+                if (len == 0) return min;
                 int rand = RandomValue() % len;
                 return min + rand;
             }

@@ -219,7 +219,7 @@ namespace XLua
             Utils.RegisterFunc(L, -1, "__tostring", ObjToString);
             Utils.RegisterFunc(L, -1, "__eq", Operator("op_Equality"));
             foreach (var op in operators)
-                if (type.GetMethod(op.Value, BindingFlags.Public | BindingFlags.Static) != null || (typeof(Delegate).IsAssignableFrom(type) && (op.Key == "__add" || op.Key == "__sub")))
+                if (Array.Exists(type.GetMethods(BindingFlags.Public | BindingFlags.Static), m => m.Name == op.Value) || (typeof(Delegate).IsAssignableFrom(type) && (op.Key == "__add" || op.Key == "__sub")))
                     Utils.RegisterFunc(L, -1, op.Key, Operator(op.Value));
             if (typeof(Delegate).IsAssignableFrom(type))
                 Utils.RegisterFunc(L, -1, "__call", CallDelegate);

@@ -698,7 +698,9 @@ namespace Garvora.Construct
             yield return null;
             Debug.LogWarning("[Ronin Start Loading]: PanelConstruct Start " + Time.time);
             Transform transPanel = LuaManager.OpenLuaPanel("PanelConstruct");
-            LuaBehaviour behaviour = transPanel.GetComponent<LuaBehaviour>();
+            LuaBehaviour behaviour = transPanel != null ? transPanel.GetComponent<LuaBehaviour>() : null;
+            if (behaviour != null)
+            {
             _panelConstructInstance = behaviour.GetLuaInstance();
             behaviour.GetFromLuaInstance("ShowTalk",           out panelShowTalk);
             behaviour.GetFromLuaInstance("ShowPersonTalk",     out panelShowPersonTalk);
@@ -711,6 +713,7 @@ namespace Garvora.Construct
             behaviour.GetFromLuaInstance("SetLaterEffectVisible",    out panelSetLateEffectVisible);
             behaviour.GetFromLuaInstance("SetPanelRenderTexture",    out panelSetPanelRenderTexture);
             behaviour.GetFromLuaInstance("SetRtImageVisible",        out panelSetRtImageVisible);
+            }
             
             //OpenLuaPanel之后初始化天气系统
             InitRenderTextureCamera();

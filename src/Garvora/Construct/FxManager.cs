@@ -221,6 +221,7 @@ namespace Garvora.Construct
                 {
                     fxObject.OnDespawned();
                     _fxList.RemoveAt(i);
+                    i--;
                     DestroyImmediate(fxObject.gameObject);
                 }
             }
@@ -268,6 +269,7 @@ namespace Garvora.Construct
                     if (fxObject == null)
                     {
                         _fxList.RemoveAt(i);
+                        i--;
                     }
                     else if (fxObject.IsManualDespawn)
                     {
@@ -278,6 +280,7 @@ namespace Garvora.Construct
                     else
                     {
                         _fxList.RemoveAt(i);
+                        i--;
                         PoolBoss.Despawn(fxObject.transform);
                     }
                 }

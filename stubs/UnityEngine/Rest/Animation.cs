@@ -57,6 +57,7 @@ namespace UnityEngine
 
         public static int StringToHash(string name)
         {
+            if (name == null) return 0;
             uint crc = 0xFFFFFFFFu;
             foreach (byte b in Encoding.UTF8.GetBytes(name))
             {

@@ -48,8 +48,10 @@ namespace UnityEngine
         {
             try
             {
+                // Unity takes "file:///" + an absolute path, which on this system gives four slashes.
+                if (url.StartsWith("file:", StringComparison.OrdinalIgnoreCase))
+                    return (await File.ReadAllBytesAsync("/" + Uri.UnescapeDataString(url.Substring(5)).TrimStart('/')).ConfigureAwait(false), null);
                 var uri = new Uri(url);
-                if (uri.IsFile) return (await File.ReadAllBytesAsync(uri.LocalPath).ConfigureAwait(false), null);
                 var request = new HttpRequestMessage(postData != null ? HttpMethod.Post : HttpMethod.Get, uri);
                 if (postData != null)
                 {

@@ -1,0 +1,128 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using Garvora;
+using Garvora.Construct;
+using Host;
+using UnityEngine;
+using Xunit;
+
+// Construct mode in the scene the host builds: two unlocked regions (Guestroom at x 0, Garden at x 24) joined by a
+// corridor of path points; each region's start point is its middle node.
+[Collection("Engine")]
+public class ConstructSceneTests
+{
+    static readonly Vector3 GuestroomStart = new Vector3(0f, 0f, 0f), GardenStart = new Vector3(24f, 0f, 0f);
+
+    static ConstructPlay Start([CallerFilePath] string here = "")
+    {
+        Environment.SetEnvironmentVariable("GAME_ROOT", Path.GetFullPath(Path.Combine(Path.GetDirectoryName(here), "..", "..")));
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "construct-tests-" + Guid.NewGuid().ToString("N")));
+        AkSoundEngine.PostedEvents.Clear();
+        var play = ConstructPlay.Start();
+        Assert.True(play.Entered);
+        return play;
+    }
+
+    static void Near(Vector3 expected, Vector3 actual) => Assert.True(((Vector2)(expected - actual)).magnitude < 0.01f, expected + " != " + actual);
+
+    [Fact]
+    public void LoadingRunsTo100AndEntersWithTheMainActorAtTheCurrentRegionsStartPoint()
+    {
+        var play = Start();
+        Assert.Equal(100, play.Progress);
+        Near(GardenStart, play.MainActor.transform.position);
+        Assert.True(((Vector2)(GardenStart + Vector3.up - GameObject.Find("UIRoot/GameCamera").transform.position)).magnitude < 0.1f);
+        Assert.Contains(AkSoundEngine.PostedEvents, e => e.eventName == WwiseConfig.TypeToEventName[WwiseAudioManager.EventType.PlayMainBgm]);
+        Assert.Contains("tutorial EnterConstructGame", play.Events);
+    }
+
+    [Fact]
+    public void APersonWalksThePathGraphAndOffTheGraphWalksStraight()
+    {
+        var play = Start();
+        Assert.True(play.GoTo("Dawson", GuestroomStart));
+        Near(GuestroomStart, play.MainActor.transform.position);
+
+        // no path point lies within reach of the target: the path fails and the person heads straight for it
+        var far = new Vector3(0f, -150f, 0f);
+        Assert.False(play.GoTo("Dawson", far, 5f));
+        var p = play.MainActor.transform.position;
+        Assert.True(p.y < -2f && Mathf.Abs(p.x) < 0.01f, p.ToString());
+        Assert.Equal("zoulu", play.MainActor.CurrentAnimation);
+    }
+
+    [Fact]
+    public void ClickingAPersonTalksOnceAndAnswersRepeatedTapsFromTheReactionSheets()
+    {
+        var play = Start();
+        play.Click("Dawson");
+        HostEngine.Run(0.5f);
+        Assert.Equal(new[] { "Dawson says: Hi there!" }, play.Shown);
+
+        play.Shown.Clear();
+        HostEngine.Run(2f);
+        play.Click("Dawson");
+        HostEngine.Run(0.1f);
+        play.Click("Dawson");
+        HostEngine.Run(0.5f);
+        Assert.Single(play.Shown);
+        Assert.Contains(play.Shown[0], new[] { "Dawson says: Yes?", "Dawson says: What is it?" });
+    }
+
+    [Fact]
+    public void AFacilityChangesItsDrawIndexAndFadesOutAndIn()
+    {
+        var play = Start();
+        var sofa = play.FindFacility("Region_Guestroom:Sofa");
+        Assert.True(sofa.IsTrash());
+        sofa.SetDrawIndex(1);
+        Assert.Equal("sofa_1", sofa.SpriteName);
+        Assert.False(sofa.IsTrash());
+
+        sofa.SetVisible(false, false);
+        HostEngine.Run(0.1f);
+        Assert.InRange(sofa.Alpha, 0.05f, 0.95f);
+        HostEngine.Run(1f);
+        Assert.Equal(0f, sofa.Alpha);
+        Assert.False(sofa.FacilitySpriteRenderer.gameObject.activeSelf);
+
+        sofa.SetVisible(true, false);
+        Assert.True(sofa.FacilitySpriteRenderer.gameObject.activeSelf);
+        HostEngine.Run(1f);
+        Assert.Equal(1f, sofa.Alpha);
+    }
+
+    [Fact]
+    public void EffectsAreShownAndDisposedEffectsLeaveTogether()
+    {
+        Start();
+        var a = FxManager.Instance.ShowFx("FX_Construct_Smoke", GuestroomStart);
+        var b = FxManager.Instance.ShowFx("FX_Click_Star", GardenStart);
+        Assert.True(a.gameObject.activeInHierarchy && b.gameObject.activeInHierarchy);
+        Near(GardenStart, b.transform.position);
+        FxManager.Instance.DisposeFx(a);
+        FxManager.Instance.DisposeFx(b);
+        Assert.True(HostEngine.RunUntil(() => !a.gameObject.activeInHierarchy, 5f));
+        Assert.False(b.gameObject.activeInHierarchy);
+    }
+
+    [Fact]
+    public void RandomIntOverAnEmptyRangeGivesItsStart()
+    {
+        Assert.Equal(3, RandomManager.Instance.RandomInt(3, 3));
+    }
+
+    [Fact]
+    public void LeavingForThePuzzleAndComingBackPlacesTheActorNearWhereItWas()
+    {
+        var play = Start();
+        Assert.True(play.GoTo("Dawson", GuestroomStart + new Vector3(2f, 0f, 0f)));
+        Assert.True(play.SwitchScene(PuzzleSceneBuilder.SceneName));
+        Assert.Equal(PuzzleSceneBuilder.SceneName, UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Assert.False(PelviRio.Singleton<RegionManager>.IsInstanceExist);
+        Assert.True(play.SwitchScene(ConstructSceneBuilder.SceneName));
+        Near(GuestroomStart, play.MainActor.transform.position);
+    }
+}
