@@ -180,15 +180,15 @@ namespace Host
             b.AddConnection(a, cost);
         }
 
-        // What the editor's PathManager.SavePathData writes (the stand-in's format), under the project's StreamingAssets.
+        // What the editor's PathManager.SavePathData writes (the stand-in's format), under the project's StreamingAssets;
+        // the file ships with the project and is written only when it is missing.
         static void WritePathData()
         {
-            var data = new AstarData { graphs = new NavGraph[] { BuildGraph() } };
             var file = System.IO.Path.Combine(GameRoot(), PathDataFile);
-            var bytes = data.SerializeGraphs(new SerializeSettings { nodes = true });
-            if (System.IO.File.Exists(file) && System.IO.File.ReadAllBytes(file).AsSpan().SequenceEqual(bytes)) return;
+            if (System.IO.File.Exists(file)) return;
+            var data = new AstarData { graphs = new NavGraph[] { BuildGraph() } };
             System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(file));
-            System.IO.File.WriteAllBytes(file, bytes);
+            System.IO.File.WriteAllBytes(file, data.SerializeGraphs(new SerializeSettings { nodes = true }));
         }
 
         static string GameRoot()
