@@ -32,11 +32,7 @@ namespace Host
         public static ConstructPlay Start()
         {
             HostEngine.Reset();
-            // a fresh app: the plain singletons and the loader's first-run flag start over
-            PersonManager.Instance.Destroy();
-            SceneSwitcher.Instance.Destroy();
-            QuestManager.Instance.Destroy();
-            typeof(ConstructManager).GetField("_isPreChecked", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
+            FreshApp();
             ConstructSceneBuilder.Register();
             var play = new ConstructPlay();
             CitrusEventManager.instance.AddListener<GameTutorialEvent>(e => play.Events.Add("tutorial " + e.TutorialEventType));
@@ -47,8 +43,17 @@ namespace Host
             return play;
         }
 
+        // A fresh app: the plain singletons and the loader's first-run flag start over.
+        public static void FreshApp()
+        {
+            PersonManager.Instance.Destroy();
+            SceneSwitcher.Instance.Destroy();
+            QuestManager.Instance.Destroy();
+            typeof(ConstructManager).GetField("_isPreChecked", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
+        }
+
         // The code's messages to Lua (loading progress, main info) are heard here; the panel's talk functions print.
-        void Listen()
+        public void Listen()
         {
             LuaManager.fireLuaEvent = (name, data) =>
             {

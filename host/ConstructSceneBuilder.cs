@@ -74,9 +74,7 @@ namespace Host
             canvas.AddComponent<Canvas>();
             PrefabKit.NewObject("UICamera", canvas.transform, false).AddComponent<Camera>();
 
-            var managerGo = PrefabKit.NewObject("ConstructManager", null, false);
-            var manager = managerGo.AddComponent<ConstructManager>();
-            manager.UICameraRT = PrefabKit.NewObject("UICameraRT", managerGo.transform, false).AddComponent<Camera>();
+            var managerGo = NewManager();
 
             var curves = PrefabKit.NewObject("CurveManager", null, false).AddComponent<CurveManager>();
             curves.CommonBtnAnim = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(0.1f, 1.1f), new Keyframe(0.2f, 1f));
@@ -92,6 +90,16 @@ namespace Host
             canvas.SetActive(true);
             curves.gameObject.SetActive(true);
             managerGo.SetActive(true);
+        }
+
+        // The construct manager with its render-texture camera (the login scenes hold one too; a later copy is a
+        // duplicate and goes).
+        public static GameObject NewManager()
+        {
+            var managerGo = PrefabKit.NewObject("ConstructManager", null, false);
+            var manager = managerGo.AddComponent<ConstructManager>();
+            manager.UICameraRT = PrefabKit.NewObject("UICameraRT", managerGo.transform, false).AddComponent<Camera>();
+            return managerGo;
         }
 
         // ---------------------------------------------------------------- regions and facilities

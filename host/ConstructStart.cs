@@ -17,7 +17,13 @@ namespace Host
             o.WriteLine(Play.Entered ? "construct scene entered (loading " + Play.Progress + ")" : "construct scene not entered (see the log above)");
             PrintEvents(console);
             o.WriteLine(Play.State());
+            AddCommands(console);
+        }
 
+        // The construct commands, on the running Play (the splash start adds them in the login scene too).
+        public static void AddCommands(HostConsole console)
+        {
+            var o = console.Out;
             console.AddCommand("state", "state: persons, facilities and the current quest", a => o.WriteLine(Play.State()));
             console.AddCommand("click", "click <facility|person> [times]: tap it (the OnClick message NGUI sends), times taps 0.1 s apart", a =>
             {

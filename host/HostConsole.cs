@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Reflection;
 using Garvora.Lua;
 using UnityEngine;
 
@@ -37,6 +38,7 @@ namespace Host
             AddCommand("quit", "quit: leave", a => Quit = true);
             AddCommand("help", "help: the commands", a => PrintHelp());
             AddStart("puzzle", "puzzle <level>: the puzzle scene playing that level", a => PuzzleStart.Begin(this, a));
+            AddStart("splash", "splash (the default): scene 0, the Athena SDK's init and sign-in, then the login scene", a => SplashStart.Begin(this, a));
             AddStart("construct", "construct: the construct scene, loaded and entered", a => ConstructStart.Begin(this, a));
         }
 
@@ -49,7 +51,8 @@ namespace Host
             Console.SetError(Log);
             try
             {
-                if (args.Length == 0 || !_starts.TryGetValue(args[0], out var start))
+                if (args.Length == 0) args = new[] { "splash" };
+                if (!_starts.TryGetValue(args[0], out var start))
                 {
                     Out.WriteLine("usage: host <start> [args]");
                     foreach (var s in _starts.Values) Out.WriteLine("  " + s.Usage);
@@ -59,7 +62,7 @@ namespace Host
                 FlushLog();
                 Out.Flush();
                 string line;
-                while (!Quit && (line = input.ReadLine()) != null)
+                while (!Quit && !Application.quitRequested && (line = input.ReadLine()) != null)
                 {
                     Execute(line);
                     Out.Flush();
@@ -150,6 +153,9 @@ namespace Host
             PuzzleMainPeek.Drop();
             EngineLoop.Reset();
             LuaManager.Dispose();
+            // a fresh app: no Athena SDK callback of an earlier start listens for pay re-queries
+            ((System.Collections.IDictionary)typeof(PelviRio.CitrusEventManager).GetField("_listeners", BindingFlags.NonPublic | BindingFlags.Instance)
+                .GetValue(PelviRio.CitrusEventManager.instance)).Remove(typeof(Garvora.Athena.ReQueryPayStatusEvent));
         }
 
         public static void Run(float seconds) => EngineLoop.Run(seconds);

@@ -67,6 +67,7 @@ namespace Garvora.Athena
 
 		public static void SetEventData(string key, object value)
 		{
+			Init();
 			EventData[key] = value;
 		}
 
