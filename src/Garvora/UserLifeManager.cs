@@ -100,6 +100,7 @@ namespace Garvora {
         }
 
         public void UpdateLife() {
+            _lifeCountCache = null;
             var now = ConstructUtility.GetTimeStamp();
             var userInfo = _owner.Info;
             if (LifeCount >= LIFE_MAX_COUNT) {
