@@ -36,7 +36,7 @@ namespace Host
             AddCommand("lua", "lua <chunk>: run a Lua chunk in the game's LuaEnv", RunLua);
             AddCommand("quit", "quit: leave", a => Quit = true);
             AddCommand("help", "help: the commands", a => PrintHelp());
-            AddStart("puzzle", "puzzle <level>: the puzzle scene playing that level", a => PuzzleStart.Begin(this, a));
+            AddStart("puzzle", "puzzle [level]: the puzzle scene playing that level (none: the saved level)", a => PuzzleStart.Begin(this, a));
         }
 
         public void AddStart(string name, string usage, CommandHandler begin) => _starts[name] = new Entry { Usage = usage, Run = begin };
@@ -63,6 +63,7 @@ namespace Host
                     Execute(line);
                     Out.Flush();
                 }
+                Application.Quit(); // as Unity does on quit: PlayerPrefs written to their file
                 return 0;
             }
             finally

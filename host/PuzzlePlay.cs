@@ -16,7 +16,12 @@ namespace Host
         public static PuzzlePlay Start(int level)
         {
             HostEngine.Reset();
-            GameLevelManager.UseForceTestLevel = true;
+            // The player's save, loaded as construct mode's loading does (ConstructManager.CrCheckBeforeLoad).
+            Garvora.Construct.UserInfoManager.Instance.InitConfig();
+            LoginManager.Instance.Login();
+            Garvora.Construct.UserInfoManager.Instance.LoadData();
+            // Level 0: the saved level (UserInfo.Level), which a win raises.
+            GameLevelManager.UseForceTestLevel = level > 0;
             GameLevelManager.ForceTestLevel = level;
             PuzzleSceneBuilder.Register();
             SceneManager.LoadScene(PuzzleSceneBuilder.SceneName);

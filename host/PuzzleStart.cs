@@ -11,7 +11,7 @@ namespace Host
 
         public static void Begin(HostConsole console, string[] args)
         {
-            int level = HostConsole.Int(args, 0);
+            int level = args.Length == 0 ? 0 : HostConsole.Int(args, 0);
             Play = PuzzlePlay.Start(level);
             var o = console.Out;
             if (!Play.Started)
@@ -20,8 +20,9 @@ namespace Host
                 o.WriteLine("level " + level + " did not start (see the log above)");
                 return;
             }
-            o.WriteLine("level " + level + ": " + Play.Board.Width + "x" + Play.Board.Height);
+            o.WriteLine("level " + GameLevelManager.CurrentLevel + ": " + Play.Board.Width + "x" + Play.Board.Height);
             console.FlushLog();
+            PrintPlayer(o);
             PrintBoard(console);
 
             console.AddCommand("swap", "swap x1 y1 x2 y2: drag the node at (x1,y1) onto (x2,y2)", a =>
@@ -91,6 +92,15 @@ namespace Host
             foreach (var t in Play.TargetsLeft)
                 if (targets.TryGetValue(t.Type, out var was) && was != t.Count) o.WriteLine("target " + t.Type + ": " + was + " -> " + t.Count);
             if (Play.State != state) o.WriteLine("state: " + state + " -> " + Play.State + (Play.State >= GameState.Ending ? (Play.Won ? " (win)" : " (lose)") : ""));
+            if (Play.State != state && Play.State == GameState.GameOver) PrintPlayer(o);
+        }
+
+        // The player's save as UserInfoManager holds it.
+        static void PrintPlayer(System.IO.TextWriter o)
+        {
+            var user = Garvora.Construct.UserInfoManager.Instance;
+            o.WriteLine("player: level " + user.Info.Level + ", gold " + user.Gold + ", stars " + user.Star + ", lives " + user.GetLifeCount()
+                        + ", hammers " + user.HammerCount + ", music volume " + user.Setting.MusicVolume);
         }
 
         public static void PrintBoard(HostConsole console)

@@ -120,4 +120,34 @@ public class SaveTests : IDisposable
         user.CostLife(1);
         Assert.Equal(max - 1, user.LifeCount);
     }
+
+    // Skipped while the puzzle misses about half of its wins: the refill is seeded from the wall clock
+    // (PuzzleGameMain.cs:38), and on some boards the targets reach 0 but the level stays Running
+    // (PuzzleLevelTests.CollectingTheTargetsWinsTheLevel fails the same way).
+    [Fact(Skip = "the puzzle misses some wins (see above)")]
+    public void WinningALevelRaisesTheSavedLevelAndGold()
+    {
+        var user = Start();
+        user.Info.Level = 2;
+        user.SaveData();
+
+        // Level 0: the saved level. Level 2's preset board is won by one swap.
+        var play = Host.PuzzlePlay.Start(0);
+        Assert.Equal(2, GameLevelManager.CurrentLevel);
+        play.Swap(2, 1, 2, 2);
+        play.Settle();
+        // The Lua panels' buttons: LevelComplete goes on to the last bonus, whose panel skips it.
+        GameMain.Instance.StartLastBonus();
+        EngineLoop.Step();
+        EngineLoop.Step();
+        LastBonusHelper.ForceSkip();
+        play.Settle();
+        Assert.True(play.Won && play.State == GameState.GameOver);
+        Application.Quit();
+
+        user = Start();
+        Assert.Equal(3, user.Info.Level);
+        Assert.True(user.Gold > 0);
+        Assert.Equal(1, user.Star);
+    }
 }
