@@ -13,12 +13,15 @@ namespace Host
     {
         public const float MaxSettleSeconds = 120f;
 
-        public static PuzzlePlay Start(int level)
+        // seed: the game seeds its random generators from the clock's millisecond; a seed given here
+        // replaces it once the level has started, so what drops in next can be replayed.
+        public static PuzzlePlay Start(int level, uint? seed = null)
         {
             HostEngine.Reset();
             // The player's save, loaded as construct mode's loading does (ConstructManager.CrCheckBeforeLoad).
             Garvora.Construct.UserInfoManager.Instance.InitConfig();
-            LoginManager.Instance.Login();
+            ServerSession.Begin();
+            if (!ServerSession.On) LoginManager.Instance.Login();
             Garvora.Construct.UserInfoManager.Instance.LoadData();
             // Level 0: the saved level (UserInfo.Level), which a win raises.
             GameLevelManager.UseForceTestLevel = level > 0;
@@ -27,6 +30,11 @@ namespace Host
             SceneManager.LoadScene(PuzzleSceneBuilder.SceneName);
             EngineLoop.Step();
             EngineLoop.Step();
+            if (seed.HasValue)
+            {
+                PelviRio.GarvoraRandom.InitState(seed.Value, seed.Value);
+                NodeFactory.InitState(seed.Value, seed.Value);
+            }
             var play = new PuzzlePlay();
             if (play.Started) play.Settle(); // else the game has said why in its log (e.g. a level out of range)
             return play;

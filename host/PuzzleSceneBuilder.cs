@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
+using Spine.Unity;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -50,6 +52,7 @@ namespace Host
                 ("SubPopsicle", "GameStatePopsicle"),
                 ("Popsicle", "GameStatePopsicle"),
                 ("Grass", "GameStateGrass"),
+                ("PuzzleHighLightPan", "GamePuzzleNoMaskPan"),
                 // flying things
                 ("Plane", "GamePlane"),
                 ("CrackerLine", null),
@@ -246,6 +249,23 @@ namespace Host
                 PrefabKit.SetField(c, "_presentationObj", presentation);
                 ((GamePuzzleNode)c).ImageForAni = PrefabKit.NewImage(name, presentation.transform);
             }
+            if (c is GamePuzzleNodeItemCross cross)
+            {
+                int count = (int)typeof(GamePuzzleNodeItemCross).GetProperty("PlaneCount", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(cross);
+                cross.PresentationObj.AddComponent<Animator>();
+                cross.items = new GameObject[count];
+                for (int i = 0; i < count; i++)
+                {
+                    var planeGo = PrefabKit.NewObject("Plane" + i, go.transform);
+                    PrefabKit.NewImage("Plane", planeGo.transform);
+                    var plane = planeGo.AddComponent<GamePlane>();
+                    plane.SkeletonAni = PrefabKit.NewObject("Spine", planeGo.transform, false).AddComponent<SkeletonAnimation>();
+                    plane.SpineRender = plane.SkeletonAni.GetComponent<Renderer>();
+                    cross.items[i] = planeGo;
+                }
+            }
+            if (c is GamePuzzleNoMaskPan pan)
+                for (int i = 0; i < 16; i++) pan.PanSpriteList.Add(PrefabKit.BlankSprite(name + i));
             PrefabKit.FillDefaults(c);
             return go;
         }
@@ -334,9 +354,17 @@ namespace Host
             main.Pools = new List<PoolBossEx> { BuildPool("Pools", mainGo.transform) };
             main.unimportantPools = new List<PoolConfig>();
 
+            // Audio: the two sound managers, and the scene's music (a match path: PlayBGM.Start plays it).
+            var audioGo = new[] { PrefabKit.NewObject("AudioManager", null, false), PrefabKit.NewObject("WwiseAudioManager", null, false),
+                PrefabKit.NewObject("PlayBGM", null, false) };
+            audioGo[0].AddComponent<AudioManager>();
+            audioGo[1].AddComponent<WwiseAudioManager>();
+            audioGo[2].AddComponent<PlayBGM>().bgm = "BGM_Match";
+
             // Scene load: every object is in place, then the roots wake (camera, UI, then GameMain).
             cameraGo.SetActive(true);
             canvasGo.SetActive(true);
+            foreach (var go in audioGo) go.SetActive(true);
             mainGo.SetActive(true);
             return main;
         }

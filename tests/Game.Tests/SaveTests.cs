@@ -121,26 +121,19 @@ public class SaveTests : IDisposable
         Assert.Equal(max - 1, user.LifeCount);
     }
 
-    // Skipped while the puzzle misses about half of its wins: the refill is seeded from the wall clock
-    // (PuzzleGameMain.cs:38), and on some boards the targets reach 0 but the level stays Running
-    // (PuzzleLevelTests.CollectingTheTargetsWinsTheLevel fails the same way).
-    [Fact(Skip = "the puzzle misses some wins (see above)")]
+    [Fact]
     public void WinningALevelRaisesTheSavedLevelAndGold()
     {
         var user = Start();
         user.Info.Level = 2;
         user.SaveData();
 
-        // Level 0: the saved level. Level 2's preset board is won by one swap.
-        var play = Host.PuzzlePlay.Start(0);
+        // Level 0: the saved level. Level 2's preset board is won by one swap; seed 1 as in PuzzleLevelTests.
+        var play = Host.PuzzlePlay.Start(0, 1);
         Assert.Equal(2, GameLevelManager.CurrentLevel);
         play.Swap(2, 1, 2, 2);
         play.Settle();
-        // The Lua panels' buttons: LevelComplete goes on to the last bonus, whose panel skips it.
-        GameMain.Instance.StartLastBonus();
-        EngineLoop.Step();
-        EngineLoop.Step();
-        LastBonusHelper.ForceSkip();
+        GameMain.Instance.StartLastBonus(); // the LevelComplete panel's button (Lua)
         play.Settle();
         Assert.True(play.Won && play.State == GameState.GameOver);
         Application.Quit();
