@@ -68,7 +68,7 @@ public class AthenaFlowTests : IClassFixture<GameServerFixture>, IDisposable
         Assert.Equal(Vector3.one, SplashSceneBuilder.Dialog.transform.localScale);
         Assert.True(SplashSceneBuilder.InScene(SplashSceneBuilder.SceneName));
         Assert.DoesNotContain(AthenaSDK.Calls, c => c.Func == "login");
-        Assert.True(Application.quitRequested);
+        Assert.Contains("Application.Quit", output);
         Assert.DoesNotContain("help:", output);
     }
 
