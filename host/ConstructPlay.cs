@@ -53,7 +53,8 @@ namespace Host
             LuaManager.fireLuaEvent = (name, data) =>
             {
                 if (name == "OnLoadingChanged" && data != null) Progress = data.Get<string, int>("NewProgress");
-                Events.Add(name + (data != null && name == "OnLoadingChanged" ? " " + Progress : ""));
+                Events.Add(name + (data != null && name == "OnLoadingChanged" ? " " + Progress : "")
+                           + (data != null && name == "OnMainInfoChanged" ? " (star " + data.Get<string, int>("Star") + ", level " + data.Get<string, int>("Level") + ", gold " + data.Get<string, int>("Gold") + ")" : ""));
             };
             SetPanel("panelShowPersonTalk", new PanelConstruct_ShowPersonTalk((self, lines, person, done, auto) =>
                 Show(person.PersonConf.PersonId + " says: " + string.Join(" / ", lines))));

@@ -12,6 +12,7 @@ namespace Host
         public static void Begin(HostConsole console, string[] args)
         {
             Play = ConstructPlay.Start();
+            GoldenFingerPanel.Join(console);
             var o = console.Out;
             console.FlushLog();
             o.WriteLine(Play.Entered ? "construct scene entered (loading " + Play.Progress + ")" : "construct scene not entered (see the log above)");
@@ -40,12 +41,18 @@ namespace Host
                 o.WriteLine(a[0] + (arrived ? " arrived at " : " did not arrive; stands at ")
                             + ConstructPlay.Pos(PersonManager.Instance.GetPerson(a[0]).transform.position));
             });
-            console.AddCommand("scene", "scene <name>: SceneSwitcher.SwitchScene (ConstructGame, PuzzleGame)", a =>
+            console.AddCommand("scene", "scene <name> [level]: SceneSwitcher.SwitchScene (ConstructGame, PuzzleGame; a level given is played as the forced test level)", a =>
             {
                 if (a.Length == 0) throw new HostUsageException("usage: scene <name>");
-                GameLevelManager.UseForceTestLevel = true;
-                GameLevelManager.ForceTestLevel = a.Length > 1 ? HostConsole.Int(a, 1) : 1;
-                o.WriteLine(Play.SwitchScene(a[0]) ? "scene " + a[0] : "scene switch to " + a[0] + " did not finish");
+                if (a.Length > 1)
+                {
+                    GameLevelManager.UseForceTestLevel = true;
+                    GameLevelManager.ForceTestLevel = HostConsole.Int(a, 1);
+                }
+                bool switched = Play.SwitchScene(a[0]);
+                var level = PuzzleMainPeek.Current?.Level?.LevelRawData;
+                o.WriteLine(!switched ? "scene switch to " + a[0] + " did not finish"
+                    : "scene " + a[0] + (a[0] == PuzzleSceneBuilder.SceneName && level != null ? " (" + level.LevelName + ", " + PuzzleMainPeek.Current.Level.LeftStep + " moves)" : ""));
             });
             console.AfterCommand = c => PrintEvents(console);
         }

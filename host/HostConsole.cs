@@ -38,6 +38,7 @@ namespace Host
             AddCommand("help", "help: the commands", a => PrintHelp());
             AddStart("puzzle", "puzzle <level>: the puzzle scene playing that level", a => PuzzleStart.Begin(this, a));
             AddStart("construct", "construct: the construct scene, loaded and entered", a => ConstructStart.Begin(this, a));
+            AddStart("sample", "sample <name>: a scene holding one of the sample, test or tool scripts, stepped, with what it did", a => SampleStart.Begin(this, a));
         }
 
         public void AddStart(string name, string usage, CommandHandler begin) => _starts[name] = new Entry { Usage = usage, Run = begin };

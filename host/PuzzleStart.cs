@@ -13,6 +13,7 @@ namespace Host
         {
             int level = HostConsole.Int(args, 0);
             Play = PuzzlePlay.Start(level);
+            GoldenFingerPanel.Join(console);
             var o = console.Out;
             if (!Play.Started)
             {
