@@ -116,6 +116,18 @@ namespace Host
             return false;
         }
 
+        // Blockers and overlays on the cells (ice, chain, grass...) with the hits they have left.
+        public string[] States()
+        {
+            var list = new List<string>();
+            for (int y = Board.Height - 1; y >= 0; y--)
+                for (int x = 0; x < Board.Width; x++)
+                    if (Block(x, y).IsSceneBlock())
+                        foreach (var s in Block(x, y).PuzzleStatuses)
+                            if (s is PuzzleState state) list.Add(state.PopableType + " " + state.Life + " at (" + x + "," + y + ")");
+            return list.ToArray();
+        }
+
         public string Snapshot() => Started ? string.Join("/", Rows()) : "";
 
         public bool IsFull()

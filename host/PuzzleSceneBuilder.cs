@@ -89,6 +89,61 @@ namespace Host
             return list;
         }
 
+        // Inspector values the pooled prefabs' components need (looked up by the component's class, then its bases):
+        // blank art, one entry per hit point or plane, animation and effect names.
+        public static readonly Dictionary<string, Action<Component>> PrefabFields = new Dictionary<string, Action<Component>>
+        {
+            ["GameStateIce"] = c => ((GameStateIce)c).ShowImage = Sprites(c, 4),
+            ["GameStateChain"] = c => { var s = (GameStateChain)c; s.IdleAniName = Names("idle", 4); s.ClickAniName = Names("click", 4); s.PopAniName = Names("pop", 4); },
+            ["GamePuzzleNodeItemCross"] = c =>
+            {
+                var presentation = PrefabKit.NewObject("PlaneRoot", ((GamePuzzleNode)c).PresentationObj.transform);
+                presentation.AddComponent<Animator>();
+                ((GamePuzzleNodeItemCross)c).items = Array.ConvertAll(new int[4], i =>
+                {
+                    var plane = PrefabKit.NewObject("Plane", presentation.transform).AddComponent<GamePlane>();
+                    PrefabKit.FillDefaults(plane);
+                    return plane.gameObject;
+                });
+            },
+            ["GamePuzzleHPNode"] = c =>
+            {
+                var n = (GamePuzzleHPNode)c;
+                n.HPTextures = Sprites(c, 5);
+                n.PopEffectName = new[] { "FX_Box_Animation_01", "FX_Box_Animation_02", "FX_Box_Animation_03", "FX_Box_Animation_03", "FX_Box_Animation_03" };
+                n.ClickEffectName = new[] { "FX_Box_Animation_01", "FX_Box_Animation_02", "FX_Box_Animation_03", "FX_Box_Animation_03", "FX_Box_Animation_03" };
+            },
+            ["GamePuzzleNodeCracker"] = c => ((GamePuzzleNodeCracker)c).Lights = Array.ConvertAll(new int[4], i => PrefabKit.NewImage("Light" + i, c.transform)),
+            ["GamePuzzleNodeNut"] = c => { var n = (GamePuzzleNodeNut)c; n.IdleAniName = Names("idle", 4); n.PopAniName = Names("pop", 4); n.ClickAniName = Names("click", 4); },
+            ["GamePuzzleNodeHPSpine"] = c => { var n = (GamePuzzleNodeHPSpine)c; n.IdleAniName = Names("idle", 4); n.PopAniName = Names("pop", 4); n.ClickAniName = Names("click", 4); },
+            ["GamePuzzleNodeItemAll"] = c =>
+            {
+                var n = (GamePuzzleNodeItemAll)c;
+                n.EffectObject = null; // set from the two effects below when the ball shows
+                n.EffectNormal = Particles("EffectNormal", c.transform);
+                n.EffectComplex = Particles("EffectComplex", c.transform);
+            },
+            ["GamePuzzleNodeDiscolorBall"] = c => ((GamePuzzleNodeDiscolorBall)c).ShowImages = Sprites(c, 6),
+            ["GamePuzzleNodeSnowMan"] = c =>
+            {
+                var n = (GamePuzzleNodeSnowMan)c;
+                n.Pizzas = Array.ConvertAll(new int[4], i => PrefabKit.NewImage("Pizza" + i, n.PresentationObj.transform));
+                n.PizzaAni = Array.ConvertAll(n.Pizzas, p => p.gameObject.AddComponent<Animation>());
+                n.Plates = Array.ConvertAll(new int[2], i => PrefabKit.NewImage("Plate" + i, c.transform));
+            },
+        };
+
+        static Sprite[] Sprites(Component c, int count) => Array.ConvertAll(new int[count], i => PrefabKit.BlankSprite(c.name + i));
+        static GameObject Particles(string name, Transform parent)
+        {
+            var go = PrefabKit.NewObject(name, parent);
+            go.AddComponent<ParticleSystem>();
+            go.AddComponent<ParticleSystemRenderer>().sharedMaterial = new Material((Shader)null) { name = name };
+            return go;
+        }
+
+        static string[] Names(string name, int count) => Array.ConvertAll(new int[count], i => name + (i + 1));
+
         // Registers the prefabs and the scene; the scene itself is built when SceneManager loads it.
         public static void Register()
         {
@@ -247,6 +302,8 @@ namespace Host
                 ((GamePuzzleNode)c).ImageForAni = PrefabKit.NewImage(name, presentation.transform);
             }
             PrefabKit.FillDefaults(c);
+            for (var t = type; t != null; t = t.BaseType)
+                if (PrefabFields.TryGetValue(t.Name, out var fill)) { fill(c); break; }
             return go;
         }
 

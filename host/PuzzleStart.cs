@@ -29,6 +29,14 @@ namespace Host
                     a, true));
             console.AddCommand("tap", "tap x y: touch the cell (twice on an item pops it)", a =>
                 Act(console, () => Play.Tap(HostConsole.Int(a, 0), HostConsole.Int(a, 1)), a, false));
+            // The HUD's power buttons (Lua, absent) call OnPowerClick; they offer a hammer only to a player who has one.
+            console.AddCommand("power", "power <n>: pick power n (1 hammer, 2 super hammer), then tap x y to use it", a =>
+            {
+                int type = HostConsole.Int(a, 0);
+                if (!Garvora.Construct.UserInfoManager.Instance.HasHammer())
+                    throw new HostUsageException("no hammers left (the shop would open)");
+                Act(console, () => RuntimeSingleton<LevelInspectorManager>.Instance.OnPowerClick(type), new string[0], false);
+            });
             console.AddCommand("board", "board: print the board again", a => { });
             console.AddCommand("wait", "wait <seconds>: run the player loop for that long", a =>
                 Act(console, () => HostEngine.Run(HostConsole.Float(a, 0)), new string[0], false));
@@ -102,6 +110,8 @@ namespace Host
             int row = 0;
             for (int y = Play.Board.Height - 1; y >= 0; y--)
                 if (Play.RowInScene(y)) o.WriteLine(y.ToString().PadLeft(3) + " " + rows[row++]);
+            var states = Play.States();
+            if (states.Length > 0) o.WriteLine("on cells: " + string.Join(", ", states));
             o.WriteLine("moves left " + Play.MovesLeft + ", targets left: "
                         + string.Join(", ", Play.TargetsLeft.Select(t => t.Type + " " + t.Count)) + "; state " + Play.State
                         + (Play.State == GameState.GameOver ? (Play.Won ? " (win)" : " (lose)") : "")
