@@ -53,6 +53,8 @@ namespace Host
                 ("Popsicle", "GameStatePopsicle"),
                 ("Grass", "GameStateGrass"),
                 ("PuzzleHighLightPan", "GamePuzzleNoMaskPan"),
+                ("PowerMaskPan", "GamePuzzleNoMaskPan"),
+                ("Foam", "GamePuzzleFoamPan"),
                 // flying things
                 ("Plane", "GamePlane"),
                 ("CrackerLine", null),
@@ -93,22 +95,13 @@ namespace Host
         }
 
         // Inspector values the pooled prefabs' components need (looked up by the component's class, then its bases):
-        // blank art, one entry per hit point or plane, animation and effect names.
+        // blank art, one entry per hit point, animation and effect names.
         public static readonly Dictionary<string, Action<Component>> PrefabFields = new Dictionary<string, Action<Component>>
         {
             ["GameStateIce"] = c => ((GameStateIce)c).ShowImage = Sprites(c, 4),
+            ["GameStatePan"] = c => ((GameStatePan)c).PanSpriteList.AddRange(Sprites(c, 16)),
+            ["GamePuzzleFoamPan"] = c => ((GamePuzzleFoamPan)c).PanSpriteList.AddRange(Sprites(c, 16)),
             ["GameStateChain"] = c => { var s = (GameStateChain)c; s.IdleAniName = Names("idle", 4); s.ClickAniName = Names("click", 4); s.PopAniName = Names("pop", 4); },
-            ["GamePuzzleNodeItemCross"] = c =>
-            {
-                var presentation = PrefabKit.NewObject("PlaneRoot", ((GamePuzzleNode)c).PresentationObj.transform);
-                presentation.AddComponent<Animator>();
-                ((GamePuzzleNodeItemCross)c).items = Array.ConvertAll(new int[4], i =>
-                {
-                    var plane = PrefabKit.NewObject("Plane", presentation.transform).AddComponent<GamePlane>();
-                    PrefabKit.FillDefaults(plane);
-                    return plane.gameObject;
-                });
-            },
             ["GamePuzzleHPNode"] = c =>
             {
                 var n = (GamePuzzleHPNode)c;
