@@ -7,7 +7,7 @@ public class PuzzlePopGroupAllChanger : PuzzlePopGroupItemAll
         : base(allNode, itemNodeBlock, triggerBlock)
     {
         NodeValue randNormalNodeValue = allNode.StayingBlock.ParentBoard.GetRandNormalNodeValue();
-        if (randNormalNodeValue != 0)
+        if (randNormalNodeValue != NodeValue.None)
         {
             _allNode.Value = randNormalNodeValue;
         }

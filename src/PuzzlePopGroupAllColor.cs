@@ -15,7 +15,7 @@ public class PuzzlePopGroupAllColor : PuzzlePopGroupItemAll
         else
         {
             NodeValue randNormalNodeValue = allNode.StayingBlock.ParentBoard.GetRandNormalNodeValue();
-            if (randNormalNodeValue != 0)
+            if (randNormalNodeValue != NodeValue.None)
             {
                 _allNode.Value = randNormalNodeValue;
             }

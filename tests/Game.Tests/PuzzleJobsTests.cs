@@ -88,7 +88,8 @@ public class PuzzleJobsTests
     public void TheHammerPopsTheCellItIsUsedOnAndIsPaidFor()
     {
         var play = Start(6);
-        UserInfoManager.Instance.AddHammer(2);
+        UserInfoManager.Instance.AddHammer(1);
+        int hammers = UserInfoManager.Instance.HammerCount;
         var node = play.Node(4, 4);
 
         RuntimeSingleton<LevelInspectorManager>.Instance.OnPowerClick((int)PuzzlePowerType.NormalHammer);
@@ -97,7 +98,7 @@ public class PuzzleJobsTests
         play.Settle();
 
         Assert.DoesNotContain(node, play.Nodes().Keys);
-        Assert.Equal(1, UserInfoManager.Instance.HammerCount);
+        Assert.Equal(hammers - 1, UserInfoManager.Instance.HammerCount);
         Assert.Equal(10, play.MovesLeft);
         Assert.True(play.WaitsForPlayer());
     }
