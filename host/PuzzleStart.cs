@@ -11,7 +11,7 @@ namespace Host
 
         public static void Begin(HostConsole console, string[] args)
         {
-            int level = HostConsole.Int(args, 0);
+            int level = args.Length == 0 ? 0 : HostConsole.Int(args, 0);
             Play = PuzzlePlay.Start(level);
             var o = console.Out;
             if (!Play.Started)
@@ -21,8 +21,9 @@ namespace Host
                 return;
             }
             if (ServerSession.On) o.WriteLine("server " + Environment.GetEnvironmentVariable("GAME_SERVER_URL") + ": player " + Garvora.Construct.UserInfoManager.Instance.Info.UDID);
-            o.WriteLine("level " + level + ": " + Play.Board.Width + "x" + Play.Board.Height);
+            o.WriteLine("level " + GameLevelManager.CurrentLevel + ": " + Play.Board.Width + "x" + Play.Board.Height);
             console.FlushLog();
+            PrintPlayer(o);
             PrintSounds(console);
             PrintBoard(console);
 
@@ -115,6 +116,15 @@ namespace Host
             foreach (var t in Play.TargetsLeft)
                 if (targets.TryGetValue(t.Type, out var was) && was != t.Count) o.WriteLine("target " + t.Type + ": " + was + " -> " + t.Count);
             if (Play.State != state) o.WriteLine("state: " + state + " -> " + Play.State + (Play.State >= GameState.Ending ? (Play.Won ? " (win)" : " (lose)") : ""));
+            if (Play.State != state && Play.State == GameState.GameOver) PrintPlayer(o);
+        }
+
+        // The player's save as UserInfoManager holds it.
+        static void PrintPlayer(System.IO.TextWriter o)
+        {
+            var user = Garvora.Construct.UserInfoManager.Instance;
+            o.WriteLine("player: level " + user.Info.Level + ", gold " + user.Gold + ", stars " + user.Star + ", lives " + user.GetLifeCount()
+                        + ", hammers " + user.HammerCount + ", music volume " + user.Setting.MusicVolume);
         }
 
         public static void PrintBoard(HostConsole console)
