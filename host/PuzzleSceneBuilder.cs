@@ -53,6 +53,8 @@ namespace Host
                 ("Popsicle", "GameStatePopsicle"),
                 ("Grass", "GameStateGrass"),
                 ("PuzzleHighLightPan", "GamePuzzleNoMaskPan"),
+                ("PowerMaskPan", "GamePuzzleNoMaskPan"),
+                ("Foam", "GamePuzzleFoamPan"),
                 // flying things
                 ("Plane", "GamePlane"),
                 ("CrackerLine", null),
@@ -91,6 +93,52 @@ namespace Host
                 list.Add((fx, null));
             return list;
         }
+
+        // Inspector values the pooled prefabs' components need (looked up by the component's class, then its bases):
+        // blank art, one entry per hit point, animation and effect names.
+        public static readonly Dictionary<string, Action<Component>> PrefabFields = new Dictionary<string, Action<Component>>
+        {
+            ["GameStateIce"] = c => ((GameStateIce)c).ShowImage = Sprites(c, 4),
+            ["GameStatePan"] = c => ((GameStatePan)c).PanSpriteList.AddRange(Sprites(c, 16)),
+            ["GamePuzzleFoamPan"] = c => ((GamePuzzleFoamPan)c).PanSpriteList.AddRange(Sprites(c, 16)),
+            ["GameStateChain"] = c => { var s = (GameStateChain)c; s.IdleAniName = Names("idle", 4); s.ClickAniName = Names("click", 4); s.PopAniName = Names("pop", 4); },
+            ["GamePuzzleHPNode"] = c =>
+            {
+                var n = (GamePuzzleHPNode)c;
+                n.HPTextures = Sprites(c, 5);
+                n.PopEffectName = new[] { "FX_Box_Animation_01", "FX_Box_Animation_02", "FX_Box_Animation_03", "FX_Box_Animation_03", "FX_Box_Animation_03" };
+                n.ClickEffectName = new[] { "FX_Box_Animation_01", "FX_Box_Animation_02", "FX_Box_Animation_03", "FX_Box_Animation_03", "FX_Box_Animation_03" };
+            },
+            ["GamePuzzleNodeCracker"] = c => ((GamePuzzleNodeCracker)c).Lights = Array.ConvertAll(new int[4], i => PrefabKit.NewImage("Light" + i, c.transform)),
+            ["GamePuzzleNodeNut"] = c => { var n = (GamePuzzleNodeNut)c; n.IdleAniName = Names("idle", 4); n.PopAniName = Names("pop", 4); n.ClickAniName = Names("click", 4); },
+            ["GamePuzzleNodeHPSpine"] = c => { var n = (GamePuzzleNodeHPSpine)c; n.IdleAniName = Names("idle", 4); n.PopAniName = Names("pop", 4); n.ClickAniName = Names("click", 4); },
+            ["GamePuzzleNodeItemAll"] = c =>
+            {
+                var n = (GamePuzzleNodeItemAll)c;
+                n.EffectObject = null; // set from the two effects below when the ball shows
+                n.EffectNormal = Particles("EffectNormal", c.transform);
+                n.EffectComplex = Particles("EffectComplex", c.transform);
+            },
+            ["GamePuzzleNodeDiscolorBall"] = c => ((GamePuzzleNodeDiscolorBall)c).ShowImages = Sprites(c, 6),
+            ["GamePuzzleNodeSnowMan"] = c =>
+            {
+                var n = (GamePuzzleNodeSnowMan)c;
+                n.Pizzas = Array.ConvertAll(new int[4], i => PrefabKit.NewImage("Pizza" + i, n.PresentationObj.transform));
+                n.PizzaAni = Array.ConvertAll(n.Pizzas, p => p.gameObject.AddComponent<Animation>());
+                n.Plates = Array.ConvertAll(new int[2], i => PrefabKit.NewImage("Plate" + i, c.transform));
+            },
+        };
+
+        static Sprite[] Sprites(Component c, int count) => Array.ConvertAll(new int[count], i => PrefabKit.BlankSprite(c.name + i));
+        static GameObject Particles(string name, Transform parent)
+        {
+            var go = PrefabKit.NewObject(name, parent);
+            go.AddComponent<ParticleSystem>();
+            go.AddComponent<ParticleSystemRenderer>().sharedMaterial = new Material((Shader)null) { name = name };
+            return go;
+        }
+
+        static string[] Names(string name, int count) => Array.ConvertAll(new int[count], i => name + (i + 1));
 
         // Registers the prefabs and the scene; the scene itself is built when SceneManager loads it.
         public static void Register()
@@ -267,6 +315,8 @@ namespace Host
             if (c is GamePuzzleNoMaskPan pan)
                 for (int i = 0; i < 16; i++) pan.PanSpriteList.Add(PrefabKit.BlankSprite(name + i));
             PrefabKit.FillDefaults(c);
+            for (var t = type; t != null; t = t.BaseType)
+                if (PrefabFields.TryGetValue(t.Name, out var fill)) { fill(c); break; }
             return go;
         }
 
