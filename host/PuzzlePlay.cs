@@ -15,7 +15,8 @@ namespace Host
 
         // seed: the game seeds its random generators from the clock's millisecond; a seed given here
         // replaces it once the level has started, so what drops in next can be replayed.
-        public static PuzzlePlay Start(int level, uint? seed = null)
+        // beforeLoad: runs once the prefabs are registered, before the scene loads (the pre-level panel's part).
+        public static PuzzlePlay Start(int level, uint? seed = null, Action beforeLoad = null)
         {
             HostEngine.Reset();
             // The player's save, loaded as construct mode's loading does (ConstructManager.CrCheckBeforeLoad).
@@ -27,6 +28,7 @@ namespace Host
             GameLevelManager.UseForceTestLevel = level > 0;
             GameLevelManager.ForceTestLevel = level;
             PuzzleSceneBuilder.Register();
+            beforeLoad?.Invoke();
             SceneManager.LoadScene(PuzzleSceneBuilder.SceneName);
             EngineLoop.Step();
             EngineLoop.Step();
@@ -139,6 +141,16 @@ namespace Host
                         foreach (var s in Block(x, y).PuzzleStatuses)
                             if (s is PuzzleState state) list.Add(state.PopableType + " " + state.Life + " at (" + x + "," + y + ")");
             return list.ToArray();
+        }
+
+        // The cells whose nodes play the idle hint (the swap the game suggests wobbles with the nodes it would match).
+        public List<FastVector2Int> Hinted()
+        {
+            var seq = GameMain.GamePuzzleScene.AniSeqManager;
+            var list = new List<FastVector2Int>();
+            foreach (var (node, at) in Nodes())
+                if (node.SceneNode != null && seq.IsPlayingTween(node.SceneNode.gameObject, GameNodeAniSeqManager.SeqAniType.Hint)) list.Add(at);
+            return list;
         }
 
         public string Snapshot() => Started ? string.Join("/", Rows()) : "";

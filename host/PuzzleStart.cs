@@ -12,7 +12,9 @@ namespace Host
         public static void Begin(HostConsole console, string[] args)
         {
             int level = args.Length == 0 ? 0 : HostConsole.Int(args, 0);
-            Play = PuzzlePlay.Start(level);
+            // `puzzle <level> lua <chunk>`: the chunk runs before the scene loads, as the pre-level panel's script
+            // would (e.g. the boosts it sets in PuzzleBoostManager.sBoost, read when the level reaches Prepare)
+            Play = PuzzlePlay.Start(level, null, args.Length > 2 && args[1] == "lua" ? () => console.RunLua(new[] { string.Join(" ", args[2..]) }) : null);
             GoldenFingerPanel.Join(console);
             var o = console.Out;
             if (!Play.Started)
@@ -58,6 +60,9 @@ namespace Host
             int moves = Play.MovesLeft;
             var targets = Play.TargetsLeft.ToDictionary(t => t.Type, t => t.Count);
             var state = Play.State;
+            // two items swapped become one merged item for a moment (the combo) before it pops
+            var combos = new List<NodeType>();
+            Play.OnFrame = () => { foreach (var n in Play.Nodes().Keys) if (n.Type >= NodeType.Merged_HV1 && !combos.Contains(n.Type)) combos.Add(n.Type); };
             for (int i = 0; i < args.Length && i < 4; i += 2)
             {
                 int x = HostConsole.Int(args, i), y = HostConsole.Int(args, i + 1);
@@ -71,9 +76,14 @@ namespace Host
                 bool swapped = false;
                 var target = Play.Block(x2, y2).SceneBlock.transform;
                 // what the screen shows: the node reaching the other cell (a swap that does not match is undone in the same frame)
-                Play.OnFrame = () => swapped |= a?.SceneNode != null && (a.SceneNode.transform.position - target.position).magnitude < 20f;
+                var seeCombos = Play.OnFrame;
+                Play.OnFrame = () => { seeCombos(); swapped |= a?.SceneNode != null && (a.SceneNode.transform.position - target.position).magnitude < 20f; };
+                // two items meet half way (or one flies onto the other) and merge: the game raises the swap it pops
+                PelviRio.CitrusEventManager.EventDelegate<GameClickGarvoraEvent> popped = e => swapped = true;
+                PelviRio.CitrusEventManager.instance.AddListener(popped);
                 input();
                 Play.Settle();
+                PelviRio.CitrusEventManager.instance.RemoveListener(popped);
                 Play.OnFrame = null;
                 bool back = a != null && Play.Node(x1, y1) == a;
                 if (Math.Abs(x1 - x2) + Math.Abs(y1 - y2) != 1)
@@ -86,6 +96,8 @@ namespace Host
                 input();
                 Play.Settle();
             }
+            Play.OnFrame = null;
+            if (combos.Count > 0) o.WriteLine("combo: " + string.Join(", ", combos));
             Report(console, before, moves, targets, state);
             PrintSounds(console);
         }
@@ -139,6 +151,8 @@ namespace Host
                 if (Play.RowInScene(y)) o.WriteLine(y.ToString().PadLeft(3) + " " + rows[row++]);
             var states = Play.States();
             if (states.Length > 0) o.WriteLine("on cells: " + string.Join(", ", states));
+            var hinted = Play.Hinted();
+            if (hinted.Count > 0) o.WriteLine("hint: the nodes at " + string.Join(" ", hinted.Select(c => "(" + c.x + "," + c.y + ")")) + " wobble");
             o.WriteLine("moves left " + Play.MovesLeft + ", targets left: "
                         + string.Join(", ", Play.TargetsLeft.Select(t => t.Type + " " + t.Count)) + "; state " + Play.State
                         + (Play.State == GameState.GameOver ? (Play.Won ? " (win)" : " (lose)") : "")

@@ -1,0 +1,54 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using Host;
+using Xunit;
+
+// More of the puzzle's jobs in the host-built scene: boosts set by Lua before the level, the idle hint,
+// the game lost when no reshuffle can make a move (levels in Assets/Resources/PuzzleLevels: 6 a preset board
+// with one move, 10 three by three cells with no colour three times).
+[Collection("Engine")]
+public class PuzzleMoreTests
+{
+    static PuzzlePlay Start(int level, Action beforeLoad = null, [CallerFilePath] string here = "")
+    {
+        Environment.SetEnvironmentVariable("GAME_ROOT", Path.GetFullPath(Path.Combine(Path.GetDirectoryName(here), "..", "..")));
+        return PuzzlePlay.Start(level, 1, beforeLoad);
+    }
+
+    [Fact]
+    public void BoostsSetByLuaBeforeTheLevelArePlacedWhenItStarts()
+    {
+        var play = Start(5, () => Garvora.Lua.LuaManager.Instance.DoString("CS.PuzzleBoostManager.sBoost = 7"));
+
+        var types = play.Nodes().Keys.Select(n => n.Type).Where(t => t != NodeType.Normal).OrderBy(t => t).ToList();
+        Assert.Equal(3, types.Count);
+        Assert.Contains(types[0], new[] { NodeType.H1, NodeType.V1 });
+        Assert.Equal(new[] { NodeType.Area3, NodeType.All }, types.Skip(1));
+        Assert.True(PuzzleGameMain.PuzzleScene.PuzzleBoostMag.IsDoublePlane);
+        Assert.Equal(0, PuzzleBoostManager.sBoost);
+        Assert.True(play.WaitsForPlayer());
+    }
+
+    [Fact]
+    public void AfterIdleTimeTheHintShowsTheMove()
+    {
+        var play = Start(6);
+        Assert.Empty(play.Hinted());
+
+        HostEngine.Run(RuntimeSingleton<SwitchConfiguration>.Instance.IndicatedTime);
+
+        Assert.Equal(new[] { (0, 1), (1, 1), (2, 2), (3, 1) }, play.Hinted().Select(c => (c.x, c.y)).OrderBy(c => c));
+    }
+
+    [Fact]
+    public void ABoardNoReshuffleCanHelpEndsTheGame()
+    {
+        var play = Start(10);
+
+        Assert.Equal(GameState.GameOver, play.State);
+        Assert.False(play.Won);
+        Assert.Equal(10, play.MovesLeft);
+    }
+}
