@@ -698,9 +698,7 @@ namespace Garvora.Construct
             yield return null;
             Debug.LogWarning("[Ronin Start Loading]: PanelConstruct Start " + Time.time);
             Transform transPanel = LuaManager.OpenLuaPanel("PanelConstruct");
-            LuaBehaviour behaviour = transPanel != null ? transPanel.GetComponent<LuaBehaviour>() : null;
-            if (behaviour != null)
-            {
+            LuaBehaviour behaviour = transPanel.GetComponent<LuaBehaviour>();
             _panelConstructInstance = behaviour.GetLuaInstance();
             behaviour.GetFromLuaInstance("ShowTalk",           out panelShowTalk);
             behaviour.GetFromLuaInstance("ShowPersonTalk",     out panelShowPersonTalk);
@@ -713,7 +711,6 @@ namespace Garvora.Construct
             behaviour.GetFromLuaInstance("SetLaterEffectVisible",    out panelSetLateEffectVisible);
             behaviour.GetFromLuaInstance("SetPanelRenderTexture",    out panelSetPanelRenderTexture);
             behaviour.GetFromLuaInstance("SetRtImageVisible",        out panelSetRtImageVisible);
-            }
             
             //OpenLuaPanel之后初始化天气系统
             InitRenderTextureCamera();

@@ -387,8 +387,7 @@ namespace Garvora.Construct
         {
             string luaFileName = _dayBaseInfo.QuestLuaFile;
             string prefix = questID;
-			try { LuaManager.Instance.DoString(string.Format("require 'Quest.{0}'", luaFileName)); }
-			catch (XLua.LuaException e) { Debug.LogError(e.Message); }
+			LuaManager.Instance.DoString(string.Format("require 'Quest.{0}'", luaFileName));
             System.Action func;
             string funcComplete = string.Format("{0}_{1}", prefix, funcName);
             LuaManager.EnvInstance.Global.Get<string, System.Action>(funcComplete, out func);
