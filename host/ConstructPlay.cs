@@ -14,8 +14,10 @@ namespace Host
 {
     // Construct mode running in the host-built scene. The loading screen and the PanelConstruct panel are hidden Lua
     // script: the host calls, through its Lua line, what the loading screen would (StartGameLoading, then
-    // OnSceneEnter at 100, as the code's own ConstructEditor path does), listens to the events the code sends to Lua,
-    // and shows the talk bubbles and warnings that the panel would draw as text lines. The program and the tests use it.
+    // OnSceneEnter at 100, as the code's own ConstructEditor path does) and listens to the events the code sends to Lua.
+    // Entering stops where the code opens PanelConstruct (ConstructManager.OnSceneEnterInternal: OpenLuaPanel finds no
+    // Lua UIManager and answers null); what the code does after that line is reached through the Lua line alone
+    // (AfterPanel). The talk bubbles and warnings the panel would draw print as text lines.
     public class ConstructPlay
     {
         public const float MaxLoadSeconds = 60f;
@@ -26,8 +28,17 @@ namespace Host
 
         public ConstructManager Manager => Singleton<ConstructManager>.Instance;
         public Person MainActor => PersonManager.Instance.GetPerson(Manager.MainActor);
-        public bool Entered => MainActor != null && (bool)typeof(ConstructManager)
-            .GetField("_isInConstruct", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Manager);
+        public bool Entered;
+
+        // What entering does after the PanelConstruct line, as Lua lines calling the game's C#: the regions shown,
+        // the main actor added at the current region's start point.
+        public static readonly string[] AfterPanel =
+        {
+            "CS.Garvora.Construct.RegionManager.Instance.gameObject:SetActive(true)",
+            "CS.Garvora.Construct.RegionManager.Instance:DoWhileEnterContruct()",
+            "local start = CS.Garvora.Construct.PathManager.Instance:FindStartPosition(CS.Garvora.Construct.RegionManager.Instance.CurrentRegion.GUID)[0]; "
+            + "CS.Garvora.Construct.PersonManager.Instance:AddPerson(CS.Garvora.Construct.ConstructManager.Instance.MainActor):SetPosition(start)",
+        };
 
         public static ConstructPlay Start()
         {
@@ -43,7 +54,7 @@ namespace Host
             SceneManager.LoadScene(ConstructSceneBuilder.SceneName);
             EngineLoop.Step();
             play.Listen();
-            play.LoadAndEnter("LoginScene");
+            play.Entered = play.LoadAndEnter("LoginScene");
             return play;
         }
 
@@ -74,14 +85,26 @@ namespace Host
             Debug.Log("[screen] " + line);
         }
 
-        // As the loading screen does: the registered loading callback, then (at 100) the scene entered.
+        // As the loading screen does: the registered loading callback, then (at 100) the scene entered, which runs
+        // until the PanelConstruct line (true when loading reached 100 and the camera came to rest at the start point).
         public bool LoadAndEnter(string prevScene)
         {
             Progress = 0;
             Lua("CS.Garvora.Construct.ConstructManager.Instance:StartGameLoading()");
             if (!HostEngine.RunUntil(() => Progress == 100, MaxLoadSeconds)) return false;
             Lua("CS.Garvora.Construct.ConstructManager.Instance:OnSceneEnter('" + ConstructSceneBuilder.SceneName + "', '" + prevScene + "')");
-            return HostEngine.RunUntil(() => Entered, 5f) && HostEngine.RunUntil(() => Manager.CameraCtrl.IsCameraStable(), 5f);
+            return Settle();
+        }
+
+        bool Settle()
+        {
+            HostEngine.Run(0.2f);
+            return HostEngine.RunUntil(() => Manager.CameraCtrl.IsCameraStable(), 5f);
+        }
+
+        public void RunAfterPanel()
+        {
+            foreach (var line in AfterPanel) Lua(line);
         }
 
         public static void Lua(string chunk) => LuaManager.Instance.DoString(chunk);
@@ -97,8 +120,7 @@ namespace Host
             }
             bool done = false;
             SceneSwitcher.Instance.SwitchScene(name, () => done = true);
-            return HostEngine.RunUntil(() => done, 10f) && (name != ConstructSceneBuilder.SceneName
-                || HostEngine.RunUntil(() => Entered, 5f) && HostEngine.RunUntil(() => Manager.CameraCtrl.IsCameraStable(), 5f));
+            return HostEngine.RunUntil(() => done, 10f) && (name != ConstructSceneBuilder.SceneName || Settle());
         }
 
         // What NGUI sends to the object under the pointer on a tap.

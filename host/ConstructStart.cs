@@ -14,8 +14,8 @@ namespace Host
             Play = ConstructPlay.Start();
             var o = console.Out;
             console.FlushLog();
-            o.WriteLine(Play.Entered ? "construct scene entered (loading " + Play.Progress + ")" : "construct scene not entered (see the log above)");
             PrintEvents(console);
+            AfterEntry(console);
             o.WriteLine(Play.State());
 
             console.AddCommand("state", "state: persons, facilities and the current quest", a => o.WriteLine(Play.State()));
@@ -46,8 +46,26 @@ namespace Host
                 GameLevelManager.UseForceTestLevel = true;
                 GameLevelManager.ForceTestLevel = a.Length > 1 ? HostConsole.Int(a, 1) : 1;
                 o.WriteLine(Play.SwitchScene(a[0]) ? "scene " + a[0] : "scene switch to " + a[0] + " did not finish");
+                if (a[0] == ConstructSceneBuilder.SceneName) AfterEntry(console);
             });
             console.AfterCommand = c => PrintEvents(console);
+        }
+
+        // Entering stops at the hidden PanelConstruct panel; what the code does after that line is done through the
+        // Lua line, printed as typed commands.
+        static void AfterEntry(HostConsole console)
+        {
+            var o = console.Out;
+            if (!Play.Entered)
+            {
+                o.WriteLine("construct loading stopped at " + Play.Progress + " (see the log above)");
+                return;
+            }
+            o.WriteLine("loading " + Play.Progress + "; the camera moved to the start point; the scene entry stopped at the hidden Lua panel"
+                        + " PanelConstruct (OpenLuaPanel answers null: the NullReferenceException in the log above)");
+            o.WriteLine("not reached: the actor placement, BGM, the start screenplay, quests' DoEnterScene, the tutorial event;"
+                        + " the regions and the main actor come through the lua line:");
+            foreach (var line in ConstructPlay.AfterPanel) console.Execute("lua " + line);
         }
 
         static void PrintEvents(HostConsole console)

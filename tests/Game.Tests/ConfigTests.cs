@@ -47,7 +47,7 @@ public class ConfigTests
         Assert.Equal(10, conf.LoadKeyValueInfoSheet().GetInt("PlaneGoldBonus"));
         Assert.Equal(20, conf.LoadKeyValueInfoSheet().GetInt("RainbowGoldBonus"));
         Assert.Equal("D_Dawson", conf.LoadPersonBaseInfoSheet().GetPersonBaseInfoData("Dawson").DrawableId);
-        Assert.Equal(2, conf.LoadDayQuestInfoSheet().GetDayQuestInfoDataList("CH_Guestroom", 0).Count);
+        Assert.Equal(2, conf.LoadDayQuestInfoSheet().GetDayQuestInfoDataList("CH_Guestroom", 1).Count);
         Assert.Equal("Emma", conf.LoadComicContentInfoSheet().GetComicContentInfoDataList("opening_2")[0].Person);
         for (int id = 10001; id <= 10005; id++)
             Assert.False(conf.LoadItemBaseInfoSheet().GetItemBaseInfoData(id).IsSuper);
@@ -61,6 +61,8 @@ public class ConfigTests
         {
             Assert.NotNull(conf.LoadDayBaseInfoSheet().GetDayBaseInfoData(day.ChapterID, day.DayIndex));
             Assert.NotNull(conf.LoadChapterBaseInfoSheet().GetChapterBaseInfoData(day.ChapterID));
+            // a day without quests (the first: its quests' scripts are hidden) holds one row with an empty QuestID
+            if (day.QuestID == "") continue;
             var quest = conf.LoadQuestBaseInfoSheet().GetQuestBaseInfoData(day.QuestID);
             foreach (string required in quest.RequireQuestID)
                 Assert.NotNull(conf.LoadQuestBaseInfoSheet().GetQuestBaseInfoData(required));
@@ -139,10 +141,10 @@ public class ConfigTests
             local conf = CS.ConfManager.Instance
             conf:ClearCache()
             return conf.IsLoading, conf:LoadKeyValueInfoSheet():GetInt('BombGoldBonus'),
-                conf:LoadQuestBaseInfoSheet():GetQuestBaseInfoData('Q_Guestroom_0_2').RequireQuestID[0],
+                conf:LoadQuestBaseInfoSheet():GetQuestBaseInfoData('Q_Guestroom_1_2').RequireQuestID[0],
                 conf:ReloadTextConf():GetTextTranslateInfoData('item_name_10001').Translation");
 
         Assert.Equal(true, started[0]);
-        Assert.Equal(new object[] { false, 10L, "Q_Guestroom_0_1", "Hammer" }, ret);
+        Assert.Equal(new object[] { false, 10L, "Q_Guestroom_1_1", "Hammer" }, ret);
     }
 }

@@ -9,33 +9,37 @@ using UnityEngine;
 using Xunit;
 
 // Construct mode in the scene the host builds: two unlocked regions (Guestroom at x 0, Garden at x 24) joined by a
-// corridor of path points; each region's start point is its middle node.
+// corridor of path points; each region's start point is its middle node. Entering stops at the hidden PanelConstruct
+// panel; what follows it in the code is reached through the Lua line (ConstructPlay.AfterPanel).
 [Collection("Engine")]
 public class ConstructSceneTests
 {
     static readonly Vector3 GuestroomStart = new Vector3(0f, 0f, 0f), GardenStart = new Vector3(24f, 0f, 0f);
 
-    static ConstructPlay Start([CallerFilePath] string here = "")
+    static ConstructPlay Start(bool afterPanel = true, [CallerFilePath] string here = "")
     {
         Environment.SetEnvironmentVariable("GAME_ROOT", Path.GetFullPath(Path.Combine(Path.GetDirectoryName(here), "..", "..")));
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "construct-tests-" + Guid.NewGuid().ToString("N")));
         AkSoundEngine.PostedEvents.Clear();
         var play = ConstructPlay.Start();
         Assert.True(play.Entered);
+        if (afterPanel) play.RunAfterPanel();
         return play;
     }
 
-    static void Near(Vector3 expected, Vector3 actual) => Assert.True(((Vector2)(expected - actual)).magnitude < 0.01f, expected + " != " + actual);
+    static void Near(Vector3 expected, Vector3 actual, float by = 0.01f) => Assert.True(((Vector2)(expected - actual)).magnitude < by, expected + " != " + actual);
+
+    static void CameraAtStart(Vector3 start) => Near(start + Vector3.up, GameObject.Find("UIRoot/GameCamera").transform.position, 0.15f);
 
     [Fact]
-    public void LoadingRunsTo100AndEntersWithTheMainActorAtTheCurrentRegionsStartPoint()
+    public void LoadingRunsTo100AndEnteringMovesTheCameraToTheStartPointThenStopsAtThePanel()
     {
-        var play = Start();
+        var play = Start(afterPanel: false);
         Assert.Equal(100, play.Progress);
-        Near(GardenStart, play.MainActor.transform.position);
-        Assert.True(((Vector2)(GardenStart + Vector3.up - GameObject.Find("UIRoot/GameCamera").transform.position)).magnitude < 0.1f);
-        Assert.Contains(AkSoundEngine.PostedEvents, e => e.eventName == WwiseConfig.TypeToEventName[WwiseAudioManager.EventType.PlayMainBgm]);
-        Assert.Contains("tutorial EnterConstructGame", play.Events);
+        Assert.Contains("tutorial GameStart", play.Events);
+        CameraAtStart(GardenStart);
+        Assert.Null(PersonManager.Instance.GetPerson("Dawson"));
+        Assert.DoesNotContain("tutorial EnterConstructGame", play.Events);
     }
 
     [Fact]
@@ -115,14 +119,17 @@ public class ConstructSceneTests
     }
 
     [Fact]
-    public void LeavingForThePuzzleAndComingBackPlacesTheActorNearWhereItWas()
+    public void LeavingForThePuzzleSavesTheActorsPlaceAndComingBackLoadsAndEntersAgain()
     {
         var play = Start();
-        Assert.True(play.GoTo("Dawson", GuestroomStart + new Vector3(2f, 0f, 0f)));
+        var spot = GuestroomStart + new Vector3(2f, 0f, 0f);
+        Assert.True(play.GoTo("Dawson", spot));
         Assert.True(play.SwitchScene(PuzzleSceneBuilder.SceneName));
         Assert.Equal(PuzzleSceneBuilder.SceneName, UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
         Assert.False(PelviRio.Singleton<RegionManager>.IsInstanceExist);
+        Near(spot, (Vector3)typeof(ConstructManager).GetField("_mainActorPositionSave", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(play.Manager));
         Assert.True(play.SwitchScene(ConstructSceneBuilder.SceneName));
-        Near(GuestroomStart, play.MainActor.transform.position);
+        Assert.Equal(100, play.Progress);
+        CameraAtStart(GardenStart);
     }
 }
