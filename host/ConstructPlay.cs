@@ -70,6 +70,7 @@ namespace Host
                 Show(person.PersonConf.PersonId + " says: " + string.Join(" / ", lines))));
             SetPanel("panelShowTalk", new PanelConstruct_ShowTalk((self, lines, talker, done, auto) =>
                 Show(talker.name + " says: " + string.Join(" / ", lines))));
+            SetPanel("panelHideTalk", new PanelConstruct_HideTalk((self, talker) => Show(talker.GetComponentInParent<Person>().PersonConf.PersonId + " stops talking")));
             SetPanel("panelShowWarning", new PanelConstruct_ShowWarning((self, text, pos) => Show("warning: " + text)));
         }
 
@@ -121,6 +122,16 @@ namespace Host
             bool done = false;
             SceneSwitcher.Instance.SwitchScene(name, () => done = true);
             return HostEngine.RunUntil(() => done, 10f) && (name != ConstructSceneBuilder.SceneName || Settle());
+        }
+
+        // ScreenplayManager.StartScreenplay as the scripts call it, run until its callback: null when it did not end in
+        // time, else whether it was interrupted.
+        public bool? PlayScreenplay(string name, float maxSeconds = 60f)
+        {
+            bool? interrupted = null;
+            ScreenplayManager.Instance.StartScreenplay(name, (i, n) => interrupted = i);
+            HostEngine.RunUntil(() => interrupted != null, maxSeconds);
+            return interrupted;
         }
 
         // What NGUI sends to the object under the pointer on a tap.

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using Garvora.Construct;
+using HutongGames.PlayMaker;
+using HutongGames.PlayMaker.Actions;
 using Pathfinding;
 using Pathfinding.Serialization;
 using Spine.Unity;
@@ -44,6 +46,7 @@ namespace Host
             RegisterPathManager();
             RegisterPersons();
             RegisterFx();
+            RegisterScreenplays();
             var audio = PrefabKit.NewObject("AudioGameObject", null, false);
             audio.AddComponent<AudioGameObject>();
             PrefabKit.Register("Prefab/AudioGameObject", audio);
@@ -290,6 +293,49 @@ namespace Host
                 go.AddComponent<FxObject>();
                 PrefabKit.Register("Fx/" + name, go);
             }
+        }
+
+        // ---------------------------------------------------------------- screenplays
+        // The Screenplay/<name> prefabs as the editor would have saved them: an ActorController with one PlayMaker machine
+        // per actor (the machine's name is the person id); each state holds the game's actions with their inspector fields
+        // set and leads on to the next when its actions have finished. screenplay_conf lists their actors.
+        public const string FixSofa = "guestroom_d1_fix_sofa", OpeningAct = "guestroom_d1_opening_act";
+
+        static void RegisterScreenplays()
+        {
+            // the quest's finish screenplay (taps blocked meanwhile): walk to the sofa, play an animation while it fades out,
+            // say so, hide the bubble, unblock (which finishes the current quest) and end
+            Screenplay(FixSofa, "Dawson",
+                new FsmStateAction[] { new BlockUserOperation { IsBlock = true }, new CameraMove { MoveTarget = "PointNode:Region_Guestroom_11" },
+                    new ActorSetPosition { TargetPosStrArray = new[] { "PointNode:Region_Guestroom_12" } } },
+                new FsmStateAction[] { new ActorPlayAnimation { AnimNameArray = new[] { "jingtou_R" } },
+                    new FacilityVisible { FacilityGUID = "Region_Guestroom:Sofa", FacilityGUIDArray = new string[0] } },
+                new FsmStateAction[] { new ActorShowText { TextArray = new[] { "Much better!" }, IsFastFinish = true } },
+                new FsmStateAction[] { new ActorHideText { DelayMin = 1f, DelayMax = 1f } },
+                new FsmStateAction[] { new BlockUserOperation { IsBlock = false }, new EndScreenplay() });
+            // what entering plays for a new player: the main actor stands at the garden's start point and greets
+            Screenplay(OpeningAct, "Dawson",
+                new FsmStateAction[] { new ActorSetPosition { TargetPosStrArray = new[] { "PointNode:Region_Garden_11" }, IsImmediate = true } },
+                new FsmStateAction[] { new ActorPlayAnimation { AnimNameArray = new[] { "jingtou_L" } },
+                    new ActorShowText { TextArray = new[] { "Home at last." }, IsFastFinish = true } },
+                new FsmStateAction[] { new EndScreenplay() });
+        }
+
+        static void Screenplay(string name, string actor, params FsmStateAction[][] states)
+        {
+            var go = PrefabKit.NewObject(name, null, false);
+            var controller = go.AddComponent<ActorController>();
+            var machine = go.AddComponent<PlayMakerFSM>();
+            var fsmStates = new FsmState[states.Length];
+            for (int i = 0; i < states.Length; i++)
+                fsmStates[i] = new FsmState
+                {
+                    Name = "State" + i, Actions = states[i],
+                    Transitions = i + 1 < states.Length ? new[] { new FsmTransition { FsmEvent = FsmEvent.Finished, ToState = "State" + (i + 1) } } : new FsmTransition[0],
+                };
+            machine.Fsm = new Fsm { Name = actor, StartState = "State0", States = fsmStates };
+            controller.ActorFsmList = new List<PlayMakerFSM> { machine };
+            PrefabKit.Register("Screenplay/" + name, go);
         }
     }
 }

@@ -48,6 +48,12 @@ namespace Host
                 o.WriteLine(Play.SwitchScene(a[0]) ? "scene " + a[0] : "scene switch to " + a[0] + " did not finish");
                 if (a[0] == ConstructSceneBuilder.SceneName) AfterEntry(console);
             });
+            console.AddCommand("screenplay", "screenplay <name>: ScreenplayManager.StartScreenplay (runs until it calls back or 60 s pass)", a =>
+            {
+                if (a.Length == 0) throw new HostUsageException("usage: screenplay <name>");
+                var interrupted = Play.PlayScreenplay(a[0]);
+                o.WriteLine("screenplay " + a[0] + (interrupted == null ? " did not end" : interrupted.Value ? " ended interrupted" : " ended"));
+            });
             console.AfterCommand = c => PrintEvents(console);
         }
 

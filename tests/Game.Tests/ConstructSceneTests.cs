@@ -16,7 +16,7 @@ public class ConstructSceneTests
 {
     static readonly Vector3 GuestroomStart = new Vector3(0f, 0f, 0f), GardenStart = new Vector3(24f, 0f, 0f);
 
-    static ConstructPlay Start(bool afterPanel = true, [CallerFilePath] string here = "")
+    internal static ConstructPlay Start(bool afterPanel = true, [CallerFilePath] string here = "")
     {
         Environment.SetEnvironmentVariable("GAME_ROOT", Path.GetFullPath(Path.Combine(Path.GetDirectoryName(here), "..", "..")));
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "construct-tests-" + Guid.NewGuid().ToString("N")));
@@ -27,7 +27,7 @@ public class ConstructSceneTests
         return play;
     }
 
-    static void Near(Vector3 expected, Vector3 actual, float by = 0.01f) => Assert.True(((Vector2)(expected - actual)).magnitude < by, expected + " != " + actual);
+    internal static void Near(Vector3 expected, Vector3 actual, float by = 0.01f) => Assert.True(((Vector2)(expected - actual)).magnitude < by, expected + " != " + actual);
 
     static void CameraAtStart(Vector3 start) => Near(start + Vector3.up, GameObject.Find("UIRoot/GameCamera").transform.position, 0.15f);
 
