@@ -18,8 +18,13 @@ namespace Host
         public static PuzzlePlay Start(int level, uint? seed = null)
         {
             HostEngine.Reset();
+            // The player's save, loaded as construct mode's loading does (ConstructManager.CrCheckBeforeLoad).
+            Garvora.Construct.UserInfoManager.Instance.InitConfig();
             ServerSession.Begin();
-            GameLevelManager.UseForceTestLevel = true;
+            if (!ServerSession.On) LoginManager.Instance.Login();
+            Garvora.Construct.UserInfoManager.Instance.LoadData();
+            // Level 0: the saved level (UserInfo.Level), which a win raises.
+            GameLevelManager.UseForceTestLevel = level > 0;
             GameLevelManager.ForceTestLevel = level;
             PuzzleSceneBuilder.Register();
             SceneManager.LoadScene(PuzzleSceneBuilder.SceneName);
