@@ -47,6 +47,7 @@ namespace Host
             PersonManager.Instance.Destroy();
             SceneSwitcher.Instance.Destroy();
             QuestManager.Instance.Destroy();
+            RepairManager.Instance.Destroy();
             typeof(ConstructManager).GetField("_isPreChecked", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
             ConstructSceneBuilder.Register();
             var play = new ConstructPlay();
