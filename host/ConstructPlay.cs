@@ -43,12 +43,7 @@ namespace Host
         public static ConstructPlay Start()
         {
             HostEngine.Reset();
-            // a fresh app: the plain singletons and the loader's first-run flag start over
-            PersonManager.Instance.Destroy();
-            SceneSwitcher.Instance.Destroy();
-            QuestManager.Instance.Destroy();
-            RepairManager.Instance.Destroy();
-            typeof(ConstructManager).GetField("_isPreChecked", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
+            FreshApp();
             ConstructSceneBuilder.Register();
             var play = new ConstructPlay();
             CitrusEventManager.instance.AddListener<GameTutorialEvent>(e => play.Events.Add("tutorial " + e.TutorialEventType));
@@ -59,13 +54,24 @@ namespace Host
             return play;
         }
 
+        // A fresh app: the plain singletons and the loader's first-run flag start over.
+        public static void FreshApp()
+        {
+            PersonManager.Instance.Destroy();
+            SceneSwitcher.Instance.Destroy();
+            QuestManager.Instance.Destroy();
+            RepairManager.Instance.Destroy();
+            typeof(ConstructManager).GetField("_isPreChecked", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
+        }
+
         // The code's messages to Lua (loading progress, main info) are heard here; the panel's talk functions print.
-        void Listen()
+        public void Listen()
         {
             LuaManager.fireLuaEvent = (name, data) =>
             {
                 if (name == "OnLoadingChanged" && data != null) Progress = data.Get<string, int>("NewProgress");
-                Events.Add(name + (data != null && name == "OnLoadingChanged" ? " " + Progress : ""));
+                Events.Add(name + (data != null && name == "OnLoadingChanged" ? " " + Progress : "")
+                           + (data != null && name == "OnMainInfoChanged" ? " (star " + data.Get<string, int>("Star") + ", level " + data.Get<string, int>("Level") + ", gold " + data.Get<string, int>("Gold") + ")" : ""));
             };
             SetPanel("panelShowPersonTalk", new PanelConstruct_ShowPersonTalk((self, lines, person, done, auto) =>
                 Show(person.PersonConf.PersonId + " says: " + string.Join(" / ", lines))));
