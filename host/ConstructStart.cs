@@ -59,7 +59,10 @@ namespace Host
                 var level = PuzzleMainPeek.Current?.Level?.LevelRawData;
                 o.WriteLine(!switched ? "scene switch to " + a[0] + " did not finish"
                     : "scene " + a[0] + (a[0] == PuzzleSceneBuilder.SceneName && level != null ? " (" + level.LevelName + ", " + PuzzleMainPeek.Current.Level.LeftStep + " moves)" : ""));
-                if (switched && a[0] == ConstructSceneBuilder.SceneName) AfterEntry(console);
+                if (!switched || a[0] != ConstructSceneBuilder.SceneName) return;
+                console.FlushLog();
+                PrintEvents(console);
+                AfterEntry(console);
             });
             console.AddCommand("screenplay", "screenplay <name>: ScreenplayManager.StartScreenplay (runs until it calls back or 60 s pass)", a =>
             {
