@@ -278,7 +278,7 @@ namespace Host
         static void ConstructTools()
         {
             var play = ConstructPlay.Start();
-            o.WriteLine("construct scene " + (play.Entered ? "entered" : "not entered") + "; ConstructFxEditor: " + ConstructFxEditor.Instance.ConstructFxList.Count + " effect sets ("
+            o.WriteLine("construct scene " + (play.Entered ? "entered up to the hidden PanelConstruct panel" : "not entered") + "; ConstructFxEditor: " + ConstructFxEditor.Instance.ConstructFxList.Count + " effect sets ("
                         + string.Join(", ", ConstructFxEditor.Instance.ConstructFxList.Select(s => s.Name)) + "); FacilityGameplayEditor: " + FacilityGameplayEditor.Instance.RepairFacilityInfoList.Count
                         + " repair groups, " + FacilityGameplayEditor.Instance.InteractionScreenplayInfoList.Count + " interaction screenplays; PortraitTextureEditor: face offset of '"
                         + "Dawson' " + V(PortraitTextureEditor.Instance.GetPortraitFaceOffset("Dawson")));
