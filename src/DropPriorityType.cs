@@ -1,10 +1,11 @@
 /// <summary>
-/// 下落优先级，High > Normal > Low。默认值 0 为建议的 Normal，小于等于 0 的方向算作斜落。
+/// 下落优先级，High > Normal > Low。数值小的优先（DroppingPriority 升序排列，先取排在前面的方向；
+/// 节点已被数值不大于请求者的方向认领时不再被抢）。默认值 0 为建议的 Normal。
 /// </summary>
 public enum DropPriorityType
 {
-    Low = -1,
+    Highest = -2,
+    High = -1,
     Normal = 0,
-    High = 1,
-    Highest = 2,
+    Low = 1,
 }

@@ -7,7 +7,7 @@ using Xunit;
 
 // More of the puzzle's jobs in the host-built scene: boosts set by Lua before the level, the idle hint,
 // the game lost when no reshuffle can make a move (levels in Assets/Resources/PuzzleLevels: 6 a preset board
-// with one move, 10 three by three cells with no colour three times).
+// with one move, 10 three by three cells with no colour three times, 12 blockers: a drop-collect piece, foam).
 [Collection("Engine")]
 public class PuzzleMoreTests
 {
@@ -50,5 +50,32 @@ public class PuzzleMoreTests
         Assert.Equal(GameState.GameOver, play.State);
         Assert.False(play.Won);
         Assert.Equal(10, play.MovesLeft);
+    }
+
+    [Fact]
+    public void ADropCollectPieceFallsStraightAndLeavesAtTheBottomAndCounts()
+    {
+        var play = Start(12);
+        var piece = play.Node(3, 1);
+        var above = play.Node(2, 1);
+
+        play.Swap(3, 0, 4, 0);
+        play.Settle();
+
+        Assert.Equal(NodeType.DropCollect, piece.Type);
+        Assert.DoesNotContain(piece, play.Nodes().Keys);
+        Assert.Same(above, play.Node(2, 0));
+        Assert.Equal(0, play.TargetsLeft.Single(t => t.Type == GameTargetType.DropCollect).Count);
+    }
+
+    [Fact]
+    public void FoamSpreadsAtTheEndOfATurnThatPopsNone()
+    {
+        var play = Start(12);
+
+        play.Swap(2, 3, 3, 3);
+        play.Settle();
+
+        Assert.Equal(3, play.Nodes().Keys.Count(n => n.Type == NodeType.Foam));
     }
 }
