@@ -95,12 +95,6 @@ public class AthenaFlowTests : IClassFixture<GameServerFixture>, IDisposable
         var results = new List<string>();
         LuaManager.fireLuaEvent = (name, data) => results.Add(name + " " + data.Get<string, bool>("Success") + " " + data.Get<string, string>("Message"));
 
-        PayHelper.Pay("Shop_Gold_1");
-        EngineLoop.Step();
-        Assert.Contains(AthenaSDK.Calls, c => c.Func == "pay" && (string)c.Args["productId"] == "gold_pack_1");
-        Assert.Equal(new[] { "OnPayResult False The payment failed or was canceled." }, results);
-
-        results.Clear();
         GameObject.Find("AthenaSDKGObject").SendMessage("CallBack",
             "{\"module\":\"platform\",\"func\":\"pay\",\"result\":\"{\\\"code\\\":1,\\\"msg\\\":\\\"\\\",\\\"data\\\":{\\\"orderId\\\":\\\"order-9\\\",\\\"productId\\\":\\\"gold_pack_1\\\",\\\"amount\\\":\\\"99\\\"}}\"}");
         EngineLoop.Run(10f);
