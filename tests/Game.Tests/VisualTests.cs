@@ -75,6 +75,33 @@ public class VisualTests
     }
 
     [Fact]
+    public void BlockOutlineWalksRoundAnLShapedGroupOfCells()
+    {
+        EngineLoop.Reset();
+        var board = new PuzzleBoard { Width = 2, Height = 2, DropProp = new LevelData.DropSet() };
+        var cells = new[] { new FastVector2Int(0, 0), new FastVector2Int(1, 0), new FastVector2Int(0, 1) };
+        var blocks = cells.Select(c =>
+        {
+            var block = new PuzzleBlockInstance(c, new LevelData.BlockData(), board);
+            var go = new GameObject("Block");
+            go.AddComponent<RectTransform>();
+            var view = go.AddComponent<GamePuzzleBlock>();
+            var rt = (RectTransform)view.transform;
+            rt.sizeDelta = new Vector2(100f, 100f);
+            rt.localPosition = new Vector3(100f * c.x, 100f * c.y, 0f);
+            block.BindBlockView(view);
+            return block;
+        }).ToList();
+
+        var outline = new BlockOutline(blocks);
+        var path = outline.GetPath(outline.UpLeft, outline.UpLeft, true);
+
+        // Corner (x, y) of the cell grid lies at (100x - 50, 100y - 50); clockwise from the top left and back.
+        var corners = new[] { (0, 2), (1, 2), (1, 1), (2, 1), (2, 0), (1, 0), (0, 0), (0, 1), (0, 2) };
+        Assert.Equal(corners.Select(v => new Vector3(100f * v.Item1 - 50f, 100f * v.Item2 - 50f, 0f)), path);
+    }
+
+    [Fact]
     public void CameraControlMovesAndZoomsToItsTargetOverTime()
     {
         EngineLoop.Reset();
