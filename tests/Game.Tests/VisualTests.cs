@@ -105,14 +105,14 @@ public class VisualTests
     public void CameraControlMovesAndZoomsToItsTargetOverTime()
     {
         EngineLoop.Reset();
-        var rig = new GameObject("GameCamera");
-        var cam = new GameObject("Camera").AddComponent<Camera>();
-        cam.transform.SetParent(rig.transform);
-        rig.AddComponent<UIDraggableCamera>();
-        var control = rig.AddComponent<CameraControl>();
+        Host.ConstructSceneBuilder.Build();
+        var rig = GameObject.Find("UIRoot/GameCamera");
+        var cam = rig.GetComponent<Camera>();
+        var control = rig.GetComponent<CameraControl>();
         var target = new GameObject("Person").transform;
         target.position = new Vector3(6f, -3f, 0f);
         rig.transform.position = new Vector3(0f, 0f, -10f);
+        cam.orthographicSize = 5f;
 
         control.Focus(target);
         control.CameraZoom(8f, false);
@@ -133,11 +133,7 @@ public class VisualTests
     public void SpriteSheetPlaysItsFramesThenEndsAndDestroysItself()
     {
         EngineLoop.Reset();
-        var root = new GameObject("UIRoot");
-        var gameCamera = new GameObject("GameCamera");
-        gameCamera.transform.SetParent(root.transform);
-        gameCamera.AddComponent<Camera>();
-        gameCamera.AddComponent<UICamera>();
+        Host.ConstructSceneBuilder.Build();
         var fx = new GameObject("Spark");
         fx.SetActive(false);
         var sheet = fx.AddComponent<HTSpriteSheet>();
