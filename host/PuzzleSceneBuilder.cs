@@ -102,15 +102,16 @@ namespace Host
             ["GameStatePan"] = c => ((GameStatePan)c).PanSpriteList.AddRange(Sprites(c, 16)),
             ["GamePuzzleFoamPan"] = c => ((GamePuzzleFoamPan)c).PanSpriteList.AddRange(Sprites(c, 16)),
             ["GameStateChain"] = c => { var s = (GameStateChain)c; s.IdleAniName = Names("idle", 4); s.ClickAniName = Names("click", 4); s.PopAniName = Names("pop", 4); },
-            ["GamePuzzleHPNode"] = c =>
+            ["GamePuzzleHPNode"] = HPNode,
+            ["GamePuzzleNodeCracker"] = c => { HPNode(c); ((GamePuzzleNodeCracker)c).Lights = Array.ConvertAll(new int[4], i => PrefabKit.NewImage("Light" + i, c.transform)); },
+            ["GamePuzzleNodeNut"] = c =>
             {
-                var n = (GamePuzzleHPNode)c;
-                n.HPTextures = Sprites(c, 5);
-                n.PopEffectName = new[] { "FX_Box_Animation_01", "FX_Box_Animation_02", "FX_Box_Animation_03", "FX_Box_Animation_03", "FX_Box_Animation_03" };
-                n.ClickEffectName = new[] { "FX_Box_Animation_01", "FX_Box_Animation_02", "FX_Box_Animation_03", "FX_Box_Animation_03", "FX_Box_Animation_03" };
+                HPNode(c);
+                var n = (GamePuzzleNodeNut)c;
+                n.IdleAniName = Names("idle", 4); n.PopAniName = Names("pop", 4); n.ClickAniName = Names("click", 4);
+                n.ShowObj = PrefabKit.NewObject("Show", c.transform);
+                n.SkeletonAni = PrefabKit.NewObject("Spine", n.ShowObj.transform).AddComponent<SkeletonAnimation>();
             },
-            ["GamePuzzleNodeCracker"] = c => ((GamePuzzleNodeCracker)c).Lights = Array.ConvertAll(new int[4], i => PrefabKit.NewImage("Light" + i, c.transform)),
-            ["GamePuzzleNodeNut"] = c => { var n = (GamePuzzleNodeNut)c; n.IdleAniName = Names("idle", 4); n.PopAniName = Names("pop", 4); n.ClickAniName = Names("click", 4); },
             ["GamePuzzleNodeHPSpine"] = c => { var n = (GamePuzzleNodeHPSpine)c; n.IdleAniName = Names("idle", 4); n.PopAniName = Names("pop", 4); n.ClickAniName = Names("click", 4); },
             ["GamePuzzleNodeItemAll"] = c =>
             {
@@ -128,6 +129,14 @@ namespace Host
                 n.Plates = Array.ConvertAll(new int[2], i => PrefabKit.NewImage("Plate" + i, c.transform));
             },
         };
+
+        static void HPNode(Component c)
+        {
+            var n = (GamePuzzleHPNode)c;
+            n.HPTextures = Sprites(c, 5);
+            n.PopEffectName = new[] { "FX_Box_Animation_01", "FX_Box_Animation_02", "FX_Box_Animation_03", "FX_Box_Animation_03", "FX_Box_Animation_03" };
+            n.ClickEffectName = new[] { "FX_Box_Animation_01", "FX_Box_Animation_02", "FX_Box_Animation_03", "FX_Box_Animation_03", "FX_Box_Animation_03" };
+        }
 
         static Sprite[] Sprites(Component c, int count) => Array.ConvertAll(new int[count], i => PrefabKit.BlankSprite(c.name + i));
         static GameObject Particles(string name, Transform parent)

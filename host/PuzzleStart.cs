@@ -151,6 +151,9 @@ namespace Host
                 if (Play.RowInScene(y)) o.WriteLine(y.ToString().PadLeft(3) + " " + rows[row++]);
             var states = Play.States();
             if (states.Length > 0) o.WriteLine("on cells: " + string.Join(", ", states));
+            var blockers = Play.Nodes().Where(n => char.IsLower(PuzzlePlay.NodeCode(n.Key)[0])).OrderBy(n => -n.Value.y * 100 + n.Value.x)
+                .Select(n => PuzzlePlay.NodeCode(n.Key) + " " + (n.Key.Type == NodeType.DiscolorBall ? n.Key.Value.ToString() : n.Key.HitPoint.ToString()) + " at (" + n.Value.x + "," + n.Value.y + ")").ToList();
+            if (blockers.Count > 0) o.WriteLine("blockers (hit points, colour): " + string.Join(", ", blockers));
             var hinted = Play.Hinted();
             if (hinted.Count > 0) o.WriteLine("hint: the nodes at " + string.Join(" ", hinted.Select(c => "(" + c.x + "," + c.y + ")")) + " wobble");
             o.WriteLine("moves left " + Play.MovesLeft + ", targets left: "

@@ -18,7 +18,7 @@ public class GamePuzzleNodeNut : GamePuzzleHPNode
     {
         Singleton<UnityTimer>.Instance.StartTimer(PopAnimationTimer, () =>
         {
-            if (MLastHp != NodeInstance.HitPoint)
+            if (NodeInstance != null && MLastHp != NodeInstance.HitPoint)
             {
                 int Index = NodeInstance.HitPoint - 1;
                 if (Index >= 0 && Index < IdleAniName.Length)

@@ -208,7 +208,7 @@ public class PuzzleBlockInstance : IPoppable
         for (int i = (int)PuzzleScene.PuzzleDir.Down; i <= (int)PuzzleScene.PuzzleDir.Right; i++)
         {
             PuzzleBlockInstance block = GetCoordNeighbour((PuzzleScene.PuzzleDir)i);
-            if (isSame(block))
+            if (block != null && isSame(block))
                 blocks.Add(block);
         }
         return blocks;

@@ -29,7 +29,7 @@ public class PuzzleNodeDiscolorBall : PuzzleNodeNormal
         {
             notAccept = new List<NodeInitProp>();
         }
-        notAccept.Add(new NodeInitProp(NodeType.Normal, Value));
+        notAccept.Add(new NodeInitProp(NodeType.Normal, oldVal));
         Value = GetRandomValue(notAccept, StayingBlock.ParentBoard.InitProp.List);
         if (Value == NodeValue.None)
         {
