@@ -36,7 +36,7 @@ namespace Host
             AddCommand("lua", "lua <chunk>: run a Lua chunk in the game's LuaEnv", RunLua);
             AddCommand("quit", "quit: leave", a => Quit = true);
             AddCommand("help", "help: the commands", a => PrintHelp());
-            AddStart("puzzle", "puzzle <level>: the puzzle scene playing that level", a => PuzzleStart.Begin(this, a));
+            AddStart("puzzle", "puzzle <level> [--dump LOCAL|REMOTE|REMOTE_WITH_LOCAL_LOG|BA]: the puzzle scene playing that level (with the dump tool)", a => PuzzleStart.Begin(this, a));
             AddStart("construct", "construct: the construct scene, loaded and entered", a => ConstructStart.Begin(this, a));
         }
 
@@ -64,6 +64,8 @@ namespace Host
                     Execute(line);
                     Out.Flush();
                 }
+                // Leaving play mode destroys the scene, so what it started ends (e.g. the dump tool's connection).
+                HostEngine.Reset();
                 return 0;
             }
             finally

@@ -15,13 +15,14 @@ namespace Host
 
         // seed: the game seeds its random generators from the clock's millisecond; a seed given here
         // replaces it once the level has started, so what drops in next can be replayed.
-        public static PuzzlePlay Start(int level, uint? seed = null)
+        // dump: the scene holds a PuzzleDumper of that type, as the test scene does.
+        public static PuzzlePlay Start(int level, uint? seed = null, DumpType? dump = null)
         {
             HostEngine.Reset();
             ServerSession.Begin();
             GameLevelManager.UseForceTestLevel = true;
             GameLevelManager.ForceTestLevel = level;
-            PuzzleSceneBuilder.Register();
+            PuzzleSceneBuilder.Register(dump);
             SceneManager.LoadScene(PuzzleSceneBuilder.SceneName);
             EngineLoop.Step();
             EngineLoop.Step();

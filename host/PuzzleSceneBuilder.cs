@@ -93,13 +93,13 @@ namespace Host
         }
 
         // Registers the prefabs and the scene; the scene itself is built when SceneManager loads it.
-        public static void Register()
+        public static void Register(DumpType? dump = null)
         {
             CommonPrefabs.Register();
             RegisterConfigurations();
             RegisterBoardPrefabs();
             RegisterTargetIcons();
-            SceneManager.RegisterScene(SceneName, () => Build());
+            SceneManager.RegisterScene(SceneName, () => Build(dump));
         }
 
         static Type GameType(string name)
@@ -290,7 +290,8 @@ namespace Host
         }
 
         // ---------------------------------------------------------------- the scene
-        public static GameMain Build()
+        // dump: the test scene's PuzzleDumper with that dump type (none: the game's own scene).
+        public static GameMain Build(DumpType? dump = null)
         {
             Screen.width = 1080;
             Screen.height = 1920;
@@ -365,6 +366,12 @@ namespace Host
             cameraGo.SetActive(true);
             canvasGo.SetActive(true);
             foreach (var go in audioGo) go.SetActive(true);
+            if (dump.HasValue)
+            {
+                var dumperGo = PrefabKit.NewObject("PuzzleDumper", null, false);
+                dumperGo.AddComponent<PuzzleDumper>().dumpType = dump.Value;
+                dumperGo.SetActive(true);
+            }
             mainGo.SetActive(true);
             return main;
         }

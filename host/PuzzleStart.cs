@@ -12,7 +12,15 @@ namespace Host
         public static void Begin(HostConsole console, string[] args)
         {
             int level = HostConsole.Int(args, 0);
-            Play = PuzzlePlay.Start(level);
+            int dumpAt = Array.IndexOf(args, "--dump");
+            DumpType? dump = null;
+            if (dumpAt >= 0)
+            {
+                if (dumpAt + 1 >= args.Length || !Enum.TryParse(args[dumpAt + 1], true, out DumpType type))
+                    throw new HostUsageException("--dump takes one of " + string.Join("|", Enum.GetNames(typeof(DumpType))));
+                dump = type;
+            }
+            Play = PuzzlePlay.Start(level, null, dump);
             var o = console.Out;
             if (!Play.Started)
             {

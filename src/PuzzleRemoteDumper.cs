@@ -1,3 +1,4 @@
+using System.Collections;
 using Google.Protobuf;
 using PelviRio;
 using Puzzle;
@@ -6,7 +7,7 @@ using UnityEngine.SceneManagement;
 
 /// <summary>
 /// 远程转储：把棋盘状态发给TCP服务端（PuzzleDumperClient），收到的指令在主线程执行：
-/// USER_INPUT 转成 ForceSwitchCommand，RESET_GAME 重新载入当前场景
+/// USER_INPUT 转成 ForceSwitchCommand，RESET_GAME 离开并重新载入当前场景
 /// </summary>
 public class PuzzleRemoteDumper : IPuzzleDumpWorker
 {
@@ -96,8 +97,16 @@ public class PuzzleRemoteDumper : IPuzzleDumpWorker
                 CitrusEventManager.instance.Raise(new ForceSwitchCommand() { command = command });
                 break;
             case ActionType.ResetGame:
-                SceneManager.LoadScene(SceneManager.GetActiveScene().name);
+                _owner.StartCoroutine(ResetGame());
                 break;
         }
+    }
+
+    //离开场景会清空逻辑计时器，所以不在计时器回调里离开，等到下一帧
+    private IEnumerator ResetGame()
+    {
+        yield return null;
+        GameMain.Instance.LeaveScene();
+        SceneManager.LoadScene(SceneManager.GetActiveScene().name);
     }
 }
