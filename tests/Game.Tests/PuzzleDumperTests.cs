@@ -102,24 +102,24 @@ public class PuzzleDumperTests : IClassFixture<DumpServerFixture>
         Assert.Equal(swaps, DumpFileParser.ParseGarvoraLog(PuzzleLocalDumper.GetDumpFilePath(0)));
     }
 
+    // Level 3 has one move and is lost; the server's RESET_GAME starts it again.
     [Fact]
     public void WithTheRemoteDumperTheGamePlaysTheServersMovesUntilTheLevelEndsAndStartsAgain()
     {
         int seen = _server.Lines.Count;
         List<string> Said() => _server.Lines.Skip(seen).Select(l => l.Substring(l.IndexOf(' ') + 1)).ToList();
-        var play = Start(1, DumpType.REMOTE);
+        var play = Start(3, DumpType.REMOTE);
 
-        var swaps = Played(() => Assert.True(RunUntil(() => Said().Count(l => l.StartsWith("start level Level1")) == 2)));
+        var swaps = Played(() => Assert.True(RunUntil(() => Said().Count(l => l.StartsWith("start level Level3")) == 2)));
 
         var said = Said();
-        int end = said.FindIndex(l => l == "GameWin" || l == "GameFail");
-        Assert.True(end > 0);
+        int end = said.IndexOf("GameFail");
         var sent = said.Take(end).Where(l => l.StartsWith("sent UserInput")).Select(l => l.Split(' '))
             .Select(p => new FastVector2Int(int.Parse(p[2]), int.Parse(p[3]))).ToList();
-        Assert.True(sent.Count > 1);
-        Assert.Equal(sent, swaps.Take(sent.Count));
+        Assert.Single(sent);
+        Assert.Equal(sent, swaps.Take(1));
         Assert.Equal("sent ResetGame", said[end + 1]);
-        Assert.Equal(20, play.MovesLeft); // the level started again
+        Assert.Equal(1, play.MovesLeft); // the level started again
     }
 
     [Fact]
