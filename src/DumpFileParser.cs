@@ -32,6 +32,7 @@ public class DumpFileParser
         while (true)
         {
             byte[] msgByteData = receiver.ReceiveOnePackage(clearStreamer, ref dataLen);
+            if (msgByteData == null) break;
             PuzzleGameMessage msg = PuzzleGameMessage.Parser.ParseFrom(msgByteData, 0, dataLen);
             if ((msg.MessageType == MessageType.GameFail) || (msg.MessageType == MessageType.GameWin)) break;
             swaps.Add(new FastVector2Int(msg.UserAction.SwitchFrom, msg.UserAction.SwitchTo));

@@ -102,6 +102,25 @@ public class PuzzleDumperTests : IClassFixture<DumpServerFixture>
         Assert.Equal(swaps, DumpFileParser.ParseGarvoraLog(PuzzleLocalDumper.GetDumpFilePath(0)));
     }
 
+    [Fact]
+    public void ADumpOfALevelLeftUnfinishedReadsBackWithoutItsEnd()
+    {
+        string folder = Path.Combine(Application.persistentDataPath, PuzzleLocalDumper.DUMP_FOLDER);
+        if (Directory.Exists(folder)) Directory.Delete(folder, true);
+        var play = Start(1, DumpType.LOCAL);
+        var move = PotentialPopGroup.GetPotentialSwitch(play.Board);
+        var swaps = Played(() =>
+        {
+            play.Swap(move.MatchPositionFrom.x, move.MatchPositionFrom.y, move.MatchPositionTo.x, move.MatchPositionTo.y);
+            play.Settle();
+        });
+        HostEngine.Reset(); // the level is left with moves to go
+
+        Assert.Single(swaps);
+
+        Assert.Equal(swaps, DumpFileParser.ParseGarvoraLog(PuzzleLocalDumper.GetDumpFilePath(0)));
+    }
+
     // Level 3 has one move and is lost; the server's RESET_GAME starts it again.
     [Fact]
     public void WithTheRemoteDumperTheGamePlaysTheServersMovesUntilTheLevelEndsAndStartsAgain()
