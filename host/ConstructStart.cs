@@ -12,10 +12,11 @@ namespace Host
         public static void Begin(HostConsole console, string[] args)
         {
             Play = ConstructPlay.Start();
+            GoldenFingerPanel.Join(console);
             var o = console.Out;
             console.FlushLog();
-            o.WriteLine(Play.Entered ? "construct scene entered (loading " + Play.Progress + ")" : "construct scene not entered (see the log above)");
             PrintEvents(console);
+            AfterEntry(console);
             o.WriteLine(Play.State());
             AddCommands(console);
         }
@@ -46,14 +47,47 @@ namespace Host
                 o.WriteLine(a[0] + (arrived ? " arrived at " : " did not arrive; stands at ")
                             + ConstructPlay.Pos(PersonManager.Instance.GetPerson(a[0]).transform.position));
             });
-            console.AddCommand("scene", "scene <name>: SceneSwitcher.SwitchScene (ConstructGame, PuzzleGame)", a =>
+            console.AddCommand("scene", "scene <name> [level]: SceneSwitcher.SwitchScene (ConstructGame, PuzzleGame; a level given is played as the forced test level)", a =>
             {
                 if (a.Length == 0) throw new HostUsageException("usage: scene <name>");
-                GameLevelManager.UseForceTestLevel = true;
-                GameLevelManager.ForceTestLevel = a.Length > 1 ? HostConsole.Int(a, 1) : 1;
-                o.WriteLine(Play.SwitchScene(a[0]) ? "scene " + a[0] : "scene switch to " + a[0] + " did not finish");
+                if (a.Length > 1)
+                {
+                    GameLevelManager.UseForceTestLevel = true;
+                    GameLevelManager.ForceTestLevel = HostConsole.Int(a, 1);
+                }
+                bool switched = Play.SwitchScene(a[0]);
+                var level = PuzzleMainPeek.Current?.Level?.LevelRawData;
+                o.WriteLine(!switched ? "scene switch to " + a[0] + " did not finish"
+                    : "scene " + a[0] + (a[0] == PuzzleSceneBuilder.SceneName && level != null ? " (" + level.LevelName + ", " + PuzzleMainPeek.Current.Level.LeftStep + " moves)" : ""));
+                if (!switched || a[0] != ConstructSceneBuilder.SceneName) return;
+                console.FlushLog();
+                PrintEvents(console);
+                AfterEntry(console);
+            });
+            console.AddCommand("screenplay", "screenplay <name>: ScreenplayManager.StartScreenplay (runs until it calls back or 60 s pass)", a =>
+            {
+                if (a.Length == 0) throw new HostUsageException("usage: screenplay <name>");
+                var interrupted = Play.PlayScreenplay(a[0]);
+                o.WriteLine("screenplay " + a[0] + (interrupted == null ? " did not end" : interrupted.Value ? " ended interrupted" : " ended"));
             });
             console.AfterCommand = c => PrintEvents(console);
+        }
+
+        // Entering stops at the hidden PanelConstruct panel; what the code does after that line is done through the
+        // Lua line, printed as typed commands.
+        static void AfterEntry(HostConsole console)
+        {
+            var o = console.Out;
+            if (!Play.Entered)
+            {
+                o.WriteLine("construct loading stopped at " + Play.Progress + " (see the log above)");
+                return;
+            }
+            o.WriteLine("loading " + Play.Progress + "; the camera moved to the start point; the scene entry stopped at the hidden Lua panel"
+                        + " PanelConstruct (OpenLuaPanel answers null: the NullReferenceException in the log above)");
+            o.WriteLine("not reached: the actor placement, BGM, the start screenplay, quests' DoEnterScene, the tutorial event;"
+                        + " the regions and the main actor come through the lua line:");
+            foreach (var line in ConstructPlay.AfterPanel) console.Execute("lua " + line);
         }
 
         static void PrintEvents(HostConsole console)

@@ -15,8 +15,9 @@ namespace Host
 
         // seed: the game seeds its random generators from the clock's millisecond; a seed given here
         // replaces it once the level has started, so what drops in next can be replayed.
+        // beforeLoad: runs once the prefabs are registered, before the scene loads (the pre-level panel's part).
         // dump: the scene holds a PuzzleDumper of that type, as the test scene does.
-        public static PuzzlePlay Start(int level, uint? seed = null, DumpType? dump = null)
+        public static PuzzlePlay Start(int level, uint? seed = null, Action beforeLoad = null, DumpType? dump = null)
         {
             HostEngine.Reset();
             // The player's save, loaded as construct mode's loading does (ConstructManager.CrCheckBeforeLoad).
@@ -28,6 +29,7 @@ namespace Host
             GameLevelManager.UseForceTestLevel = level > 0;
             GameLevelManager.ForceTestLevel = level;
             PuzzleSceneBuilder.Register(dump);
+            beforeLoad?.Invoke();
             SceneManager.LoadScene(PuzzleSceneBuilder.SceneName);
             EngineLoop.Step();
             EngineLoop.Step();
@@ -128,6 +130,28 @@ namespace Host
             for (int x = 0; x < Board.Width; x++)
                 if (Block(x, y) != null && Block(x, y).IsSceneBlock()) return true;
             return false;
+        }
+
+        // Blockers and overlays on the cells (ice, chain, grass...) with the hits they have left.
+        public string[] States()
+        {
+            var list = new List<string>();
+            for (int y = Board.Height - 1; y >= 0; y--)
+                for (int x = 0; x < Board.Width; x++)
+                    if (Block(x, y).IsSceneBlock())
+                        foreach (var s in Block(x, y).PuzzleStatuses)
+                            if (s is PuzzleState state) list.Add(state.PopableType + " " + state.Life + " at (" + x + "," + y + ")");
+            return list.ToArray();
+        }
+
+        // The cells whose nodes play the idle hint (the swap the game suggests wobbles with the nodes it would match).
+        public List<FastVector2Int> Hinted()
+        {
+            var seq = GameMain.GamePuzzleScene.AniSeqManager;
+            var list = new List<FastVector2Int>();
+            foreach (var (node, at) in Nodes())
+                if (node.SceneNode != null && seq.IsPlayingTween(node.SceneNode.gameObject, GameNodeAniSeqManager.SeqAniType.Hint)) list.Add(at);
+            return list;
         }
 
         public string Snapshot() => Started ? string.Join("/", Rows()) : "";

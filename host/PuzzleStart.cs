@@ -20,7 +20,10 @@ namespace Host
                     throw new HostUsageException("--dump takes one of " + string.Join("|", Enum.GetNames(typeof(DumpType))));
                 dump = type;
             }
-            Play = PuzzlePlay.Start(level, null, dump);
+            // `puzzle <level> lua <chunk>`: the chunk runs before the scene loads, as the pre-level panel's script
+            // would (e.g. the boosts it sets in PuzzleBoostManager.sBoost, read when the level reaches Prepare)
+            Play = PuzzlePlay.Start(level, null, args.Length > 2 && args[1] == "lua" ? () => console.RunLua(new[] { string.Join(" ", args[2..]) }) : null, dump);
+            GoldenFingerPanel.Join(console);
             var o = console.Out;
             if (!Play.Started)
             {
@@ -40,6 +43,14 @@ namespace Host
                     a, true));
             console.AddCommand("tap", "tap x y: touch the cell (twice on an item pops it)", a =>
                 Act(console, () => Play.Tap(HostConsole.Int(a, 0), HostConsole.Int(a, 1)), a, false));
+            // The HUD's power buttons (Lua, absent) call OnPowerClick; they offer a hammer only to a player who has one.
+            console.AddCommand("power", "power <n>: pick power n (1 hammer, 2 super hammer), then tap x y to use it", a =>
+            {
+                int type = HostConsole.Int(a, 0);
+                if (!Garvora.Construct.UserInfoManager.Instance.HasHammer())
+                    throw new HostUsageException("no hammers left (the shop would open)");
+                Act(console, () => RuntimeSingleton<LevelInspectorManager>.Instance.OnPowerClick(type), new string[0], false);
+            });
             console.AddCommand("board", "board: print the board again", a => { });
             console.AddCommand("wait", "wait <seconds>: run the player loop for that long", a =>
                 Act(console, () => HostEngine.Run(HostConsole.Float(a, 0)), new string[0], false));
@@ -57,6 +68,9 @@ namespace Host
             int moves = Play.MovesLeft;
             var targets = Play.TargetsLeft.ToDictionary(t => t.Type, t => t.Count);
             var state = Play.State;
+            // two items swapped become one merged item for a moment (the combo) before it pops
+            var combos = new List<NodeType>();
+            Play.OnFrame = () => { foreach (var n in Play.Nodes().Keys) if (n.Type >= NodeType.Merged_HV1 && !combos.Contains(n.Type)) combos.Add(n.Type); };
             for (int i = 0; i < args.Length && i < 4; i += 2)
             {
                 int x = HostConsole.Int(args, i), y = HostConsole.Int(args, i + 1);
@@ -70,9 +84,14 @@ namespace Host
                 bool swapped = false;
                 var target = Play.Block(x2, y2).SceneBlock.transform;
                 // what the screen shows: the node reaching the other cell (a swap that does not match is undone in the same frame)
-                Play.OnFrame = () => swapped |= a?.SceneNode != null && (a.SceneNode.transform.position - target.position).magnitude < 20f;
+                var seeCombos = Play.OnFrame;
+                Play.OnFrame = () => { seeCombos(); swapped |= a?.SceneNode != null && (a.SceneNode.transform.position - target.position).magnitude < 20f; };
+                // two items meet half way (or one flies onto the other) and merge: the game raises the swap it pops
+                PelviRio.CitrusEventManager.EventDelegate<GameClickGarvoraEvent> popped = e => swapped = true;
+                PelviRio.CitrusEventManager.instance.AddListener(popped);
                 input();
                 Play.Settle();
+                PelviRio.CitrusEventManager.instance.RemoveListener(popped);
                 Play.OnFrame = null;
                 bool back = a != null && Play.Node(x1, y1) == a;
                 if (Math.Abs(x1 - x2) + Math.Abs(y1 - y2) != 1)
@@ -85,6 +104,8 @@ namespace Host
                 input();
                 Play.Settle();
             }
+            Play.OnFrame = null;
+            if (combos.Count > 0) o.WriteLine("combo: " + string.Join(", ", combos));
             Report(console, before, moves, targets, state);
             PrintSounds(console);
         }
@@ -136,6 +157,10 @@ namespace Host
             int row = 0;
             for (int y = Play.Board.Height - 1; y >= 0; y--)
                 if (Play.RowInScene(y)) o.WriteLine(y.ToString().PadLeft(3) + " " + rows[row++]);
+            var states = Play.States();
+            if (states.Length > 0) o.WriteLine("on cells: " + string.Join(", ", states));
+            var hinted = Play.Hinted();
+            if (hinted.Count > 0) o.WriteLine("hint: the nodes at " + string.Join(" ", hinted.Select(c => "(" + c.x + "," + c.y + ")")) + " wobble");
             o.WriteLine("moves left " + Play.MovesLeft + ", targets left: "
                         + string.Join(", ", Play.TargetsLeft.Select(t => t.Type + " " + t.Count)) + "; state " + Play.State
                         + (Play.State == GameState.GameOver ? (Play.Won ? " (win)" : " (lose)") : "")

@@ -57,7 +57,7 @@ public class PuzzleDumperTests : IClassFixture<DumpServerFixture>
     static PuzzlePlay Start(int level, DumpType dump, [CallerFilePath] string here = "")
     {
         Environment.SetEnvironmentVariable("GAME_ROOT", Path.GetFullPath(Path.Combine(Path.GetDirectoryName(here), "..", "..")));
-        return PuzzlePlay.Start(level, 1, dump);
+        return PuzzlePlay.Start(level, 1, dump: dump);
     }
 
     // Runs the player loop in real time (the server answers from another process) until done() holds.
