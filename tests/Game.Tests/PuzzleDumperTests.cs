@@ -42,6 +42,7 @@ public sealed class DumpServerFixture : IDisposable
 
     public void Dispose()
     {
+        HostEngine.Reset(); // a remote dumper left in the scene closes its connection before the server goes
         _server.Kill();
         _server.Dispose();
     }
