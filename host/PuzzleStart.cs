@@ -70,7 +70,7 @@ namespace Host
             var state = Play.State;
             // two items swapped become one merged item for a moment (the combo) before it pops
             var combos = new List<NodeType>();
-            Play.OnFrame = () => { foreach (var n in Play.Nodes().Keys) if (n.Type >= NodeType.Merged_HV1 && !combos.Contains(n.Type)) combos.Add(n.Type); };
+            Play.OnFrame = () => { if (Play.Started) foreach (var n in Play.Nodes().Keys) if (n.Type >= NodeType.Merged_HV1 && !combos.Contains(n.Type)) combos.Add(n.Type); };
             for (int i = 0; i < args.Length && i < 4; i += 2)
             {
                 int x = HostConsole.Int(args, i), y = HostConsole.Int(args, i + 1);
