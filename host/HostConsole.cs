@@ -37,7 +37,7 @@ namespace Host
             AddCommand("lua", "lua <chunk>: run a Lua chunk in the game's LuaEnv", RunLua);
             AddCommand("quit", "quit: leave", a => Quit = true);
             AddCommand("help", "help: the commands", a => PrintHelp());
-            AddStart("puzzle", "puzzle [level]: the puzzle scene playing that level (none: the saved level)", a => PuzzleStart.Begin(this, a));
+            AddStart("puzzle", "puzzle [level] [--dump LOCAL|REMOTE|REMOTE_WITH_LOCAL_LOG|BA]: the puzzle scene playing that level (none: the saved level), with the dump tool", a => PuzzleStart.Begin(this, a));
             AddStart("splash", "splash (the default): scene 0, the Athena SDK's init and sign-in, then the login scene", a => SplashStart.Begin(this, a));
             AddStart("construct", "construct: the construct scene, loaded and entered", a => ConstructStart.Begin(this, a));
             AddStart("sample", "sample <name>: a scene holding one of the sample, test or tool scripts, stepped, with what it did", a => SampleStart.Begin(this, a));

@@ -6,7 +6,10 @@ namespace Host
     {
         public static int Main(string[] args)
         {
-            return new HostConsole(Console.Out).Main(args, Console.In);
+            int code = new HostConsole(Console.Out).Main(args, Console.In);
+            // Leaving play mode destroys the scene, so what it started ends (e.g. the dump tool's connection).
+            HostEngine.Reset();
+            return code;
         }
     }
 }

@@ -16,7 +16,8 @@ namespace Host
         // seed: the game seeds its random generators from the clock's millisecond; a seed given here
         // replaces it once the level has started, so what drops in next can be replayed.
         // beforeLoad: runs once the prefabs are registered, before the scene loads (the pre-level panel's part).
-        public static PuzzlePlay Start(int level, uint? seed = null, Action beforeLoad = null)
+        // dump: the scene holds a PuzzleDumper of that type, as the test scene does.
+        public static PuzzlePlay Start(int level, uint? seed = null, Action beforeLoad = null, DumpType? dump = null)
         {
             HostEngine.Reset();
             // The player's save, loaded as construct mode's loading does (ConstructManager.CrCheckBeforeLoad).
@@ -27,7 +28,7 @@ namespace Host
             // Level 0: the saved level (UserInfo.Level), which a win raises.
             GameLevelManager.UseForceTestLevel = level > 0;
             GameLevelManager.ForceTestLevel = level;
-            PuzzleSceneBuilder.Register();
+            PuzzleSceneBuilder.Register(dump);
             beforeLoad?.Invoke();
             SceneManager.LoadScene(PuzzleSceneBuilder.SceneName);
             EngineLoop.Step();

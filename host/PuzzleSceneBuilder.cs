@@ -150,13 +150,13 @@ namespace Host
         static string[] Names(string name, int count) => Array.ConvertAll(new int[count], i => name + (i + 1));
 
         // Registers the prefabs and the scene; the scene itself is built when SceneManager loads it.
-        public static void Register()
+        public static void Register(DumpType? dump = null)
         {
             CommonPrefabs.Register();
             RegisterConfigurations();
             RegisterBoardPrefabs();
             RegisterTargetIcons();
-            SceneManager.RegisterScene(SceneName, () => Build());
+            SceneManager.RegisterScene(SceneName, () => Build(dump));
         }
 
         static Type GameType(string name)
@@ -349,7 +349,8 @@ namespace Host
         }
 
         // ---------------------------------------------------------------- the scene
-        public static GameMain Build()
+        // dump: the test scene's PuzzleDumper with that dump type (none: the game's own scene).
+        public static GameMain Build(DumpType? dump = null)
         {
             Screen.width = 1080;
             Screen.height = 1920;
@@ -424,6 +425,12 @@ namespace Host
             cameraGo.SetActive(true);
             canvasGo.SetActive(true);
             foreach (var go in audioGo) go.SetActive(true);
+            if (dump.HasValue)
+            {
+                var dumperGo = PrefabKit.NewObject("PuzzleDumper", null, false);
+                dumperGo.AddComponent<PuzzleDumper>().dumpType = dump.Value;
+                dumperGo.SetActive(true);
+            }
             mainGo.SetActive(true);
             return main;
         }

@@ -11,10 +11,18 @@ namespace Host
 
         public static void Begin(HostConsole console, string[] args)
         {
-            int level = args.Length == 0 ? 0 : HostConsole.Int(args, 0);
+            int dumpAt = Array.IndexOf(args, "--dump");
+            int level = args.Length == 0 || dumpAt == 0 ? 0 : HostConsole.Int(args, 0);
+            DumpType? dump = null;
+            if (dumpAt >= 0)
+            {
+                if (dumpAt + 1 >= args.Length || !Enum.TryParse(args[dumpAt + 1], true, out DumpType type))
+                    throw new HostUsageException("--dump takes one of " + string.Join("|", Enum.GetNames(typeof(DumpType))));
+                dump = type;
+            }
             // `puzzle <level> lua <chunk>`: the chunk runs before the scene loads, as the pre-level panel's script
             // would (e.g. the boosts it sets in PuzzleBoostManager.sBoost, read when the level reaches Prepare)
-            Play = PuzzlePlay.Start(level, null, args.Length > 2 && args[1] == "lua" ? () => console.RunLua(new[] { string.Join(" ", args[2..]) }) : null);
+            Play = PuzzlePlay.Start(level, null, args.Length > 2 && args[1] == "lua" ? () => console.RunLua(new[] { string.Join(" ", args[2..]) }) : null, dump);
             GoldenFingerPanel.Join(console);
             var o = console.Out;
             if (!Play.Started)
@@ -62,7 +70,7 @@ namespace Host
             var state = Play.State;
             // two items swapped become one merged item for a moment (the combo) before it pops
             var combos = new List<NodeType>();
-            Play.OnFrame = () => { foreach (var n in Play.Nodes().Keys) if (n.Type >= NodeType.Merged_HV1 && !combos.Contains(n.Type)) combos.Add(n.Type); };
+            Play.OnFrame = () => { if (Play.Started) foreach (var n in Play.Nodes().Keys) if (n.Type >= NodeType.Merged_HV1 && !combos.Contains(n.Type)) combos.Add(n.Type); };
             for (int i = 0; i < args.Length && i < 4; i += 2)
             {
                 int x = HostConsole.Int(args, i), y = HostConsole.Int(args, i + 1);
