@@ -123,9 +123,18 @@ namespace Host
             ["GamePuzzleNodeDiscolorBall"] = c => ((GamePuzzleNodeDiscolorBall)c).ShowImages = Sprites(c, 6),
             ["GamePuzzleNodeSnowMan"] = c =>
             {
+                HPNode(c);
                 var n = (GamePuzzleNodeSnowMan)c;
                 n.Pizzas = Array.ConvertAll(new int[4], i => PrefabKit.NewImage("Pizza" + i, n.PresentationObj.transform));
                 n.PizzaAni = Array.ConvertAll(n.Pizzas, p => p.gameObject.AddComponent<Animation>());
+                foreach (var p in n.Pizzas)
+                {
+                    var fly = p.gameObject.AddComponent<FlyToTarget>();
+                    fly.Pizza = p;
+                    fly.PizzaAni = p.GetComponent<Animation>();
+                }
+                n.ClickAni = c.gameObject.AddComponent<Animation>();
+                n.PlateAni = n.ClickAni;
                 n.Plates = Array.ConvertAll(new int[2], i => PrefabKit.NewImage("Plate" + i, c.transform));
             },
         };

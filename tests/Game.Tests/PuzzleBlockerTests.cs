@@ -6,7 +6,8 @@ using Host;
 using Xunit;
 
 // Blockers and special nodes in the host-built scene (Assets/Resources/PuzzleLevels: 12 foam in the corners,
-// 13 a match of reds on grass beside a gift, a cookie, a cracker, a nut and a colour-changing ball).
+// 13 a match of reds on grass beside a gift, a cookie, a cracker, a nut and a colour-changing ball,
+// 14 reds below a two by two snowman and on a popsicle beside a cake).
 [Collection("Engine")]
 public class PuzzleBlockerTests
 {
@@ -52,5 +53,22 @@ public class PuzzleBlockerTests
         play.Settle();
 
         Assert.Equal(3, play.TargetsLeft.Single(t => t.Type == GameTargetType.Foam).Count);
+    }
+
+    [Fact]
+    public void ASnowmanAPopsicleAndACakeTakeHitsFromMatches()
+    {
+        var play = Start(14);
+        var cake = play.Node(4, 1);
+
+        play.Swap(3, 2, 3, 3);
+        play.Settle();
+        play.Swap(6, 1, 6, 0);
+        play.Settle();
+
+        Assert.Equal(8, play.MovesLeft);
+        Assert.True(play.TargetsLeft.Single(t => t.Type == GameTargetType.SnowMan).Count < 4);
+        Assert.Equal(0, play.TargetsLeft.Single(t => t.Type == GameTargetType.FindHidden).Count);
+        Assert.Equal(1, cake.HitPoint);
     }
 }
