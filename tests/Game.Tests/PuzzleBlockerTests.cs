@@ -7,7 +7,7 @@ using Xunit;
 
 // Blockers and special nodes in the host-built scene (Assets/Resources/PuzzleLevels: 12 foam in the corners,
 // 13 a match of reds on grass beside a gift, a cookie, a cracker, a nut and a colour-changing ball,
-// 14 reds below a two by two snowman and on a popsicle beside a cake).
+// 14 reds below a two by two snowman and on a popsicle beside a cake, 15 teleports over a wall row).
 [Collection("Engine")]
 public class PuzzleBlockerTests
 {
@@ -70,5 +70,18 @@ public class PuzzleBlockerTests
         Assert.True(play.TargetsLeft.Single(t => t.Type == GameTargetType.SnowMan).Count < 4);
         Assert.Equal(0, play.TargetsLeft.Single(t => t.Type == GameTargetType.FindHidden).Count);
         Assert.Equal(1, cake.HitPoint);
+    }
+
+    [Fact]
+    public void NodesFallThroughTeleportsIntoTheCellsBelowAWall()
+    {
+        var play = Start(15);
+        var node = play.Node(1, 4);
+
+        play.Swap(2, 1, 2, 0);
+        play.Settle();
+
+        Assert.True(play.Nodes()[node].y < 3);
+        Assert.True(play.IsFull());
     }
 }
