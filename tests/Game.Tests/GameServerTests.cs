@@ -34,7 +34,7 @@ public class GameServerTests : IClassFixture<GameServerFixture>, IDisposable
         Forget();
         Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
         Environment.SetEnvironmentVariable("GAME_DEVICE_ID", null);
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", TestData.Dir);
         Environment.SetEnvironmentVariable("GAME_FB_USER_ID", null);
         Directory.Delete(DataRoot, true);
     }

@@ -1,0 +1,12 @@
+using System;
+using System.IO;
+using System.Runtime.CompilerServices;
+
+// The saves of a test run go to a folder of its own, not to the shared default under the temp folder.
+static class TestData
+{
+    public static readonly string Dir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+
+    [ModuleInitializer]
+    internal static void Init() => Environment.SetEnvironmentVariable("GAME_DATA_DIR", Dir);
+}
