@@ -14,7 +14,7 @@ namespace Host
         public const float MaxSettleSeconds = 120f;
 
         // seed: the game seeds its random generators from the clock's millisecond; a seed given here
-        // replaces it once the level has started, so what drops in next can be replayed.
+        // replaces it before the board is filled, so the level can be replayed.
         // beforeLoad: runs once the prefabs are registered, before the scene loads (the pre-level panel's part).
         // dump: the scene holds a PuzzleDumper of that type, as the test scene does.
         public static PuzzlePlay Start(int level, uint? seed = null, Action beforeLoad = null, DumpType? dump = null)
@@ -32,12 +32,15 @@ namespace Host
             beforeLoad?.Invoke();
             SceneManager.LoadScene(PuzzleSceneBuilder.SceneName);
             EngineLoop.Step();
-            EngineLoop.Step();
             if (seed.HasValue)
             {
+                // Made before GameMain.Start touches it, so the seed is in place before the board is filled.
+                SimpleSingleton<PuzzleGameMain>.Instance.Touch();
                 PelviRio.GarvoraRandom.InitState(seed.Value, seed.Value);
                 NodeFactory.InitState(seed.Value, seed.Value);
+                PuzzleGameMain.GameStatistics.GameMainInfo.StartSeed = seed.Value;
             }
+            EngineLoop.Step();
             var play = new PuzzlePlay();
             if (play.Started) play.Settle(); // else the game has said why in its log (e.g. a level out of range)
             return play;

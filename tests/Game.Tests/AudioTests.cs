@@ -29,7 +29,7 @@ public class AudioTests
     public void PoppingNodesInThePuzzleScenePostsTheMatchSounds()
     {
         Root();
-        var play = PuzzlePlay.Start(3);
+        var play = PuzzlePlay.Start(3, 1);
         Assert.Contains("Play_Match_BGM_Container", Posted());
         AkSoundEngine.PostedEvents.Clear();
 

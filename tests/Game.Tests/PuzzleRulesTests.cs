@@ -16,7 +16,7 @@ public class PuzzleRulesTests
     internal static PuzzlePlay Start(int level, [CallerFilePath] string here = "")
     {
         Environment.SetEnvironmentVariable("GAME_ROOT", Path.GetFullPath(Path.Combine(Path.GetDirectoryName(here), "..", "..")));
-        var play = PuzzlePlay.Start(level);
+        var play = PuzzlePlay.Start(level, 1);
         Assert.True(play.WaitsForPlayer());
         return play;
     }

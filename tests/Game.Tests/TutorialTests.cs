@@ -101,7 +101,7 @@ public class TutorialTests
     public void ThePuzzlesEventsReachTheRunningItemAndASubTutorialRunsAlongside()
     {
         SetRoot();
-        var play = PuzzlePlay.Start(2);
+        var play = PuzzlePlay.Start(2, 1);
         var env = Begin(false);
         try
         {
@@ -125,7 +125,7 @@ public class TutorialTests
     public void LimitedBlocksRefuseASwapOutsideThemUntilCleared()
     {
         SetRoot();
-        var play = PuzzlePlay.Start(2);
+        var play = PuzzlePlay.Start(2, 1);
         try
         {
             var rows = play.Rows();
