@@ -191,6 +191,8 @@ namespace Host
                 { name = k, forceDistance = 50f, forceReduceRate = 1f }).ToArray();
             eliminate.EFFCrackerDisappearDelay = new[] { 0.3f, 0.3f, 0.3f, 0.3f };
             eliminate.BlastPostionCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.5f, 1f), new Keyframe(1f, 0f));
+            // The colour ball's rays: 15 units a second at Unity's 100 pixels a unit; the host's world is in pixels.
+            eliminate.ItemAllEffectProperty = new EliminateConfiguration.ItemAllEffectPropery { RaySpeed = 1500f };
             Finish(eliminate, "EliminateConfiguration");
 
             var plane = NewConfig<PlaneTargetConfiguration>("PlaneTargetConfiguration");
