@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using Host;
 using Xunit;
 
@@ -11,9 +10,8 @@ using Xunit;
 [Collection("Engine")]
 public class PuzzleBlockerTests
 {
-    static PuzzlePlay Start(int level, [CallerFilePath] string here = "")
+    static PuzzlePlay Start(int level)
     {
-        Environment.SetEnvironmentVariable("GAME_ROOT", Path.GetFullPath(Path.Combine(Path.GetDirectoryName(here), "..", "..")));
         return PuzzlePlay.Start(level, 1);
     }
 

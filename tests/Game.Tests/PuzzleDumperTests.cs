@@ -55,9 +55,8 @@ public class PuzzleDumperTests : IClassFixture<DumpServerFixture>
 
     public PuzzleDumperTests(DumpServerFixture server) => _server = server;
 
-    static PuzzlePlay Start(int level, DumpType dump, [CallerFilePath] string here = "")
+    static PuzzlePlay Start(int level, DumpType dump)
     {
-        Environment.SetEnvironmentVariable("GAME_ROOT", Path.GetFullPath(Path.Combine(Path.GetDirectoryName(here), "..", "..")));
         return PuzzlePlay.Start(level, 1, dump: dump);
     }
 

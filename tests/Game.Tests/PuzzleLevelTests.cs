@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -14,9 +13,8 @@ public class PuzzleLevelTests
     // The game seeds its random generators from the clock; a fixed seed makes the refills repeatable.
     const uint Seed = 1;
 
-    static PuzzlePlay Start(int level, [CallerFilePath] string here = "")
+    static PuzzlePlay Start(int level)
     {
-        Environment.SetEnvironmentVariable("GAME_ROOT", Path.GetFullPath(Path.Combine(Path.GetDirectoryName(here), "..", "..")));
         var play = PuzzlePlay.Start(level, Seed);
         Assert.True(play.WaitsForPlayer());
         return play;

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using Host;
 using Xunit;
 
@@ -11,9 +10,8 @@ using Xunit;
 [Collection("Engine")]
 public class PuzzleMoreTests
 {
-    static PuzzlePlay Start(int level, Action beforeLoad = null, [CallerFilePath] string here = "")
+    static PuzzlePlay Start(int level, Action beforeLoad = null)
     {
-        Environment.SetEnvironmentVariable("GAME_ROOT", Path.GetFullPath(Path.Combine(Path.GetDirectoryName(here), "..", "..")));
         return PuzzlePlay.Start(level, 1, beforeLoad);
     }
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using Host;
 using PelviRio;
 using Xunit;
@@ -13,9 +12,8 @@ using Xunit;
 [Collection("Engine")]
 public class PuzzleRulesTests
 {
-    internal static PuzzlePlay Start(int level, [CallerFilePath] string here = "")
+    internal static PuzzlePlay Start(int level)
     {
-        Environment.SetEnvironmentVariable("GAME_ROOT", Path.GetFullPath(Path.Combine(Path.GetDirectoryName(here), "..", "..")));
         var play = PuzzlePlay.Start(level, 1);
         Assert.True(play.WaitsForPlayer());
         return play;
