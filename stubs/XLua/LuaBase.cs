@@ -22,6 +22,15 @@ namespace XLua
             Dispose(false);
         }
 
+        public T Cast<T>()
+        {
+            IntPtr L = luaEnv.rawL;
+            push(L);
+            object v = luaEnv.translator.GetObject(L, -1, typeof(T));
+            Lua.lua_pop(L, 1);
+            return (T)v;
+        }
+
         public void Dispose()
         {
             Dispose(true);
@@ -220,15 +229,6 @@ namespace XLua
                 action(p.Key, p.Value);
         }
 
-        public T Cast<T>()
-        {
-            IntPtr L = luaEnv.rawL;
-            push(L);
-            object v = luaEnv.translator.GetObject(L, -1, typeof(T));
-            Lua.lua_pop(L, 1);
-            return (T)v;
-        }
-
         public void SetMetaTable(LuaTable metaTable)
         {
             IntPtr L = luaEnv.rawL;
@@ -256,15 +256,6 @@ namespace XLua
         public object[] Call(object[] args, Type[] returnTypes)
         {
             return CallRef(args, returnTypes);
-        }
-
-        public T Cast<T>()
-        {
-            IntPtr L = luaEnv.rawL;
-            push(L);
-            object v = luaEnv.translator.GetObject(L, -1, typeof(T));
-            Lua.lua_pop(L, 1);
-            return (T)v;
         }
 
         public override string ToString()
