@@ -157,6 +157,10 @@ namespace Host
             int row = 0;
             for (int y = Play.Board.Height - 1; y >= 0; y--)
                 if (Play.RowInScene(y)) o.WriteLine(y.ToString().PadLeft(3) + " " + rows[row++]);
+            var boards = PuzzleGameMain.PuzzleScene.Boards;
+            if (boards.Length > 1) o.WriteLine("board " + (Array.IndexOf(boards, Play.Board) + 1) + " of " + boards.Length);
+            var rect = Play.Board.ActiveRect;
+            if (Play.Board.GetPositions().Count > 1) o.WriteLine("in play (this sub-level): rows " + rect.yMin + "-" + (rect.yMax - 1) + ", columns " + rect.xMin + "-" + (rect.xMax - 1));
             var states = Play.States();
             if (states.Length > 0) o.WriteLine("on cells: " + string.Join(", ", states));
             var blockers = Play.Nodes().Where(n => char.IsLower(PuzzlePlay.NodeCode(n.Key)[0])).OrderBy(n => -n.Value.y * 100 + n.Value.x)

@@ -2,11 +2,13 @@ using System;
 using System.IO;
 using System.Linq;
 using Host;
+using UnityEngine;
 using Xunit;
 
 // More of the puzzle's jobs in the host-built scene: boosts set by Lua before the level, the idle hint,
 // the game lost when no reshuffle can make a move (levels in Assets/Resources/PuzzleLevels: 6 a preset board
-// with one move, 10 three by three cells with no colour three times, 12 blockers: a drop-collect piece, foam).
+// with one move, 10 three by three cells with no colour three times, 12 blockers: a drop-collect piece, foam,
+// 15 a wall row, 16 one board in two sub-levels, reds on top then blues below, 17 the same on two boards).
 [Collection("Engine")]
 public class PuzzleMoreTests
 {
@@ -75,5 +77,49 @@ public class PuzzleMoreTests
         play.Settle();
 
         Assert.Equal(3, play.Nodes().Keys.Count(n => n.Type == NodeType.Foam));
+    }
+
+    [Fact]
+    public void ASubLevelDoneMovesPlayToTheNextPartOfTheBoard()
+    {
+        var play = Start(16);
+        Assert.Equal(7, play.Board.ActiveRect.yMin);
+
+        play.Swap(2, 8, 2, 9);
+        play.Settle();
+
+        Assert.Equal(0, play.Board.ActiveRect.yMin);
+        Assert.Equal(3, play.TargetsLeft.Single(t => t.Type == GameTargetType.Blue).Count);
+        Assert.Equal(-(Vector3)play.Board.GetPosition(), GameMain.GamePuzzleScene.BoardGroupRoot.localPosition);
+        play.Swap(2, 1, 2, 2);
+        play.Settle();
+        Assert.True(play.Won);
+    }
+
+    [Fact]
+    public void ABoardDoneMovesPlayToTheNextBoard()
+    {
+        var play = Start(17);
+
+        play.Swap(2, 1, 2, 2);
+        play.Settle();
+
+        Assert.Same(PuzzleGameMain.PuzzleScene.Boards[1], play.Board);
+        Assert.Equal(GameState.Running, play.State);
+        Assert.Equal(-(Vector3)play.Board.GetPosition(), GameMain.GamePuzzleScene.BoardGroupRoot.localPosition);
+        play.Swap(2, 1, 2, 2);
+        play.Settle();
+        Assert.True(play.Won);
+    }
+
+    [Fact]
+    public void PanTilesTakeTheirEdgeFromTheCellsBesideAndBelow()
+    {
+        var play = Start(15);
+        string Edge(int x, int y) => play.Block(x, y).SceneBlock.PanBlock.Edge.sprite.name;
+
+        Assert.Equal("PanSplice15", Edge(2, 1));
+        Assert.Equal("PanSplice3", Edge(2, 4)); // above the wall row
+        Assert.Equal("PanSplice5", Edge(6, 1)); // the board's right side
     }
 }
