@@ -36,7 +36,7 @@ public abstract class PuzzleNodeState : FSMState
     {
         base.DoBeforeLeaving(host);
         
-        mGameNodeState.DoBeforeEntering(mOwner.SceneNode);
+        mGameNodeState.DoBeforeLeaving(mOwner.SceneNode);
     }
 
     public override void Act(IFSMHost host)

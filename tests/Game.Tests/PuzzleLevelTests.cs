@@ -44,6 +44,8 @@ public class PuzzleLevelTests
         var after = play.Nodes();
         Assert.All(reds, n => Assert.False(after.ContainsKey(n)));
         Assert.True(after[above].y < before[above].y);
+        // it lands at the speed it fell at, which sizes its landing bounce
+        Assert.True(above.SceneNode.DroppingVelocity > RuntimeSingleton<DroppingConfiguration>.Instance.NodeStartVel);
         Assert.Contains(after.Keys, n => !before.ContainsKey(n));
         Assert.True(play.IsFull());
         Assert.Equal(0, play.MovesLeft);
