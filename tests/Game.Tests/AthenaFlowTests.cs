@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using AthenaSDKV4;
 using Garvora.Athena;
 using Garvora.Construct;
@@ -22,12 +21,9 @@ public class AthenaFlowTests : IClassFixture<GameServerFixture>, IDisposable
     public AthenaFlowTests(GameServerFixture server)
     {
         _server = server;
-        Environment.SetEnvironmentVariable("GAME_ROOT", Root());
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "athena-tests-" + Guid.NewGuid().ToString("N")));
         Environment.SetEnvironmentVariable(AthenaSDK.UserIdSetting, User);
     }
-
-    static string Root([CallerFilePath] string here = "") => Path.GetFullPath(Path.Combine(Path.GetDirectoryName(here), "..", ".."));
 
     public void Dispose()
     {

@@ -1,7 +1,4 @@
-using System;
-using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using Garvora.Construct;
 using Host;
 using PelviRio;
@@ -12,11 +9,6 @@ using Xunit;
 [Collection("Engine")]
 public class AudioTests
 {
-    static void Root([CallerFilePath] string here = "")
-    {
-        Environment.SetEnvironmentVariable("GAME_ROOT", Path.GetFullPath(Path.Combine(Path.GetDirectoryName(here), "..", "..")));
-    }
-
     static string[] Posted() => AkSoundEngine.PostedEvents.Select(e => e.eventName).ToArray();
 
     static void PlayBgm(string path)
@@ -28,7 +20,6 @@ public class AudioTests
     [Fact]
     public void PoppingNodesInThePuzzleScenePostsTheMatchSounds()
     {
-        Root();
         var play = PuzzlePlay.Start(3, 1);
         Assert.Contains("Play_Match_BGM_Container", Posted());
         AkSoundEngine.PostedEvents.Clear();
@@ -43,7 +34,6 @@ public class AudioTests
     [Fact]
     public void MatchMusicLoadsTheMatchBankAndSetsItsSwitchesAndConstructMusicTheMainOne()
     {
-        Root();
         EngineLoop.Reset();
         PlayBgm("BGM_Match");
         Assert.Equal(new[] { "Match" }, AkBankManager.LoadedBanks);
@@ -59,7 +49,6 @@ public class AudioTests
     [Fact]
     public void MusicVolumeZeroInTheSettingsPausesTheMusicAndMutesTheSounds()
     {
-        Root();
         EngineLoop.Reset();
         UserInfoManager.Instance.Destroy();
         UserInfoManager.Instance.Setting.MusicVolume = 0f;

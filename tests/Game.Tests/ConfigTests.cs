@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using Garvora.Lua;
 using UnityEngine;
 using Xunit;
@@ -11,9 +10,8 @@ using Xunit;
 [Collection("Engine")]
 public class ConfigTests
 {
-    private static void FreshEngine([CallerFilePath] string here = "")
+    private static void FreshEngine()
     {
-        Environment.SetEnvironmentVariable("GAME_ROOT", Path.GetFullPath(Path.Combine(Path.GetDirectoryName(here), "..", "..")));
         EngineLoop.Reset();
         ConfManager.Instance.ClearCache();
     }

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using Garvora;
 using Garvora.Construct;
 using Host;
@@ -16,9 +15,8 @@ public class ConstructSceneTests
 {
     static readonly Vector3 GuestroomStart = new Vector3(0f, 0f, 0f), GardenStart = new Vector3(24f, 0f, 0f);
 
-    internal static ConstructPlay Start(bool afterPanel = true, [CallerFilePath] string here = "")
+    internal static ConstructPlay Start(bool afterPanel = true)
     {
-        Environment.SetEnvironmentVariable("GAME_ROOT", Path.GetFullPath(Path.Combine(Path.GetDirectoryName(here), "..", "..")));
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "construct-tests-" + Guid.NewGuid().ToString("N")));
         AkSoundEngine.PostedEvents.Clear();
         var play = ConstructPlay.Start();

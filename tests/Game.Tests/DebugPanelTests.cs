@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -10,9 +9,8 @@ using Xunit;
 [Collection("Engine")]
 public class DebugPanelTests
 {
-    static void Env([CallerFilePath] string here = "")
+    static void Env()
     {
-        Environment.SetEnvironmentVariable("GAME_ROOT", Path.GetFullPath(Path.Combine(Path.GetDirectoryName(here), "..", "..")));
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "debugpanel-tests-" + Guid.NewGuid().ToString("N")));
     }
 

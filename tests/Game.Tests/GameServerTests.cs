@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Net.Http;
-using System.Runtime.CompilerServices;
 using Garvora.Athena;
 using Garvora.Construct;
 using Host;
@@ -20,13 +19,7 @@ public class GameServerTests : IClassFixture<GameServerFixture>, IDisposable
     public GameServerTests(GameServerFixture server)
     {
         _server = server;
-        Environment.SetEnvironmentVariable("GAME_ROOT", Root());
         Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
-    }
-
-    private static string Root([CallerFilePath] string here = "")
-    {
-        return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(here), "..", ".."));
     }
 
     public void Dispose()

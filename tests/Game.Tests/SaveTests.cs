@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using Garvora.Construct;
 using UnityEngine;
 using Xunit;
@@ -27,9 +26,8 @@ public class SaveTests : IDisposable
 
     // What a new start of the program holds: the PlayerPrefs file read again, RoninPlayerPref's
     // process-long caches empty, a new UserInfoManager loaded as the game's loading does.
-    public static UserInfoManager Start([CallerFilePath] string here = "")
+    public static UserInfoManager Start()
     {
-        Environment.SetEnvironmentVariable("GAME_ROOT", Path.GetFullPath(Path.Combine(Path.GetDirectoryName(here), "..", "..")));
         EngineLoop.Reset();
         PlayerPrefs.Reload();
         foreach (var f in typeof(TalbeDex.RoninPlayerPref).GetFields(BindingFlags.NonPublic | BindingFlags.Static))

@@ -1,6 +1,4 @@
 using System;
-using System.IO;
-using System.Runtime.CompilerServices;
 using Garvora.Construct;
 using Garvora.Lua;
 using Host;
@@ -30,12 +28,8 @@ public class TutorialTests
         public static void Drop() => _instance?.Destroy();
     }
 
-    static void SetRoot([CallerFilePath] string here = "") =>
-        Environment.SetEnvironmentVariable("GAME_ROOT", Path.GetFullPath(Path.Combine(Path.GetDirectoryName(here), "..", "..")));
-
     static LuaEnv Begin(bool fresh = true)
     {
-        SetRoot();
         if (fresh) HostEngine.Reset();
         TutorialPeek.Drop();
         UserInfoManager.Instance.Info.FinishedTutorial = null;
@@ -100,7 +94,6 @@ public class TutorialTests
     [Fact]
     public void ThePuzzlesEventsReachTheRunningItemAndASubTutorialRunsAlongside()
     {
-        SetRoot();
         var play = PuzzlePlay.Start(2, 1);
         var env = Begin(false);
         try
@@ -124,7 +117,6 @@ public class TutorialTests
     [Fact]
     public void LimitedBlocksRefuseASwapOutsideThemUntilCleared()
     {
-        SetRoot();
         var play = PuzzlePlay.Start(2, 1);
         try
         {
