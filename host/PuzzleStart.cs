@@ -93,7 +93,7 @@ namespace Host
                 Play.Settle();
                 PelviRio.CitrusEventManager.instance.RemoveListener(popped);
                 Play.OnFrame = null;
-                bool back = a != null && Play.Node(x1, y1) == a;
+                bool back = Play.MovesLeft == moves && before.Keys.All(Play.Nodes().ContainsKey);
                 if (Math.Abs(x1 - x2) + Math.Abs(y1 - y2) != 1)
                     o.WriteLine("not swapped: the cells are not neighbours (the game selected (" + x2 + "," + y2 + "))");
                 else if (!swapped) o.WriteLine("not swapped");
