@@ -18,7 +18,19 @@ public class AllTest : MonoBehaviour
     void OnEnable()
     {
         // Each enable creates a fresh blank texture and replaces the previous one.
-        _raw.texture = new Texture2D(300, 300);
+        _ownTexture = new Texture2D(300, 300);
+        _raw.texture = _ownTexture;
+    }
+
+    private Texture2D _ownTexture;
+
+    void OnDisable()
+    {
+        if (_ownTexture != null)
+        {
+            Destroy(_ownTexture);
+            _ownTexture = null;
+        }
     }
 
     // Update is called once per frame
