@@ -122,11 +122,12 @@ public class AnimationPositionLerp : MonoBehaviour
 
         if (state.IsName("Base Layer." + AnimationName))
         {
-            DisableAnimator(LerpAnimator);
+            if (!_isPlaying) DisableAnimator(LerpAnimator);
             _isPlaying = true;
         }
         else
         {
+            if (_isPlaying) EnableAnimator(LerpAnimator);
             _isPlaying = false;
 
             if (state.fullPathHash == 0)
@@ -157,12 +158,14 @@ public class AnimationPositionLerp : MonoBehaviour
         LerpAnimator.Play(AnimationName, 0, 0);
         LerpAnimator.Update(0);
 
+        if (!_isPlaying) DisableAnimator(LerpAnimator);
         _isPlaying = true;
         DoPositionLerp();
     }
 
     public void StopAnimator()
     {
+        if (_isPlaying) EnableAnimator(LerpAnimator);
         _isPlaying = false;
     }
 
