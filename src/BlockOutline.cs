@@ -282,9 +282,9 @@ public class BlockOutline
             var i = 0;
             for (; i < sPathDir.Count; i++)
             {
-                int index = (i + 3) % (sPathDir.Count);
+                int index = (pathDirIndex + 1 - i + sPathDir.Count) % (sPathDir.Count);
 
-                //优先向内圈寻找                  
+                //按当前方向优先向外圈寻找，最后才考虑掉头
                 if (pathDicList[tempIndex].TryGetValue(sPathDir[index], out pathVertexIndex))
                 {                   
                     //回到起点了跳出                    
@@ -293,7 +293,7 @@ public class BlockOutline
                         break;
                     }
 
-                    if (!_path.Contains(pathVertexIndex))
+                    if (index != (pathDirIndex + 2) % (sPathDir.Count))
                     {
                         _path.Add(tempIndex);
                         pathDirIndex = index;                       
