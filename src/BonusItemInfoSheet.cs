@@ -108,7 +108,7 @@ public class BonusItemInfoSheet : BaseJsonSheet
             return newItemInfoList;
         }
 
-        var itemInfoList = new List<BonusItemInfoData>(GetBonusItemInfoDataList(BonusId));
+        var itemInfoList = new List<BonusItemInfoData>(GetBonusItemInfoDataList(BonusId) ?? new List<BonusItemInfoData>());
         var itemInfoData = itemInfoList.Find(var => var.ItemId == 20001);
         if (itemInfoData == null)
         {

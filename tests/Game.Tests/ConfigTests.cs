@@ -88,6 +88,11 @@ public class ConfigTests
         var coins = conf.LoadBonusItemInfoSheet().GetBonusItemInfoDataListWithCoin(0, 50);
         Assert.Equal(20001, coins[0].ItemId);
         Assert.Equal(50, coins[0].Quantity);
+        Assert.Single(conf.LoadBonusItemInfoSheet().GetBonusItemInfoDataListWithCoin(99999, 50));
+        BuyStepsSheet steps = conf.LoadBuyStepsSheet();
+        int count = steps.GetBuyStepsCount();
+        Assert.Null(steps.GetBuyStepsData(9999));
+        Assert.Equal(count, steps.GetBuyStepsCount());
     }
 
     [Fact]
