@@ -66,6 +66,14 @@ public class BuyStepsSheet : BaseJsonSheet
 
 	public int GetBuyStepsCount()
 	{
-		return DataDict.Count;
+		int count = 0;
+		foreach (var value in DataDict.Values)
+		{
+			if (value != null)
+			{
+				count++;
+			}
+		}
+		return count;
 	}
 }
