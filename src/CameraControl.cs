@@ -106,6 +106,8 @@ public class CameraControl : MonoBehaviour
         //如果有目标的话，将averagePos除以numTargets得到实际平均值
         if (numTargets > 0)
             averagePos /= numTargets;
+        else
+            return;
 
         //Z 轴上的平均值应该留于摄像机的 Z 轴
         averagePos.z = transform.position.z;
