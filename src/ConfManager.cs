@@ -30,9 +30,12 @@ public class ConfManager : SimpleSingleton<ConfManager>
 
     public T LoadSheet<T>(string path) where T : BaseJsonSheet
     {
-        if (_sheetDict.ContainsKey(path))
+        lock (_sheetDict)
         {
-            return _sheetDict[path] as T;
+            if (_sheetDict.ContainsKey(path))
+            {
+                return _sheetDict[path] as T;
+            }
         }
 
         T sheet = null;
@@ -80,7 +83,10 @@ public class ConfManager : SimpleSingleton<ConfManager>
             Debug.LogError("LoadSheet Failed : "+path);
         }
 
-        _sheetDict.Add(path, sheet);
+        lock (_sheetDict)
+        {
+            _sheetDict.Add(path, sheet);
+        }
         sheet.InitDictionary();
 
         sheet.Init();
@@ -90,9 +96,19 @@ public class ConfManager : SimpleSingleton<ConfManager>
 
     void LoadSheetAsync<T>(string path,Action<T> callback) where T : BaseJsonSheet
     {
-        if (_sheetDict.ContainsKey(path))
+        T cached = null;
+        bool found = false;
+        lock (_sheetDict)
         {
-            callback(_sheetDict[path] as T);
+            if (_sheetDict.ContainsKey(path))
+            {
+                cached = _sheetDict[path] as T;
+                found = true;
+            }
+        }
+        if (found)
+        {
+            callback(cached);
             return;
         }
 
@@ -136,7 +152,10 @@ public class ConfManager : SimpleSingleton<ConfManager>
             {
                 
                 sheet = TalbeDex.JsonFX.Deserialize<T>(jsonStr);
-                _sheetDict.Add(path, sheet);
+                lock (_sheetDict)
+                {
+                    _sheetDict.Add(path, sheet);
+                }
                 sheet.InitDictionary();
                 
                 sheet.Init();
@@ -166,13 +185,19 @@ public class ConfManager : SimpleSingleton<ConfManager>
 
     public TextTranslateInfoSheet ReloadTextConf()
     {
-        _sheetDict.Remove(_currentTextConfKey);
+        lock (_sheetDict)
+        {
+            _sheetDict.Remove(_currentTextConfKey);
+        }
         return LoadTextTranslateInfoSheet();
     }
 
     public void ClearCache()
     {
-        _sheetDict.Clear();
+        lock (_sheetDict)
+        {
+            _sheetDict.Clear();
+        }
         TranslateManager.Instance.ClearCache();
         if (_csvBundle != null)
         {
@@ -225,7 +250,7 @@ public class ConfManager : SimpleSingleton<ConfManager>
         LoadRepairBaseInfoSheet();
         LoadShopInfoSheet();
         LoadSuperItemInfoSheet();
-        if (!LoadComicBaseInfoSheetDone || !LoadComicContentInfoSheetDone) { yield return null; }
+        while (!LoadComicBaseInfoSheetDone || !LoadComicContentInfoSheetDone) { yield return null; }
         IsLoading = false;
     }
 
