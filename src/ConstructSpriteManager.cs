@@ -20,6 +20,7 @@ public class ConstructSpriteManager
 
         if (Application.isEditor)
         {
+            _spriteCache[atlasName] = new Dictionary<string, Sprite>();
         }
         else
         {
