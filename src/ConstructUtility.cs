@@ -182,22 +182,24 @@ public class ConstructUtility
             }
         }
         Debug.LogWarning("LoadPathDataCoroutine = " + path);
-        var www = new WWW(path);
-        // Waits until the request finishes. On success the callback gets the bytes; on any error
-        // it gets null.
-        yield return www;
-
-        if (www.isDone)
+        using (var www = new WWW(path))
         {
-            if (string.IsNullOrEmpty(www.error))
+            // Waits until the request finishes. On success the callback gets the bytes; on any error
+            // it gets null.
+            yield return www;
+
+            if (www.isDone)
             {
-                action(www.bytes);
-                Debug.LogWarning("Load Success!!! : " + path);
-            }
-            else
-            {
-                action(null);
-                Debug.LogError("Load Error : " + www.error + " While Load : " + path);
+                if (string.IsNullOrEmpty(www.error))
+                {
+                    action(www.bytes);
+                    Debug.LogWarning("Load Success!!! : " + path);
+                }
+                else
+                {
+                    action(null);
+                    Debug.LogError("Load Error : " + www.error + " While Load : " + path);
+                }
             }
         }
     }
