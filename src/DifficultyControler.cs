@@ -58,8 +58,10 @@ public static class DifficultyControler
         if (planeControl.Controler.On
             && failedTime >= planeControl.Controler.FailedTime)
         {
-            retPlaneDifficultID = (failedTime - planeControl.Controler.FailedTime)
-                                  / planeControl.Controler.CDTime;
+            retPlaneDifficultID = planeControl.Controler.CDTime > 0
+                                  ? (failedTime - planeControl.Controler.FailedTime)
+                                    / planeControl.Controler.CDTime
+                                  : (failedTime - planeControl.Controler.FailedTime);
 
             if (retPlaneDifficultID >= planeControl.PlaneIDList.Count)
             {
