@@ -54,7 +54,7 @@ public class DroppingConfiguration : RuntimeSingleton<DroppingConfiguration>
 
     public void GetNodeInWindProperty(string name, out float distance,out float rotate)
     {
-        if (nodeInWindProperty != null)
+        if (nodeInWindProperty != null && nodeInWindProperty.Length > 0)
         {
             int index = ListUtility.Find(nodeInWindProperty, b => b.name == name);
             index = Mathf.Clamp(index, 0, index);
