@@ -88,6 +88,11 @@ public class FacebookAccount : ISocialAccount
         else
         {
             Debug.Log("Login Failed, No internet");
+            if (_onFinishSocialData != null)
+            {
+                _onFinishSocialData(false);
+                _onFinishSocialData = null;
+            }
         }
     }
 
