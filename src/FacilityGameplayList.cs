@@ -51,6 +51,7 @@ public class FacilityGameplayData
     public void CopyForOutput(FacilityGameplayData data)
     {
         InteractScreenplayList = new List<InteractScreenplay>();
+        ReplaceFacilityGUIDArray = data.ReplaceFacilityGUIDArray?.Clone() as string[];
         
         FacilityGUID = data.FacilityGUID;
         RepairID = data.RepairID;
