@@ -120,7 +120,7 @@ public class FullScreenManager : Singleton<FullScreenManager>
     public void FadeIn(Color color)
     {
         _fadeColor = color;
-        FadeIn();
+        StartFade(color, _time, -1.0f);
     }
 
     public void FadeIn(Color color, System.Action pOnComplete)
