@@ -69,12 +69,18 @@ public class GameAssetManager : Singleton<GameAssetManager>
 
     public static Dictionary<string, UnityEngine.Object> _objCache = new Dictionary<string, UnityEngine.Object>();
     private static Dictionary<string, bool> _needABDic = new Dictionary<string, bool>();
+    private static Dictionary<string, string> _abTestPathDic = new Dictionary<string, string>();
     private static readonly string[] WHITE_LIST_MATERIAL = new string[] { "en_livingroom_stairs_handrail", "en_bedroom", "en_front", "en_ground", "en_light", "en_livingroom" };
 
     public static bool IsLoadFromAssetbundle(ref string subPath)
     {
         string key = subPath;
-        if (_needABDic.ContainsKey(key)) return _needABDic[key];
+        if (_needABDic.ContainsKey(key))
+        {
+            string testPath;
+            if (_abTestPathDic.TryGetValue(key, out testPath)) subPath = testPath;
+            return _needABDic[key];
+        }
         bool isNeedAssetBundle = (Singleton<GameSetting>.Instance.IsMobileSimulate || !Application.isEditor) && Application.isPlaying ? true : false;
         if (!isNeedAssetBundle)
         {
@@ -92,6 +98,7 @@ public class GameAssetManager : Singleton<GameAssetManager>
             if (File.Exists(abTestFullPath))
             {
                 subPath = abTestType.ToString().ToLower() + "/" + subPath;
+                _abTestPathDic[key] = subPath;
                 _needABDic.Add(key, true);
                 return true;
             }
