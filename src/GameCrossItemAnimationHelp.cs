@@ -42,7 +42,7 @@ public static class GameCrossItemAnimationHelp
             float itemProgress = temp - progress;
             progress = temp;
             float totalTime = info.FlyDuration;
-            sequnece.Insert(totalTime * progress, obj.transform.DOBlendableMoveBy(sResultPoints[i] - prevPos, totalTime * itemProgress));
+            sequnece.Insert(totalTime * (progress - itemProgress), obj.transform.DOBlendableMoveBy(sResultPoints[i] - prevPos, totalTime * itemProgress));
 
             if (i != 0)
             {
@@ -52,7 +52,7 @@ public static class GameCrossItemAnimationHelp
                 if (Mathf.Abs(angle) > sAccuracy)
                 {
                     float z = obj.transform.rotation.eulerAngles.z + angle - originalAngle;
-                    sequnece.Insert(totalTime * progress, obj.transform.DORotate(new Vector3(0, 0, z), totalTime * itemProgress));
+                    sequnece.Insert(totalTime * (progress - itemProgress), obj.transform.DORotate(new Vector3(0, 0, z), totalTime * itemProgress));
                 }
             }
 
