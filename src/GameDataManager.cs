@@ -21,6 +21,14 @@ public class GameDataManager : SimpleSingleton<GameDataManager>
 
 	private float _checkSendDataTimer = 60f;
 
+	private List<int> _sentMailRead = new List<int>();
+
+	private bool _sentUserChanged;
+
+	private bool _sentQuestChanged;
+
+	private bool _sentRepairChanged;
+
 	public void FetchData(System.Action onFinish = null)
 	{
 		_onFinishFetchData = onFinish;
@@ -100,6 +108,15 @@ public class GameDataManager : SimpleSingleton<GameDataManager>
 		if (NetworkUtility.IsConnectInternet())
 		{
 			byte[] buffer = GenerateDataRequest(SimpleSingleton<UserInfoManager>.Instance.GetLoginId()).ToByteArray();
+			_sentMailRead.Clear();
+			foreach (int item in SimpleSingleton<UserInfoManager>.Instance.Info.MailReadList)
+			{
+				_sentMailRead.Add(item);
+			}
+			_sentUserChanged |= SimpleSingleton<UserInfoManager>.Instance.hasDataChanged;
+			_sentQuestChanged |= SimpleSingleton<QuestManager>.Instance.hasDataChanged;
+			_sentRepairChanged |= SimpleSingleton<RepairManager>.Instance.hasDataChanged;
+			ResetDataFlag();
 			NetworkManager.Instance.PostData(buffer, "saveUserData", OnRepSaveUserData, false);
 		}
 	}
@@ -111,9 +128,14 @@ public class GameDataManager : SimpleSingleton<GameDataManager>
 		case PostResponseType.Success:
 		{
 			UnityEngine.Debug.Log("Save User Response");
-			SimpleSingleton<UserInfoManager>.Instance.Info.MailReadList.Clear();
+			foreach (int item in _sentMailRead)
+			{
+				SimpleSingleton<UserInfoManager>.Instance.Info.MailReadList.Remove(item);
+			}
+			_sentMailRead.Clear();
 			if (data == null)
 			{
+				RestoreDataFlag();
 				break;
 			}
 			LoginResponse loginResponse = LoginResponse.Parser.ParseFrom(data);
@@ -125,15 +147,25 @@ public class GameDataManager : SimpleSingleton<GameDataManager>
 			case Code.ForceServerData:
 				OverwriteGameData(loginResponse);
 				MailManager.Instance.UpdateMailDataList(loginResponse.Mails);
+				ResetDataFlag();
 				break;
 			}
-			ResetDataFlag();
+			_sentUserChanged = _sentQuestChanged = _sentRepairChanged = false;
 			break;
 		}
 		case PostResponseType.Error:
 			UnityEngine.Debug.Log("Sava User Error");
+			RestoreDataFlag();
 			break;
 		}
+	}
+
+	private void RestoreDataFlag()
+	{
+		SimpleSingleton<UserInfoManager>.Instance.hasDataChanged |= _sentUserChanged;
+		SimpleSingleton<QuestManager>.Instance.hasDataChanged |= _sentQuestChanged;
+		SimpleSingleton<RepairManager>.Instance.hasDataChanged |= _sentRepairChanged;
+		_sentUserChanged = _sentQuestChanged = _sentRepairChanged = false;
 	}
 
 	private LoginInfo GenerateLoginInfo()
@@ -196,7 +228,7 @@ public class GameDataManager : SimpleSingleton<GameDataManager>
 	public bool HasUnsentData()
 	{
 		bool result = false;
-		if (SimpleSingleton<UserInfoManager>.Instance.hasDataChanged || SimpleSingleton<QuestManager>.Instance.hasDataChanged || SimpleSingleton<RepairManager>.Instance.hasDataChanged)
+		if (SimpleSingleton<UserInfoManager>.Instance.hasDataChanged || SimpleSingleton<QuestManager>.Instance.hasDataChanged || SimpleSingleton<RepairManager>.Instance.hasDataChanged || _sentUserChanged || _sentQuestChanged || _sentRepairChanged)
 		{
 			result = true;
 		}

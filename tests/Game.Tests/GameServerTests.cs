@@ -95,6 +95,21 @@ public class GameServerTests : IClassFixture<GameServerFixture>, IDisposable
     }
 
     [Fact]
+    public void AChangeMadeWhileASaveIsOnItsWayStaysToBeSent()
+    {
+        FreshStart("saving-twice-device");
+        Login();
+        UserInfoManager.Instance.hasDataChanged = true;
+
+        GameDataManager.Instance.SendData();
+        UserInfoManager.Instance.Info.Level = 8;
+        UserInfoManager.Instance.hasDataChanged = true;
+        EngineLoop.Run(1f);
+
+        Assert.True(GameDataManager.Instance.HasUnsentData());
+    }
+
+    [Fact]
     public void MailSentToThePlayerArrivesIsReadAndItsItemsGoToTheWallet()
     {
         FreshStart("mail-device");
