@@ -41,6 +41,7 @@ public class GamePathData : ScriptableObject
         pair.StartPointList.Add(guid);
         
         RegionStartPointList.Add(pair);
+        _isInitialized = false;
     }
 
     /// <summary>
@@ -70,6 +71,7 @@ public class GamePathData : ScriptableObject
     {
         if (!_isInitialized)
         {
+            _regionToStartPositionDict.Clear();
             for (int i = 0; i < RegionStartPointList.Count; i++)
             {
                 _regionToStartPositionDict[RegionStartPointList[i].RegionGUID] =
