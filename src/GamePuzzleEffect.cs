@@ -250,7 +250,7 @@ public static class GamePuzzleEffect
         
         Vector3 posTargetScale = pos + GetBlockWorldSize(node.SceneNode.transform.parent, xscale, yscale);
         
-        PlayEffect(path, pos, 3f);
+        PlayEffect(path, posTargetScale, 3f);
     }
 
     public static GamePuzzleLineFX PlayLineEffect(Transform transform, FastVector2Int dir, Vector2 blockOffset, bool isNormalItem)
