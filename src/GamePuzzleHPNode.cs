@@ -85,7 +85,7 @@ public class GamePuzzleHPNode : GamePuzzleNode
         if (influPara.InfluType == InfluenceType.Click)
         {
             Singleton<WwiseAudioManager>.Instance.PostEvent(ClickEvent);
-            if (ClickEffectName.Length >=NodeInstance.HitPoint)
+            if (NodeInstance.HitPoint > 0 && ClickEffectName.Length >=NodeInstance.HitPoint)
             {
                 GamePuzzleEffect.PlayEffect(ClickEffectName[NodeInstance.HitPoint - 1], transform.position, 5f);
             }
