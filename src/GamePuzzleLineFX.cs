@@ -89,7 +89,7 @@ public class GamePuzzleLineFX : MonoBehaviour
 
         if (_currentTarget == null)
         {
-            if (_speed.sqrMagnitude < minSpeed)
+            if (_speed.sqrMagnitude < minSpeed * minSpeed)
             {
                 _speed = _speed.normalized * minSpeed;
             }
