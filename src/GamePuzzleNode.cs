@@ -433,7 +433,7 @@ public class GamePuzzleNode : MonoBehaviourEx
         {
             GamePuzzleEffect.PlayHighlightEffect(NodeInstance);
         }
-        if (NodeInstance.IsNormalNode() && !isTargetNode && !isMergingItem && group.NeedPlayPopAnim() && playPopEffect != false)
+        if (NodeInstance.IsNormalNode() && !isTargetNode && !isMergingItem && (group == null || group.NeedPlayPopAnim()) && playPopEffect != false)
         {
             transform.DOScale(sc.EliminateEndScale, sc.EliminateTime).SetEase(sc.EliminateScaleCurve);
             Sequence seq = DOTween.Sequence();
