@@ -262,7 +262,7 @@ public class GamePuzzleNodeFSMDropping : GamePuzzleNodeFSMState
                 float accDis = node.DroppingVelocity * accTime
                                + RuntimeSingleton<DroppingConfiguration>.Instance.NodeDropAcc * accTime * accTime / 2;
                 float remainDis =
-                    node.DroppingVelocity * remainTime;
+                    RuntimeSingleton<DroppingConfiguration>.Instance.NodeDropMaxVel * remainTime;
 
                 distance = accDis + remainDis;
             }
