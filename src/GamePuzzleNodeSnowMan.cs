@@ -19,6 +19,8 @@ public class GamePuzzleNodeSnowMan : GamePuzzleHPNode
     private List<Vector3> _pizzaInitPos = new List<Vector3>();
     private List<Vector3> _plateInitPos = new List<Vector3>();
     private float _lastPizzaFlyTime = -1.0f;
+    private Transform _plateInitParent;
+    private int _plateInitSibling;
 
     protected override void Awake()
     {
@@ -29,6 +31,12 @@ public class GamePuzzleNodeSnowMan : GamePuzzleHPNode
     public override void Reset()
     {
         base.Reset();
+        if (_plateInitParent != null)
+        {
+            Plates[0].transform.SetParent(_plateInitParent);
+            Plates[0].transform.SetSiblingIndex(_plateInitSibling);
+            _plateInitParent = null;
+        }
         ResetPizzas();
     }
 
@@ -70,6 +78,11 @@ public class GamePuzzleNodeSnowMan : GamePuzzleHPNode
 
     public void PlayPizzaPlateAnimation()
     {
+        if (_plateInitParent == null)
+        {
+            _plateInitParent = Plates[0].transform.parent;
+            _plateInitSibling = Plates[0].transform.GetSiblingIndex();
+        }
         transform.SetParent(GameMain.Instance.ShadowLayer);
         Plates[0].transform.SetParent(Plates[1].transform);
         transform.SetSiblingIndex(0);
