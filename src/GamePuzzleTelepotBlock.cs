@@ -14,10 +14,12 @@ public class GamePuzzleTelepotBlock : MonoBehaviourEx
 
     private Renderer[] _render;
     private bool _isIn;
+    private float _lastAlpha = -1f;
 
     public void Setup(bool IsIn, PuzzleScene.PuzzleDir dir)
     {
         _isIn = IsIn;
+        _lastAlpha = -1f;
         FXIn.SetActive(IsIn);
         FXOut.SetActive(!IsIn);
 
@@ -61,8 +63,9 @@ public class GamePuzzleTelepotBlock : MonoBehaviourEx
     void Update()
     {
         //淡入
-        if (_render != null && GameMain.GamePuzzleScene.PanCanvsGroup.alpha < 1)
+        if (_render != null && GameMain.GamePuzzleScene.PanCanvsGroup.alpha != _lastAlpha)
         {
+            _lastAlpha = GameMain.GamePuzzleScene.PanCanvsGroup.alpha;
             for (int i = 0; i < _render.Length; i++)
             {
                 var color = _render[i].sharedMaterial.GetColor("_TintColor");
