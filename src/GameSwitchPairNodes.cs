@@ -90,7 +90,7 @@ public class GameSwitchPairNodes : IRingBufferItem
             return true;
         }
         if ((src.Type == NodeType.Cross)
-            && (dst.Type != NodeType.All || dst.Type != NodeType.Cross))
+            && (dst.Type != NodeType.All && dst.Type != NodeType.Cross))
         {
             return true;
         }
