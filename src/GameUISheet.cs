@@ -100,7 +100,7 @@ public class KeyValueInfoSheet : BaseJsonSheet
 		var data = GetKeyValueInfoData(key);
 		if (data != null)
 		{
-			try { result = float.Parse(data.ValueStr); }
+			try { result = float.Parse(data.ValueStr, System.Globalization.CultureInfo.InvariantCulture); }
 			catch (Exception ex) { Debug.LogError(ex); }
 		}
 
