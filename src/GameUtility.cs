@@ -53,7 +53,7 @@ public class GameUtility
         eff.transform.localScale = localScale;
         eff.transform.localRotation = localRot;
         eff.transform.SetParent(parent, true) ;
-        eff.transform.localScale = Vector3.one;
+        eff.transform.localScale = localScale;
         if (timer > 0f)
         {
             SimpleSingleton<UnityLogicTimer>.Instance.StartTimer(timer, ()=>
