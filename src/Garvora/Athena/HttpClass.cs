@@ -51,9 +51,10 @@ namespace Garvora.Athena
             }
             catch (System.Exception ex)
             {
+                UnityEngine.Debug.LogException(ex);
                 if (CallBackEvent != null)
                 {
-                    CallBackEvent(ex.Message);
+                    CallBackEvent(null);
                 }
             }
         }
