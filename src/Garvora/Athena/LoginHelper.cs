@@ -45,7 +45,7 @@ namespace Garvora.Athena
 			dict.Add("server_id", Config.ServerId);
 			dict.Add("opSid", Config.ServerId);
 			dict.Add("server_name", Config.ServerName);
-            dict.Add("roleCreateTime", getTimeSpan());
+            dict.Add("roleCreateTime", TalbeDex.RoninPlayerPref.GetString(AthenaVariable.osdk_user_id, "USER_REG_TIME", AthenaVariable.role_reg_time));
 			AthenaSDK.getInstance().Invoke("platform", "enterGame", dict);
         }
 
@@ -59,7 +59,7 @@ namespace Garvora.Athena
 			dict.Add("server_id", Config.ServerId);
 			dict.Add("opSid", Config.ServerId);
 			dict.Add("server_name", Config.ServerName);
-            dict.Add("roleCreateTime", getTimeSpan());
+            dict.Add("roleCreateTime", TalbeDex.RoninPlayerPref.GetString(AthenaVariable.osdk_user_id, "USER_REG_TIME", AthenaVariable.role_reg_time));
 			AthenaSDK.getInstance().Invoke("platform", "levelUp", dict);
         }
 
