@@ -50,6 +50,7 @@ namespace Garvora.Construct
 			}
 
 			dataList.Add(data);
+			_animationDataDict[data.AnimationName] = data;
 		}
 	}
 		
