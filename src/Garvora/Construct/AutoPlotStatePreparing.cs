@@ -57,6 +57,7 @@ namespace Garvora.Construct
             base.DoBeforeLeaving(host);
             CitrusEventManager.instance.RemoveListener<AutoPlotPauseEvent>(PausePlotCallback);
             CitrusEventManager.instance.RemoveListener<AutoPlotEndEvent>(EndPlotCallback);
+            canCheckPlot = false;
     
             if (waitingTimerId != null)
             {
