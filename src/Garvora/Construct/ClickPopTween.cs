@@ -46,6 +46,7 @@ namespace Garvora.Construct {
         }
 
         private void OnClickPopFinish() {
+            if (_currentFacility == null) return;
             _currentFacility.LoadTransformData();
             _currentFacility = null;
             if (_onFinish == null) return;
