@@ -42,6 +42,8 @@ namespace Garvora.Construct
             }
 
             ConstructFxList.Clear();
+            _nameToFx.Clear();
+            _facToFx.Clear();
             for (int i = 0; i < data.ConstructFxList.Count; i++)
             {
                 ConstructFxList.Add(data.ConstructFxList[i]);
