@@ -180,6 +180,7 @@ namespace Garvora.Construct
                     _renderer.gameObject.SetActive(false);
                     _skinOrigin.gameObject.SetActive(true);
                     _renderer = _skinOrigin;
+                    _mats = _renderer.materials;
                 }
                 return;
             }
@@ -236,6 +237,7 @@ namespace Garvora.Construct
 
                 var renderOld = _renderer;
                 _renderer = skinSkinned;
+                _mats = _renderer.materials;
                 renderOld.gameObject.SetActive(false);
             }
         }
@@ -246,6 +248,17 @@ namespace Garvora.Construct
             for (int i = 0; i < _mats.Length; ++i)
             {
                 Material.Destroy(_mats[i]);
+            }
+            foreach (var skin in _skinDict.Values)
+            {
+                if (skin != _renderer)
+                {
+                    foreach (var mat in skin.materials) Material.Destroy(mat);
+                }
+            }
+            if (_skinOrigin != _renderer)
+            {
+                foreach (var mat in _skinOrigin.materials) Material.Destroy(mat);
             }
             _keyObserver = null;
         }
@@ -406,7 +419,7 @@ namespace Garvora.Construct
                 {
                     if (_animator.GetAnimationData(_currentAnim) != null)
                     {
-                        _animator.Update(info.normalizedTime * _animator.GetAnimationData(_currentAnim).Duration);
+                        _animator.Update((-1) * info.normalizedTime * _animator.GetAnimationData(_currentAnim).Duration);
                         adjust = true;
                     }
                 }
