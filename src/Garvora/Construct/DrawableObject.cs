@@ -399,6 +399,7 @@ namespace Garvora.Construct
 
         public void Destroy()
         {
+            DrawableObject.sDrawableObjList.Remove(this);
         }
 
         public void UpdateFrame(float deltaTime)

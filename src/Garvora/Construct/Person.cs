@@ -1593,6 +1593,7 @@ namespace Garvora.Construct
 			if (drawableObject != null)
 			{
 				drawableObject.Unload();
+				drawableObject.Destroy();
 			}
 		}
 
