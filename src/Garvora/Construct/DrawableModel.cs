@@ -245,6 +245,10 @@ namespace Garvora.Construct
 
         public override void Unload()
         {
+            if (_mats == null)
+            {
+                return;
+            }
             for (int i = 0; i < _mats.Length; ++i)
             {
                 Material.Destroy(_mats[i]);
@@ -507,6 +511,10 @@ namespace Garvora.Construct
 
         protected override void SetAlpha(float alpha)
         {
+            if (_mats == null)
+            {
+                return;
+            }
             for (int i = 0; i < _mats.Length; ++i)
             {
                 _mats[i].SetFloat("_Alpha", alpha);

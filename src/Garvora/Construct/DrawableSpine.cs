@@ -33,6 +33,7 @@ namespace Garvora.Construct
 
         static readonly string[] LoopAnimations = {
             "zhanli",
+            "daiji",
             "zoulu",
         };
 
@@ -123,6 +124,10 @@ namespace Garvora.Construct
          
         public override void Unload()
         {
+            if (_mats == null)
+            {
+                return;
+            }
             for (int i = 0; i < _mats.Length; i++)
             {
                 GameObject.Destroy(_mats[i]);
@@ -169,7 +174,7 @@ namespace Garvora.Construct
             {
                 return false;
             }
-            return _skeletonAniamtion.AnimationName == anim && _skeletonAniamtion.IsPlaying;
+            return _currentAnimationName == anim && _skeletonAniamtion.IsPlaying;
         }
 
         public override bool IsCurrentAnimationLooping()
@@ -236,6 +241,10 @@ namespace Garvora.Construct
 
         protected override void SetAlpha(float alpha)
         {
+            if (_mats == null)
+            {
+                return;
+            }
             for (int i = 0; i < _mats.Length; i++)
             {
                 _mats[i].SetFloat("_Alpha", alpha);
