@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using PelviRio;
 using DG.Tweening;
 using Pathfinding;
@@ -464,7 +465,7 @@ namespace Garvora.Construct
                 {
                     color+= ParentFacility.ColorAddFinal;
                 }
-                if (ParentRegion != null)
+                else if (ParentRegion != null)
                 {
                     color+=ParentRegion.ColorAddIntensity;
                 }
@@ -498,7 +499,7 @@ namespace Garvora.Construct
                 {
                     alpha *= ParentFacility.AlphaFinal;
                 }
-                if (ParentRegion != null)
+                else if (ParentRegion != null)
                 {
                     alpha *= ParentRegion.Alpha;
                 }
@@ -921,7 +922,9 @@ namespace Garvora.Construct
 
         public void LoadSprite()
         {
-            LoadSprite(AtlasName, SpriteName);
+            string spriteName = SpriteName;
+            SpriteName = null;
+            LoadSprite(AtlasName, spriteName);
         }
         /// <summary>
         /// 资源加载
@@ -2097,7 +2100,7 @@ namespace Garvora.Construct
 
         public string GetFacilityData()
         {
-            return string.Format("{0},{1},{2},{3}",
+            return string.Format(CultureInfo.InvariantCulture, "{0},{1},{2},{3}",
                 transform.position.x,
                 transform.position.y,
                 this.ModelDegree,
@@ -2113,7 +2116,7 @@ namespace Garvora.Construct
             }
             float x =0f;
             float y=0f;
-            if (float.TryParse(props[0], out x) && float.TryParse(props[1], out y))
+            if (float.TryParse(props[0], NumberStyles.Float, CultureInfo.InvariantCulture, out x) && float.TryParse(props[1], NumberStyles.Float, CultureInfo.InvariantCulture, out y))
             {
                 if (transform.position.x != x || transform.position.y != y)
                 {
@@ -2126,7 +2129,7 @@ namespace Garvora.Construct
             }
 
             float v = this.ModelDegree;
-            if (float.TryParse(props[2], out v))
+            if (float.TryParse(props[2], NumberStyles.Float, CultureInfo.InvariantCulture, out v))
             {
                 if (v != this.ModelDegree)
                 {
