@@ -263,7 +263,7 @@ namespace Garvora.Construct
             for (int i = 0; i < _fxList.Count; i++)
             {
                 FxObject fxObject = _fxList[i];
-                bool canDestroy = fxObject.CheckDestroy();
+                bool canDestroy = fxObject == null || fxObject.CheckDestroy();
                 if (canDestroy)
                 {
                     if (fxObject == null)
