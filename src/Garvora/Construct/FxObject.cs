@@ -128,6 +128,11 @@ namespace Garvora.Construct
         {
             _lifeTime += deltaTime;
 
+            if (_isDestroying && _destroyDownCount > 0)
+            {
+                _destroyDownCount -= deltaTime;
+            }
+
             //Animator
             for (int i = 0; i < AnimatorArray.Length; i++)
             {
@@ -412,7 +417,7 @@ namespace Garvora.Construct
                     return true;
                 }
 
-                bool r = true;
+                bool r = _destroyDownCount <= 0;
 
                 if (_destroyDownCount <= 0)
                 {
