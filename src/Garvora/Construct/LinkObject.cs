@@ -36,8 +36,9 @@ namespace Garvora.Construct
 
 		public void DoDestroy(bool isImmediate)
 		{
-			if (isImmediate) 
+			if (isImmediate && _isDestroying && _alphaCurrent != _alphaTarget) 
 			{
+				_alphaCurrent = _alphaTarget;
 				PersonManager.Instance.DespawnLinkObject(this);
 			}
 
