@@ -85,7 +85,11 @@ namespace Garvora.Construct
 
 			for (int i = 0; i < searchPoints.Count; i++)
 			{
-				_positionListRet.Add(FindPointNode(searchPoints[i]).worldPosition);
+				PointNode node = FindPointNode(searchPoints[i]);
+				if (node != null)
+				{
+					_positionListRet.Add(node.worldPosition);
+				}
 			}
 			
 			return _positionListRet;
@@ -123,7 +127,7 @@ namespace Garvora.Construct
 			AstarPathInstance.data.DeserializeGraphs(bytes);
 			IsLoading = false;
 
-			this._pointGraph = null;
+			this._pointGraph = FindPointGraph();
 		}
 
 		private PointGraph FindPointGraph()
