@@ -432,6 +432,13 @@ namespace Garvora.Construct
 		{
 			if (_isObsoleteNextPath)
 			{
+				_isPathFinding = false;
+				Action nextPathFinding = _nextPathFinding;
+				_nextPathFinding = null;
+				if (nextPathFinding != null)
+				{
+					nextPathFinding();
+				}
 				return;
 			}
 			if(p.CompleteState == PathCompleteState.Complete || p.CompleteState == PathCompleteState.Error)
@@ -516,7 +523,7 @@ namespace Garvora.Construct
 			{
 				Vector3 diff = pathList[i + 1] - pathList[i];
 				diff.y /= ConstructConst.CameraSin;
-				cost += diff.sqrMagnitude;
+				cost += diff.magnitude;
 			}
 
 			return cost;
@@ -1633,6 +1640,18 @@ namespace Garvora.Construct
 						_cacheTransform.position = _currentPaths[i];
 						_currentPaths.RemoveAt(i);
 						i--;
+					}
+				}
+
+				if (_currentPaths.Count == 0)
+				{
+					PlayAnimation("zhanli");
+					_isRunning = false;
+					if (_onGoToFinish != null)
+					{
+						Action onGoToFinish = _onGoToFinish;
+						_onGoToFinish = null;
+						onGoToFinish();
 					}
 				}
 			}
