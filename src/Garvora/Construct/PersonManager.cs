@@ -143,6 +143,7 @@ namespace Garvora.Construct
 			}
             personDict.Clear();
             _personPool.Clear();
+            AllPerson.Clear();
         }
 
         public LinkObject ShowLinkObject(string path, Transform transLinkTarget)
@@ -159,10 +160,10 @@ namespace Garvora.Construct
             {
                 linkObj = transLink.gameObject.AddComponent<LinkObject>();
                 linkObj.OnSpawned();
-                if (isImmediate)
-                {
-                    linkObj.FastUpdateAlpha();
-                }
+            }
+            if (isImmediate)
+            {
+                linkObj.FastUpdateAlpha();
             }
             linkObj.SetLinkTarget(transLinkTarget);
             return linkObj;
