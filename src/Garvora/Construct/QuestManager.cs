@@ -520,8 +520,8 @@ namespace Garvora.Construct
             {
                 if (_questStatList[i].IsShowing)
                 {
+                    _questStatList[i].Index = (byte)questCount;
                     questCount++;
-                    _questStatList[i].Index = 0;
                 }
 
                 if (IsQuestFinished(_questStatList[i].QuestID) && _questStatList[i].IsShowing) // 原QuestList完成的
