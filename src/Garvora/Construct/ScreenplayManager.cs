@@ -322,9 +322,10 @@ public class ScreenplayManager : Singleton<ScreenplayManager>
             }
         }
 
-        for (var i = 0; i < ActorControllerList.Count; i++)
+        var controllers = ActorControllerList.ToArray();
+        for (var i = 0; i < controllers.Length; i++)
         {
-            ActorControllerList[i].EndFsm(true);
+            controllers[i].EndFsm(true);
         }
         ActorControllerList.Clear();
     }
