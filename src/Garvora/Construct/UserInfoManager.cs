@@ -200,7 +200,7 @@ namespace Garvora.Construct
 
         private void SetUserAcceptedTerms(bool value)
         {
-            TalbeDex.RoninPlayerPref.SaveBool(string.Empty, "UserInfo__IsAcceptTerms", true);
+            TalbeDex.RoninPlayerPref.SaveBool(string.Empty, "UserInfo__IsAcceptTerms", value);
         }
 
         public bool UserAcceptedTerms
