@@ -300,6 +300,7 @@ namespace Garvora.Lua
 			luaInsOnEnable = null;
 			luaInsOnDisable = null;
 			luaInsOnShow = null;
+			luaInsInitWithData = null;
 		}
 
 		protected void OnDestroy()
