@@ -26,7 +26,7 @@ namespace Garvora.Lua
 			if (_sInstance != null)
 			{
 				_sInstance.DestroyPreSceneNode();
-				if (PreSceneNode != null)
+				if (PreSceneNode != null && PreSceneNodeInstance == null)
 				{
 					_sInstance.PreSceneNodeInstance = Instantiate(PreSceneNode);
 					_sInstance.PreSceneNodeInstance.transform.SetParent(_sInstance.transform, false);
