@@ -328,7 +328,7 @@ namespace Garvora.Lua
                     break;
                 }
             }
-            string script = Encoding.Default.GetString(scriptBytes);
+            string script = Encoding.UTF8.GetString(scriptBytes);
             return EnvInstance.DoString(script, fileName, env);
         }
 
@@ -339,7 +339,7 @@ namespace Garvora.Lua
         /// <param name="args">参数集合</param>
         public object[] CallFunction(string funcName, params object[] args)
         {
-            LuaFunction func = Global.Get<LuaFunction>(funcName);
+            LuaFunction func = Global.GetInPath<LuaFunction>(funcName);
             var ret = func.Call(args);
             func.Dispose();
             func = null;
