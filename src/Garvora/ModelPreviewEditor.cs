@@ -172,7 +172,10 @@ namespace Garvora
                         if (_currentPerson != null)
                         {
                             _currentPerson.PlayAnimation(_currentAnimationName);
-                            _animator.Update(0f);
+                            if (_animator != null)
+                            {
+                                _animator.Update(0f);
+                            }
                             _isAnimatorPlaying = true;
                             _currentPerson.enabled = true;
                             GUI.changed = false;
