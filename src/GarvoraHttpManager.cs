@@ -1,8 +1,8 @@
 /*
  * Runs HTTP requests to completion and hands each result to the caller's callback, polling every
- * active request once per frame from Update. Post only queues a request, and the next Update sends
- * it and moves it into the active set; Get sends at once and adds the request straight to that
- * set. Each frame, every active request refreshes its state. A request that has finished gets its
+ * active request once per frame from Update. Post and Get only queue a request, and the next Update
+ * sends it and moves it into the active set. Each frame, every active request refreshes its state.
+ * A request that has finished gets its
  * callback invoked once, with either the WWW response or an error code, and is then dropped.
  */
 using System;
@@ -19,7 +19,7 @@ public class GarvoraHttpManager : Singleton<GarvoraHttpManager>
     public delegate void OnResponse(WWW www, string errorCode);
 
     /// <summary>
-    /// Posted requests wait here until the next Update, so a Post made from inside a response
+    /// New requests wait here until the next Update, so a Post or Get made from inside a response
     /// callback never changes the dictionary being enumerated.
     /// </summary>
     private Dictionary<GarvoraHttpRequest, OnResponse> _pendingRequests = new Dictionary<GarvoraHttpRequest, OnResponse>();
@@ -44,8 +44,7 @@ public class GarvoraHttpManager : Singleton<GarvoraHttpManager>
         GarvoraHttpRequest request = new GarvoraHttpRequest(url, null, null);
         // Keys are distinct request objects compared by reference, so Add never meets a duplicate
         // key.
-        _dictRequests.Add(request, onResponse);
-        request.Send();
+        _pendingRequests.Add(request, onResponse);
     }
 
     public void Post(string url, string postData, OnResponse onResponse, Dictionary<string, string> headers = null)
