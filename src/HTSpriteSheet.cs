@@ -32,6 +32,7 @@ public class HTSpriteSheet : MonoBehaviour
     
 	bool effectEnd;
 	float randomZAngle = 0f;
+	float lightIntensity;
 	#endregion
 	
 	#region Mono
@@ -47,6 +48,7 @@ public class HTSpriteSheet : MonoBehaviour
 			gameObject.AddComponent<Light>();
 			gameObject.GetComponent<Light>().color = lightColor;
 			gameObject.GetComponent<Light>().range= lightRange;
+			lightIntensity = gameObject.GetComponent<Light>().intensity;
 		}
         GetComponent<Renderer>().enabled = false;
 	}
@@ -172,7 +174,7 @@ public class HTSpriteSheet : MonoBehaviour
         switch (billboarding)
         {
             case CameraFacingMode.BillBoard:
-                transform.LookAt(lookAt);
+                transform.LookAt(mainCam.transform.position);
                 break;
             case CameraFacingMode.Horizontal:
                 lookAt.x = lookAt.z = 0f;
@@ -192,6 +194,10 @@ public class HTSpriteSheet : MonoBehaviour
 		effectEnd = false;
 		startTime = Time.time;
 		transform.localScale = size;
+		if (addLightEffect)
+		{
+			gameObject.GetComponent<Light>().intensity = lightIntensity;
+		}
 		if (randomRotation) 
 		{
 			randomZAngle = Random.Range(-180f, 180f);
