@@ -78,7 +78,7 @@ namespace HutongGames.PlayMaker.Actions
             Vector3 facilityWorldPos = _facility.transform.position;
 		    if (!string.IsNullOrEmpty(TargetPosStr))
             {
-                ConstructUtility.TargetStrToPos(TargetPosStr);
+                facilityWorldPos = ConstructUtility.TargetStrToPos(TargetPosStr);
             }
 
             // person播放一个动画 facility播放一个动画
