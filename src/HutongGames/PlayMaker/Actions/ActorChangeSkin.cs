@@ -65,7 +65,10 @@ namespace HutongGames.PlayMaker.Actions
 
                 _person.ChangeSkin(DrawableID);
 
-                Finish();
+                if (!IsFastFinish)
+                {
+                    Finish();
+                }
             }), _person.gameObject);
 
             if (IsFastFinish)

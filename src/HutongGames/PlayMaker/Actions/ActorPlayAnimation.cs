@@ -108,7 +108,10 @@ namespace HutongGames.PlayMaker.Actions
                         if (animData != null && animData.IsLoop)
                         {
                             // 循环动作不会结束，直接完成
-                            Finish();
+                            if (!IsFastFinish)
+                            {
+                                Finish();
+                            }
                         }
                         else
                         {
