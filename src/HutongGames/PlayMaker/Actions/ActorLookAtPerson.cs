@@ -104,23 +104,23 @@ namespace HutongGames.PlayMaker.Actions
                             cachedComponent.OnActionComplete += OnActionComplete;
                         }
                     }
+                    if (IsUseAnimation && !IsFastFinish)
+                    {
+                        if (_person.CurrentAnimation == "zuozhuan_blend" || _person.CurrentAnimation == "youzhuan_blend")
+                        {
+                            _person.SetAnimationEndCallBack(_person.CurrentAnimation, OnLookAtAnimationOver);
+                        }
+                        else
+                        {
+                            Finish();
+                        }
+                    }
                 }), _person.gameObject);
             }
 
-            if (!IsUseAnimation || IsFastFinish)
+            if (!IsUseAnimation || IsFastFinish || _targetPerson == null)
             {
                 Finish();
-            }
-            else
-            {
-                if (_person.CurrentAnimation == "zuozhuan_blend" || _person.CurrentAnimation == "youzhuan_blend")
-                {
-                    _person.SetAnimationEndCallBack(_person.CurrentAnimation, OnLookAtAnimationOver);
-                }
-                else
-                {
-                    Finish();
-                }
             }
         }
 
