@@ -45,6 +45,7 @@ namespace HutongGames.PlayMaker.Actions
 
         public override void OnEnter()
         {
+            _isTextHiding = false;
             if (FsmEvent.IsNullOrEmpty(EventTrigger))
             {
                 OnEnterLogic();
