@@ -320,7 +320,7 @@ namespace Host
                     new FacilityVisible { FacilityGUID = "Region_Guestroom:Sofa", FacilityGUIDArray = new string[0] } },
                 new FsmStateAction[] { new ActorShowText { TextArray = new[] { "Much better!" }, IsFastFinish = true } },
                 new FsmStateAction[] { new ActorHideText { DelayMin = 1f, DelayMax = 1f } },
-                new FsmStateAction[] { new BlockUserOperation { IsBlock = false }, new EndScreenplay() });
+                new FsmStateAction[] { new BlockUserOperation { IsBlock = false, IsFinishQuest = true }, new EndScreenplay() });
             // what entering plays for a new player: the main actor stands at the garden's start point and greets
             Screenplay(OpeningAct, "Dawson",
                 new FsmStateAction[] { new ActorSetPosition { TargetPosStrArray = new[] { "PointNode:Region_Garden_11" }, IsImmediate = true } },

@@ -36,7 +36,10 @@ namespace HutongGames.PlayMaker.Actions
 
                 if (!block)
                 {
-                    QuestManager.Instance.FinishCurrrentQuestWhenUnblock();
+                    if (IsFinishQuest)
+                    {
+                        QuestManager.Instance.FinishCurrrentQuestWhenUnblock();
+                    }
                     ActorController controller = Fsm.GameObject.GetComponent<ActorController>();
                     controller.IsInterruptAvailable = false;
                 }
