@@ -109,9 +109,13 @@ namespace HutongGames.PlayMaker.Actions
                 {
                     Finish();
                 }
-                else
+                else if (_fxObject != null)
                 {
                     _fxObject.OnComplete = OnComplete;
+                }
+                else
+                {
+                    Finish();
                 }
             }, null);
         }

@@ -72,7 +72,10 @@ namespace HutongGames.PlayMaker.Actions
 					var facility = RegionManager.Instance.FindFacilityByGUID(FacilityGUID);
 					pos.z = facility.transform.position.z + -0.1f;
 					_fxObject = FxManager.Instance.ShowFx(FxName, pos);
-					_fxObject.transform.localScale = Vector3.one * Scale;
+					if (_fxObject != null)
+					{
+						_fxObject.transform.localScale = Vector3.one * Scale;
+					}
 
 					GameObject go = Owner;
 					_actorController = go.GetComponent<ActorController>();
@@ -86,9 +89,13 @@ namespace HutongGames.PlayMaker.Actions
 					{
 						Finish();
 					}
-					else
+					else if (_fxObject != null)
 					{
 						_fxObject.OnComplete = OnComplete;
+					}
+					else
+					{
+						Finish();
 					}
 				}, null);
 		}
