@@ -64,6 +64,11 @@ namespace HutongGames.PlayMaker.Actions
 
         private void OnEnterLogic()
         {
+            if (!IsShow)
+            {
+                Finish();
+                return;
+            }
             TimerUtility.Instance.AddDelay("EffectFx_" + System.Guid.NewGuid(), Delay, () =>
             {
                 Vector3 targetPos = Vector3.zero;

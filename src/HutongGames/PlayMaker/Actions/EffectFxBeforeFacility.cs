@@ -64,6 +64,11 @@ namespace HutongGames.PlayMaker.Actions
 
 		private void OnEnterLogic()
 		{
+			if (!IsShow)
+			{
+				Finish();
+				return;
+			}
 			TimerUtility.Instance.AddDelay("EffectFxBeforeFacility_" + System.Guid.NewGuid().ToString(),
 				Delay,
 				() =>
