@@ -24,6 +24,8 @@ namespace HutongGames.PlayMaker.Actions
 
 		private Facility _facility;
 
+		private bool _animationStarted;
+
 		public override void Reset()
 		{
 			_facility = null;
@@ -32,6 +34,7 @@ namespace HutongGames.PlayMaker.Actions
 		public override void OnEnter()
 		{
 			_facility = RegionManager.Instance.FindFacilityByGUID(FacilityGUID);
+			_animationStarted = false;
 			if (_facility == null)
 			{
 				Finish();
@@ -65,13 +68,14 @@ namespace HutongGames.PlayMaker.Actions
 				() =>
 				{
 					_facility.PlayAnimation(AnimationName);
+					_animationStarted = true;
 				}, _facility.gameObject);
 		}
 
 		// Code that runs every frame.
 		public override void OnUpdate()
 		{
-			if (!_facility.IsPlayingAnimation(AnimationName))
+			if (_animationStarted && !_facility.IsPlayingAnimation(AnimationName))
 			{
 				if (!IsFastFinish)
 				{
