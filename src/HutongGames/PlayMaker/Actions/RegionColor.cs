@@ -36,7 +36,7 @@ namespace HutongGames.PlayMaker.Actions
 				}
 			}
 
-			if (IsImmediate)
+			if (IsImmediate || _region == null)
 			{
 				Finish();
 			}
