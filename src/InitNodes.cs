@@ -26,6 +26,8 @@ public static class InitNodes
                     {
                         return true;
                     }
+
+                    CancelAllNodes(board);
                 }
                 else
                 {
@@ -370,7 +372,7 @@ public static class InitNodes
     {
         if (nodes[t] != null)
         {
-            CancelNode(board.GetBlock(t));
+            CancelSameGroupNode(GetGroupDictionary(board), board.GetBlock(t));
             nodes[t] = null;
         }
     }
