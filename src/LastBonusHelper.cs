@@ -86,7 +86,7 @@ public static class LastBonusHelper
 			}
 			SortAlgorithm.Shuffle(normalBlocks);
 			int leftMove = SimpleSingleton<PuzzleGameMain>.Instance.Level.GetLimitCounter();
-			int maxTransform = Mathf.Min(normalBlocks.Count * config.MaxTransformP / 100, leftMove);
+			int maxTransform = Mathf.Min(Mathf.Max(1, normalBlocks.Count * config.MaxTransformP / 100), leftMove);
 			yield return ChangeStepToItem(normalBlocks, maxTransform, generateNode);
 			yield return PopItemOnBoard(currentBoard);
 			yield return WaitSceneIdle();
@@ -253,7 +253,7 @@ public static class LastBonusHelper
 			Vector3[] bezierPoints = CurveUtility.GetBezierPoints(list.ToArray());
 			float time = powerConfiguration.CoinFlyTime + UnityEngine.Random.Range(-0.2f, 0.2f);
 			GameObject effect = GameMain.Instance.LoadObject(LASTBONUS_FLY_COIN, position);
-			effect.transform.localScale = new Vector3(0f, 0f, powerConfiguration.CoinInitialScale);
+			effect.transform.localScale = Vector3.one * powerConfiguration.CoinInitialScale;
 			effect.transform.DOScale(powerConfiguration.CoinEndScale, time);
 			Sequence sequence = DOTween.Sequence();
 			sequence.Append(effect.transform.DOPath(bezierPoints, time, PathType.CatmullRom, PathMode.Full3D, 10).SetEase(powerConfiguration.CoinMoveCurve));
@@ -290,7 +290,7 @@ public static class LastBonusHelper
 			break;
 		case NodeType.V1:
 		case NodeType.H1:
-			result = (int)KeyValueData.GetInt("PlaneGoldBonus");
+			result = (int)KeyValueData.GetInt(ROCKET_GOLD_BONUS);
 			break;
 		}
 		return result;
