@@ -108,6 +108,10 @@ namespace LevelData
             CanDropCollect = other.CanDropCollect;
             EffectState = other.EffectState;
             WindGroupId = other.WindGroupId;
+            TeleType = other.TeleType;
+            TeleGroup = other.TeleGroup;
+            TeleportInGroup = other.TeleportInGroup;
+            TeleportOutGroup = other.TeleportOutGroup;
             BlockStatus.Clear();
             foreach(var item in other.BlockStatus)
             {
