@@ -71,7 +71,7 @@ namespace LevelData
             InitSet res = new InitSet();
             for (var i = 0; i < List.Count; i++)
             {
-                res.List.Add(new DropProp(List[i].Prop, List[i].ForceWeight));
+                res.List.Add(new DropProp(List[i].Prop.Clone(), List[i].ForceWeight));
             }
             return res;
         }
