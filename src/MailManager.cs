@@ -149,6 +149,7 @@ public class MailManager : SimpleSingleton<MailManager>
     public void DeleteMail(int mailId) {
         if (_mailDataList.ContainsKey (mailId) && _mailDataList[mailId].IsRead ) {
             _mailDataList.Remove (mailId);
+            _mailDataKeys.Remove (mailId);
         }
     }
 
@@ -176,8 +177,10 @@ public class MailManager : SimpleSingleton<MailManager>
 
     public void ReceiveAllItems()
     {
-        for (int i = 0; i < MailDataKeys.Count; i++) {
-            ReceiveItems (MailDataKeys [i]);
+        for (int i = MailDataKeys.Count - 1; i >= 0; i--) {
+            if (HasItemBonus (MailDataKeys [i])) {
+                ReadMail (MailDataKeys [i]);
+            }
         }
         
     }

@@ -137,6 +137,24 @@ public class GameServerTests : IClassFixture<GameServerFixture>, IDisposable
     }
 
     [Fact]
+    public void ItemsClaimedFromAllMailsComeOnce()
+    {
+        FreshStart("claim-device");
+        Login();
+        using (var http = new HttpClient())
+            http.PostAsync(_server.Url + "/addMail?udid=" + UserInfoManager.Instance.Info.UDID + "&title=Gift&item=20001:50", new ByteArrayContent(new byte[0])).Result.EnsureSuccessStatusCode();
+        int gold = UserInfoManager.Instance.Gold;
+        MailManager.Instance.FetchMail();
+        StepUntil(() => MailManager.Instance.MailDataKeys.Count == 1);
+
+        MailManager.Instance.ReceiveAllItems();
+        MailManager.Instance.ReceiveAllItems();
+
+        Assert.Equal(gold + 50, UserInfoManager.Instance.Gold);
+        Assert.Empty(MailManager.Instance.MailDataKeys);
+    }
+
+    [Fact]
     public void FeedbackIsAccepted()
     {
         FreshStart("feedback-device");
