@@ -111,11 +111,14 @@ public class MorphImage : Image
         for (int i = 0; i < vertices.Count; i++)
         {
             UIVertex v = vertices[i];
-            Vector3 targetPos = new Vector3(v.position.x * Mathf.Abs(_targets[i].x), v.position.y * Mathf.Abs(_targets[i].y), v.position.z* 1);
+            Vector2 target = _targets[i % _targets.Count];
+            Vector3 targetPos = new Vector3(v.position.x * Mathf.Abs(target.x), v.position.y * Mathf.Abs(target.y), v.position.z* 1);
             toFill.AddVert(Vector3.Lerp(v.position, targetPos, _morphProcess/ RuntimeSingleton<SwitchConfiguration>.Instance.TwistTotalTime), v.color, v.uv0);
         }
 
-        toFill.AddTriangle(0, 1, 2);
-        toFill.AddTriangle(3, 4, 5);
+        for (int i = 0; i + 2 < vertices.Count; i += 3)
+        {
+            toFill.AddTriangle(i, i + 1, i + 2);
+        }
     }
 }
