@@ -24,10 +24,12 @@ public class MyTest : MonoBehaviour
     public int _life;
     public Color _color;
 
+    private LuaEnv luaenv;
+
     // Start is called before the first frame update
     void Start()
     {
-        var luaenv = new XLua.LuaEnv();
+        luaenv = new XLua.LuaEnv();
         luaenv.AddLoader(MyLoader);
         luaenv.DoString("require 'testLua'", "chunk");
         var table = luaenv.Global.Get<Dictionary<string, float>>("table");
@@ -46,6 +48,15 @@ public class MyTest : MonoBehaviour
     void Update()
     {
         
+    }
+
+    void OnDestroy()
+    {
+        if (luaenv != null)
+        {
+            luaenv.Dispose();
+            luaenv = null;
+        }
     }
 
     /// <summary>
