@@ -118,15 +118,46 @@ public class NetworkManager : Singleton<NetworkManager>
         httpWebRequest.ContentType = "application/x-www-form-urlencoded";
         httpWebRequest.ContentLength = data.Length;
 
-        Stream stream = httpWebRequest.GetRequestStream();
-        stream.Write(data, 0, data.Length);
-        stream.Close();
+        byte[] responseData = null;
+        bool failed = false;
+        try
+        {
+            using (Stream stream = httpWebRequest.GetRequestStream())
+            {
+                stream.Write(data, 0, data.Length);
+            }
 
-        HttpWebResponse entityResponse = (HttpWebResponse)httpWebRequest.GetResponse();
+            using (HttpWebResponse entityResponse = (HttpWebResponse)httpWebRequest.GetResponse())
+            using (Stream responseStream = entityResponse.GetResponseStream())
+            using (MemoryStream ms = new MemoryStream())
+            {
+                byte[] buffer = new byte[4096];
+                int read;
+                while ((read = responseStream.Read(buffer, 0, buffer.Length)) > 0)
+                {
+                    ms.Write(buffer, 0, read);
+                }
+                responseData = ms.ToArray();
+            }
+        }
+        catch (Exception e)
+        {
+            failed = true;
+            Debug.Log("ErrorInfo " + e.Message);
+        }
 
-        // The reply is decoded as UTF-8 text and only logged.
-        string response = new StreamReader(entityResponse.GetResponseStream(), System.Text.Encoding.GetEncoding("utf-8")).ReadToEnd();
+        if (failed)
+        {
+            if (onReceiveData != null)
+                onReceiveData(PostResponseType.Error, null);
+            yield break;
+        }
+
+        // The reply bytes are logged as UTF-8 text and passed to the callback.
+        string response = System.Text.Encoding.GetEncoding("utf-8").GetString(responseData);
         Debug.LogWarning("response : " + response);
+        if (onReceiveData != null)
+            onReceiveData(PostResponseType.Success, responseData);
         yield break;
     }
     
