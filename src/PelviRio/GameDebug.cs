@@ -29,7 +29,7 @@ public class GameDebug
 	}
 
 					
-	public void Assert(bool cond)
+	public static void Assert(bool cond)
 	{
 		if(!cond)
 		{
@@ -46,7 +46,7 @@ public class GameDebug
 		}
 	}
 	
-	public void Assert(bool cond, string format, params object[] args)
+	public static void Assert(bool cond, string format, params object[] args)
 	{
 		if(!cond)
 		{
