@@ -115,7 +115,10 @@ namespace PelviRio
                             _instance = singleton.AddComponent<T>();
                             singleton.name = "(singleton) " + typeof(T).ToString();
 
-                            DontDestroyOnLoad(singleton);
+                            if (Application.isPlaying)
+                            {
+                                DontDestroyOnLoad(singleton);
+                            }
 
                             if (!Application.isPlaying)
                             {
@@ -129,7 +132,7 @@ namespace PelviRio
                             Log("Using instance already created: " + _instance.gameObject.name);
                         }
 
-                        if (_instance != null)
+                        if (_instance != null && Application.isPlaying)
                         {
                             // Found instances are also marked to survive scene loads, not only
                             // newly created ones.
@@ -185,7 +188,10 @@ namespace PelviRio
                 IsDuplicate = true;
                 return;
             }
-            DontDestroyOnLoad(gameObject);
+            if (Application.isPlaying)
+            {
+                DontDestroyOnLoad(gameObject);
+            }
         }
     }
 }
