@@ -19,9 +19,9 @@ public static class PlaceNodes
 			for (int x = 0; x < rect.width; x++)
 			{
 				int xIndex = (rectXOffset + x).Repeat(rect.xMin, rect.width);
-				for (int y = rect.yMin; y < rect.yMax; y+=1)
+				for (int y = 0; y < rect.height; y+=1)
 				{
-					var yIndex = (rectYOffset + y).Repeat(rect.yMin, board.Height);
+					var yIndex = (rectYOffset + y).Repeat(rect.yMin, rect.height);
 					result = GetPotentialPlaceIn(patternList[index], new FastVector2Int(xIndex, yIndex), check, board, result);
 					if(result!=null && result.Count!=0)
 					{
