@@ -13,7 +13,7 @@ public static class PopListFinderUtils
         for (; flag < list.Count; ++flag)
         {
             if (node.Coord.y > list[flag].Coord.y ||
-                node.Coord.x < list[flag].Coord.x)
+                (node.Coord.y == list[flag].Coord.y && node.Coord.x < list[flag].Coord.x))
             {
                 break;
             }
