@@ -16,7 +16,7 @@ public class PopableElementConfig
 
     public override int GetHashCode()
     {
-        return base.GetHashCode();
+        return unchecked(Type.GetHashCode() * 397 ^ Param);
     }
 
     public override string ToString()
