@@ -459,7 +459,11 @@ public class PuzzleBlockInstance : IPoppable
         if (bDirCanSwitch)
         {
             PuzzleBlockInstance block = GetCoordNeighbour(dir);
-            if (block.IsEmtpyBlock())
+            if (block == null)
+            {
+                ret = false;
+            }
+            else if (block.IsEmtpyBlock())
             {
                 if (CanAllStatuesSwitch())
                 {
