@@ -73,7 +73,7 @@ public class PuzzleBlockNodeGenerator
 
     public NodeKey GenerateNodeKey(List<NodeInitProp> notAcceptablePropList)
     {
-        if (_dropSetID == -1)
+        if (_dropSetID == -1 || generator == null)
         {
             return GenerateDefaultNodeKey(notAcceptablePropList);
         }
