@@ -44,7 +44,7 @@ public class PuzzleNodeCracker : PuzzleNodeInstance
             return base.PopSelf(popMethod, source, false);
         }
 
-        return base.PopSelf(popMethod, source);
+        return base.PopSelf(popMethod, source, forcePop);
     }
 
     private class NeighbourCanPopSameGroupCrackerBlockFilter : BlockListHelper.BlockFilter

@@ -8,7 +8,7 @@ public class PuzzleNodePropBlocker : PuzzleNodeInstance
 
     public override PopedResult PopSelf(PuzzlePoppingMethod popMethod, PuzzleNodeInstance source, bool forcePop = false)
     {
-        PopedResult popResult = base.PopSelf(popMethod, source);
+        PopedResult popResult = base.PopSelf(popMethod, source, forcePop);
         popResult.Obstruct = true;
         return popResult;
     }

@@ -30,7 +30,7 @@ public class PuzzleSubSnowMan : PuzzleNodeInstance
     public override PopedResult PopSelf(PuzzlePoppingMethod popMethod, PuzzleNodeInstance source, bool forcePop = false)
     {
         int oldHitPoint = this.HitPoint >= 0 ? this.HitPoint : 0;
-        PopedResult popResult = base.PopSelf(popMethod, source);
+        PopedResult popResult = base.PopSelf(popMethod, source, forcePop);
         int newHitPoint = this.HitPoint >= 0 ? this.HitPoint : 0;
         if (oldHitPoint != newHitPoint)
         {
