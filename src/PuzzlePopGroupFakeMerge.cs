@@ -59,5 +59,8 @@ public class PuzzlePopGroupFakeMerge : PuzzlePopGroup
             var node = nodeKey.ExecuteBlock.ExecuteKey(nodeKey);
             node.SceneNode.ShowAsMerge();
         }
+
+        if (finishCallBack != null)
+            finishCallBack();
     }
 }
