@@ -44,8 +44,8 @@ public static class PuzzleSwitchHelper
 		Vector3 vector = gamePuzzleScene.GetGridLayer("BlockLayer").InverseTransformPoint(position);
 		blockParentCoordinatePos = vector;
 		Vector2 cellSize = gamePuzzleScene.BlockGrids.cellSize;
-		int x_arg = (int)((vector.x - rhs.x) / cellSize.x + 0.5f);
-		int y_arg = (int)((vector.y - rhs.y) / cellSize.y + 0.5f);
+		int x_arg = Mathf.FloorToInt((vector.x - rhs.x) / cellSize.x + 0.5f);
+		int y_arg = Mathf.FloorToInt((vector.y - rhs.y) / cellSize.y + 0.5f);
 		return gamePuzzleScene.GetGameBlock(x_arg, y_arg);
 	}
 
