@@ -79,7 +79,8 @@ public class PuzzleTargetHandler
         List<object> list = _pendingTargets[type];
         if (list.Contains(trigger))
         {
-            AddTargetCount(type, 1);
+            var target = _targets.Find(t => t.Type == type);
+            if (target != null) target.Count = Mathf.Max(0, target.Count - 1);
             list.Remove(trigger);
         }
     }

@@ -121,4 +121,20 @@ public class PuzzleRulesTests
         Assert.InRange(fromSequence.Count / 5000f, 0.17f, 0.23f);
         Assert.All(Enumerable.Range(1, fromSequence.Count - 1), i => Assert.NotEqual(fromSequence[i - 1], fromSequence[i]));
     }
+
+    [Fact]
+    public void APieceDroppedOutCountsOnceForTheSceneAndOnceForItsSubLevel()
+    {
+        var scene = new PuzzleTargetHandler();
+        var subLevel = new PuzzleTargetHandler();
+        scene.Init(new List<LevelData.LevelTarget> { new LevelData.LevelTarget { Type = GameTargetType.DropCollect, Count = 5 } }, null);
+        subLevel.Init(new List<LevelData.LevelTarget> { new LevelData.LevelTarget { Type = GameTargetType.DropCollect, Count = 3 } }, null);
+        scene.AddSubTargetHandler(subLevel);
+        object piece = new object();
+
+        scene.AddPendingTargetCount(GameTargetType.DropCollect, piece);
+        scene.PushPendingTargetCount(GameTargetType.DropCollect, piece);
+
+        Assert.Equal(6, scene.GetTargetCounter(GameTargetType.DropCollect));
+    }
 }
