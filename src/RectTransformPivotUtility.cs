@@ -53,7 +53,7 @@ public static class RectTransformPivotUtility
 
         var deltaPivot = rectTrans.pivot - pivot;
 
-        var newOffset = rectTrans.rotation * new Vector3(deltaPivot.x * size.x * rectTrans.localScale.x, deltaPivot.y * size.y * rectTrans.localScale.y);
+        var newOffset = rectTrans.localRotation * new Vector3(deltaPivot.x * size.x * rectTrans.localScale.x, deltaPivot.y * size.y * rectTrans.localScale.y);
         rectTrans.pivot = pivot;
 
         rectTrans.localPosition = oriPosition - newOffset;
