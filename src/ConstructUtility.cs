@@ -361,7 +361,7 @@ public class ConstructUtility
             {
                 var posx = 0.0f;
                 var posy = 0.0f;
-                if (float.TryParse(poss[0], out posx) && float.TryParse(poss[1], out posy))
+                if (float.TryParse(poss[0], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out posx) && float.TryParse(poss[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out posy))
                 {
                     resultPos.x = posx;
                     resultPos.y = posy;

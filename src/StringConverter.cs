@@ -95,7 +95,7 @@ public static class StringConverter
             return defaultValue;
 
         float value;
-        if (float.TryParse(str, out value)) {
+        if (float.TryParse(str, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out value)) {
             return value;
         }
 

@@ -73,7 +73,7 @@ namespace HutongGames.PlayMaker.Actions
             {
                 float x = 0f;
                 float y = 0f;
-                bool calcSucc = float.TryParse(pParams[0], out x) && float.TryParse(pParams[1], out y);
+                bool calcSucc = float.TryParse(pParams[0], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out x) && float.TryParse(pParams[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out y);
                 if (calcSucc)
                 {
                     ConstructManager.Instance.CameraCtrl.CameraMoveTo(new Vector3(x, y, 0), pIsImmediate);
@@ -82,7 +82,7 @@ namespace HutongGames.PlayMaker.Actions
             if (pParams.Length >= 3)
             {
                 float zoom = 5f;
-                bool calcSucc = float.TryParse(pParams[2], out zoom);
+                bool calcSucc = float.TryParse(pParams[2], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out zoom);
                 if (calcSucc)
                 {
                     ConstructManager.Instance.CameraCtrl.CameraZoom(zoom, pIsImmediate);
