@@ -254,12 +254,15 @@ public class TimerUtility : Singleton<TimerUtility>
 
     public void CancelAllTimers()
     {
-        // Active and pending entries are cleared at once, without waiting for a tick.
+        // Pending entries and active logic entries are cleared at once. Active per-frame entries
+        // are cancelled now and removed by the next Update.
         foreach (var pEach in _TimerList)
+        {
             pEach.Value.Cancel();
+            _CancelList.Add(pEach.Key);
+        }
         foreach (var pEach in _TimerLogicList)
             pEach.Value.Cancel();
-        _TimerList.Clear();
         _TimerAddList.Clear();
 
         _TimerLogicList.Clear();
