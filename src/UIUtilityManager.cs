@@ -51,6 +51,10 @@ public class UIUtilityManager
     public static Sprite GetTargetSprite(GameTargetType type)
     {
         string picPathOrg = GetTargetPicPath(type);
+        if (picPathOrg == null)
+        {
+            return null;
+        }
         // Loads a prefab, not a sprite asset, and reads the sprite from its Image component.
         Sprite origon = Resources.Load<GameObject>(picPathOrg).GetComponent<Image>().sprite;
         return origon;
