@@ -127,7 +127,9 @@ public class UnityTimerWorker
 
             for (int i = 0; i < _executeListTimes.Count; ++i)
             {
-                var list = _actions[_executeListTimes[i]];
+                List<PendingAction> list;
+                if (!_actions.TryGetValue(_executeListTimes[i], out list))
+                    continue;
                 // Every callback under a due key runs before that key is removed, and callbacks
                 // that start timers only append to the queue.
                 for (int j = 0; j < list.Count; ++j)
