@@ -89,10 +89,6 @@ public class WindAlongDropPathEffect
                 sIsWindCooldown = true;
             }
         }
-        else
-        {
-            sIsWindCooldown = false;
-        }
         //Return if is in cooldown time
         if (sIsWindCooldown)
         {
@@ -283,11 +279,12 @@ public class WindAlongDropPathEffect
         {
             yield return null;
         }
-        int count = _winds.Count;
+        List<Wind> winds = new List<Wind>(_winds);
+        int count = winds.Count;
         for (int i = 0; i < count; i++)
         {
-            _winds[i].State = WindState.Move;
-            WindMove(_winds[i], _winds[i].CurrentBlock, scene);
+            winds[i].State = WindState.Move;
+            WindMove(winds[i], winds[i].CurrentBlock, scene);
         }
         sIsFirstObstruct = true;
     }
