@@ -174,12 +174,12 @@ public abstract class PuzzlePopGroupPattern : PuzzlePopGroup
 
 	protected bool ShouldPlayBlastAnimation(PuzzleNodeInstance node, bool shouldPop)
 	{
-		bool flag = GameMain.Instance.GetTargetPosition(node, out var _);
-		bool flag2 = node.PopMethod != null && node.PopMethod.PoppingGroup.IsMergeToItem();
-		bool flag3 = node != mTrigger;
-		flag3 = flag3 && !node.IsInState(PuzzleNodeFSM.StateUniqueId.Dropping);
-		flag3 = flag3 && node.IsNormalNode() && (!flag || !shouldPop) && !flag2 && !IsInFivePop(node);
-		return flag3 && _BlastEffect.HaveBlast();
+		bool hasTargetPosition = GameMain.Instance.GetTargetPosition(node, out var _);
+		bool mergesToItem = node.PopMethod != null && node.PopMethod.PoppingGroup.IsMergeToItem();
+		bool shouldPlay = node != mTrigger;
+		shouldPlay = shouldPlay && !node.IsInState(PuzzleNodeFSM.StateUniqueId.Dropping);
+		shouldPlay = shouldPlay && node.IsNormalNode() && (!hasTargetPosition || !shouldPop) && !mergesToItem && !IsInFivePop(node);
+		return shouldPlay && _BlastEffect.HaveBlast();
 	}
 
 	public override bool CanPop()
@@ -205,18 +205,18 @@ public abstract class PuzzlePopGroupPattern : PuzzlePopGroup
 
 	private float GetDelayTime(PuzzleBlockInstance block)
 	{
-		int num = Mathf.Abs(block.Coord.x - TriggerBlock.Coord.x);
-		int num2 = Mathf.Abs(block.Coord.y - TriggerBlock.Coord.y);
-		float num3;
+		int dx = Mathf.Abs(block.Coord.x - TriggerBlock.Coord.x);
+		int dy = Mathf.Abs(block.Coord.y - TriggerBlock.Coord.y);
+		float delay;
 		if (_BlastEffect.IsPullBlast())
 		{
-			num3 = _delayBeforePop + (float)num * mStepDelay + (float)num2 * mStepDelay;
+			delay = _delayBeforePop + dx * mStepDelay + dy * mStepDelay;
 		}
 		else
 		{
-			num3 = _delayBeforePop + ((num <= num2) ? ((float)num2 * mStepDelay) : ((float)num * mStepDelay));
+			delay = _delayBeforePop + ((dx <= dy) ? (dy * mStepDelay) : (dx * mStepDelay));
 		}
-		return num3;
+		return delay;
 	}
 
 	protected override void PutSourceStateInPopMethod()
