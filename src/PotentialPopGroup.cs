@@ -16,7 +16,7 @@ public static class PotentialPopGroup
         {
             return potentialSwitch;
         }
-        int num = int.MinValue;
+        int bestScore = int.MinValue;
         List<MatchPattern> shapeList = PelviRio.Singleton<MatchPatternManager>.Instance.GetShapeList();
         FastVector2Int valuePoint = new FastVector2Int(-1, -1);
         for (int i = 0; i < shapeList.Count; i++)
@@ -32,9 +32,9 @@ public static class PotentialPopGroup
                     if (potentialSwitch2 != null)
                     {
                         int score = GetScore(board, potentialSwitch2);
-                        if (score > num)
+                        if (score > bestScore)
                         {
-                            num = score;
+                            bestScore = score;
                             potentialSwitch = potentialSwitch2;
                         }
                     }
@@ -70,13 +70,13 @@ public static class PotentialPopGroup
     }
     public static int GetScore(PuzzleBoard board, PotentialSwitch potentialSwitch)
     {
-        int num = 0;
+        int score = 0;
         Dictionary<PuzzleBlockInstance, int> scorePanel = PlaneUtility.GetScorePanel(board, board.GetBlock(potentialSwitch.MatchPositionTo));
         for (int i = 0; i < potentialSwitch.MatchList.Count; i++)
         {
-            num += scorePanel[board.GetBlock(potentialSwitch.MatchList[i])] - 999;
+            score += scorePanel[board.GetBlock(potentialSwitch.MatchList[i])] - 999;
         }
-        return num + scorePanel[board.GetBlock(potentialSwitch.MatchPositionTo)];
+        return score + scorePanel[board.GetBlock(potentialSwitch.MatchPositionTo)];
     }
     public static PotentialSwitch GetPotentialSwitch(PuzzleBoard board)
     {
@@ -251,35 +251,35 @@ public static class PotentialPopGroup
     {
         PotentialSwitch potentialSwitch = PotentialSwitch.Tmp;
         potentialSwitch.Clear();
-        bool flag = false;
-        bool flag2 = false;
+        bool matched = false;
+        bool hasMoveTarget = false;
         FastVector2Int valuePoint = matchPoint + pattern[0];
         for (int i = 1; i < pattern.Count; i++)
         {
             if (!MatchHelper.IsCanMatch(valuePoint, pattern[i] + matchPoint, board, true))
             {
-                if (flag2)
+                if (hasMoveTarget)
                 {
                     return null;
                 }
                 if (i == 1 && i + 1 < pattern.Count && MatchHelper.IsCanMatch(pattern[i + 1] + matchPoint, pattern[i] + matchPoint, board, true))
                 {
-                    flag2 = true;
+                    hasMoveTarget = true;
                     potentialSwitch.MatchPositionTo = valuePoint;
                     valuePoint = pattern[i] + matchPoint;
                 }
                 else
                 {
-                    flag2 = true;
+                    hasMoveTarget = true;
                     potentialSwitch.MatchPositionTo = pattern[i] + matchPoint;
                 }
             }
         }
-        if (flag2 && MatchHelper.IsCanMoveBlock(potentialSwitch.MatchPositionTo, board) && TryMatchFromMove(pattern, potentialSwitch.MatchPositionTo, matchPoint, valuePoint, board, out potentialSwitch.MatchPositionFrom))
+        if (hasMoveTarget && MatchHelper.IsCanMoveBlock(potentialSwitch.MatchPositionTo, board) && TryMatchFromMove(pattern, potentialSwitch.MatchPositionTo, matchPoint, valuePoint, board, out potentialSwitch.MatchPositionFrom))
         {
-            flag = true;
+            matched = true;
         }
-        if (flag)
+        if (matched)
         {
             for (int j = 0; j < pattern.Count; j++)
             {
