@@ -30,22 +30,22 @@ public class PuzzleItemNodeMergeLineLine : PuzzleItemNodeInstance
 
 	protected override void TriggerItemPop()
 	{
-		int num = 0;
-		bool flag = true;
+		int firstLineId = 0;
+		bool isFirst = true;
 		GamePuzzleNodeItemMergeHV sceneNode = SceneNode as GamePuzzleNodeItemMergeHV;
 		foreach (KeyValuePair<PuzzlePatternGroup.Pattern, FastVector2Int> item in dataDic)
 		{
 			PuzzlePopGroupLine puzzlePopGroupLine = new PuzzlePopGroupLine(sceneNode.ItemName, StayingBlock, item.Key, Offset, Range);
-			if (flag)
+			if (isFirst)
 			{
-				num = puzzlePopGroupLine.ID;
+				firstLineId = puzzlePopGroupLine.ID;
 			}
 			else
 			{
-				puzzlePopGroupLine.SetID(num);
+				puzzlePopGroupLine.SetID(firstLineId);
 			}
 			puzzlePopGroupLine.Pop();
-			flag = false;
+			isFirst = false;
 			sceneNode.ShowTriggerItemPopEffect(puzzlePopGroupLine, item.Value, puzzlePopGroupLine.SetGameScene);
 		}
 	}

@@ -16,15 +16,15 @@ public class PatternFunArea : PatternFunc
         PuzzleBoard parentBoard = block.ParentBoard;
         for (int i = 0; i < offset.Length; i++)
         {
-            int num = offset[i];
-            int num2 = block.Coord.y + num;
-            int num3 = range[i] / 2;
-            for (int j = -num3; j <= num3; j++)
+            int rowOffset = offset[i];
+            int y = block.Coord.y + rowOffset;
+            int halfRange = range[i] / 2;
+            for (int j = -halfRange; j <= halfRange; j++)
             {
-                int num4 = block.Coord.x + j;
-                if (parentBoard.IsCoordValid(num4, num2))
+                int x = block.Coord.x + j;
+                if (parentBoard.IsCoordValid(x, y))
                 {
-                    _matchCoordList.Add(parentBoard.CoordToIndex(num4, num2));
+                    _matchCoordList.Add(parentBoard.CoordToIndex(x, y));
                 }
             }
         }
