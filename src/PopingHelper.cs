@@ -61,7 +61,7 @@ public static class PopingHelper
 
     public static bool PopRuleOne(PuzzlePoppingMethod poppingMethod, PopableElementType type)
     {
-        bool flag = true;
+        bool canPop = true;
         for (PopableElementType iter = PopableElementType.None;
             iter < PopableElementType.ElementTotal;
             ++iter)
@@ -83,18 +83,16 @@ public static class PopingHelper
 
             if (targetDic != null && Contains(targetDic, iter, type))
             {
-                flag = false;
+                canPop = false;
                 break;
             }
         }
-        return flag;
+        return canPop;
     }
 
     public static bool CanPopWithPopMethod(PuzzlePoppingMethod poppingMethod, PopableElementType type)
     {
-        bool flag = true;
-        flag = PopRuleOne(poppingMethod, type);
-        return flag;
+        return PopRuleOne(poppingMethod, type);
     }
 
     private static bool Contains(Dictionary<PopableElementType, List<PopableElementType>> dic, PopableElementType key, PopableElementType value)

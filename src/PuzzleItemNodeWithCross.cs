@@ -10,9 +10,7 @@ public class PuzzleItemNodeWithCross : PuzzleItemNodeInstance
 
 	private int GetBasePlaneCount()
 	{
-		NodeType type = base.Type;
-		int num = (type == NodeType.Merged_Cross_Cross) ? 3 : 1;
-		return num;
+		return (base.Type == NodeType.Merged_Cross_Cross) ? 3 : 1;
 	}
 
 	private int GetPlaneCount()
@@ -65,15 +63,15 @@ public class PuzzleItemNodeWithCross : PuzzleItemNodeInstance
 		}
 		case NodeType.Merged_HV1_Cross:
 		{
-			List<PuzzlePopGroup> list2 = new List<PuzzlePopGroup>();
-			List<PuzzlePopGroupLine> list3 = PuzzlePopGroupLine.CreatPopGroupLine(IsVerticle(base.SourceNodes), targetBlock);
-			foreach (PuzzlePopGroupLine item in list3)
+			List<PuzzlePopGroup> popGroups = new List<PuzzlePopGroup>();
+			List<PuzzlePopGroupLine> lineGroups = PuzzlePopGroupLine.CreatPopGroupLine(IsVerticle(base.SourceNodes), targetBlock);
+			foreach (PuzzlePopGroupLine item in lineGroups)
 			{
 				item.CopyPopMethodStatuses(originPopMethod);
 				item.SetGameSceneVisible(false);
-				list2.Add(item);
+				popGroups.Add(item);
 			}
-			return list2;
+			return popGroups;
 		}
 		}
 		return null;

@@ -219,12 +219,12 @@ public class PuzzleSceneInstance : PuzzleScene, IPuzzleTargetHandlerOwner
 	public int GetLeftTargetsCount()
 	{
 		List<LevelData.LevelTarget> targets = GetTargets();
-		int num = 0;
+		int count = 0;
 		for (int i = 0; i < targets.Count; i++)
 		{
-			num += targets[i].Count;
+			count += targets[i].Count;
 		}
-		return num;
+		return count;
 	}
 
 	public void LuaInitLevelInspector()
