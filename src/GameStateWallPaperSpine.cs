@@ -120,7 +120,7 @@ public class GameStateWallPaperSpine : GamePuzzleState
 
 	void DoMove(PuzzleScene.PuzzleDir dir)
 	{
-		float deltaTime = (float)PuzzleTimer.deltaTime / RuntimeSingleton<EliminateConfiguration>.Instance.WallPaperMoveOneBlockTime;
+		float deltaTime = PuzzleTimer.deltaTime / RuntimeSingleton<EliminateConfiguration>.Instance.WallPaperMoveOneBlockTime;
         float yReal = deltaTime * _skeletonAni.transform.TransformVector(GameMain.Instance.GetBlockSize().x, GameMain.Instance.GetBlockSize().y, 0).x;
 		maskTransform.localScale = new Vector3(maskTransform.localScale.x, maskTransform.localScale.y + deltaTime, maskTransform.localScale.z);
 		var localPosition = _skeletonAni.transform.position;

@@ -35,7 +35,7 @@ public class PuzzlePopGroupAllChanger : PuzzlePopGroupItemAll
         for (int i = 0; i < list.DirectPopList.Count; i++)
         {
             PuzzleBlockInstance block = list.DirectPopList[i];
-            float delaySeconds = (float)(i + 1) * RuntimeSingleton<EliminateConfiguration>.Instance.ItemAllEffectProperty.PopDelay;
+            float delaySeconds = (i + 1) * RuntimeSingleton<EliminateConfiguration>.Instance.ItemAllEffectProperty.PopDelay;
             instance.StartTimer(delaySeconds, delegate
             {
                 if (PopOneBlock(block, true, true, false).popResult == PopResult.NotPop)

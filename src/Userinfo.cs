@@ -507,7 +507,7 @@ public class UserInfo{
                     Protocol.UserItem item = userData.Items[i];
                     ItemDataList.Add(new UserItemData {
                         itemId = item.ItemId,
-                        quantity = (int)item.Quantity
+                        quantity = item.Quantity
                     });
                 }
             }

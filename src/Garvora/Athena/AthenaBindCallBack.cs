@@ -9,14 +9,14 @@ namespace Garvora.Athena
     {
         private void Awake()
         {
-            Debug.Log((object) "Athena For Unity Init");
+            Debug.Log("Athena For Unity Init");
             AthenaSDK.getInstance().Init(base.gameObject.name, new AthenaCallback());
             UnityEngine.Object.DontDestroyOnLoad(this);
         }
 
         public void CallBack(string msg)
         {
-            Debug.Log((object) ("Athena CallBack:" + msg));
+            Debug.Log("Athena CallBack:" + msg);
             AndroidCallAthenaSDK.getInstance().CallBack(msg);
         }
 
