@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using PelviRio;
 using SameGame;
 using DG.Tweening;
-//!!ATTENTION, DO NOT CHANGE THE NAME SPACE, Newly added #3959
+//!!ATTENTION, DO NOT CHANGE THE NAME SPACE, Newly added
 using XLua;
 using Garvora;
 using Garvora.Timer;
@@ -52,7 +52,7 @@ public class GameMain : UnityScene
         {
             Garvora.Construct.UserInfoManager.Instance.FailedAGame(0);
         }
-        //更改数据Modify必须放在失败次数之后，否则会出现判定错误 #5082
+        //更改数据Modify必须放在失败次数之后，否则会出现判定错误
         UserDataInMatchManager.ModifyDataWhileFail();
 
 
@@ -77,7 +77,7 @@ public class GameMain : UnityScene
         Garvora.Construct.UserInfoManager.Instance.AddLife(1);
         GameLevelManager.IncreaseLevel(false);
         Garvora.Construct.UserInfoManager.Instance.AddStar(1);
-        //Token不再是hp，是gold，依据配表 #3502
+        //Token不再是hp，是gold，依据配表
         Garvora.Construct.UserInfoManager.Instance.AddGold(Singleton<Garvora.Construct.ConstructManager>.Instance.PuzzleResult.RewardCoin);
     }
 

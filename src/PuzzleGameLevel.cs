@@ -1,4 +1,4 @@
-//!!ATTENTION, DO NOT CHANGE THE NAME SPACE, Newly added #3959
+//!!ATTENTION, DO NOT CHANGE THE NAME SPACE, Newly added
 using XLua;
 using UnityEngine;
 

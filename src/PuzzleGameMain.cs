@@ -1,7 +1,7 @@
 using UnityEngine;
 using SameGame;
 using PelviRio;
-//!!ATTENTION, DO NOT CHANGE THE NAME SPACE, Newly added #3959
+//!!ATTENTION, DO NOT CHANGE THE NAME SPACE, Newly added
 using XLua;
 
 [LuaCallCSharp(GenFlag.No)]

@@ -7,8 +7,8 @@ using Xunit;
 using static ConstructSceneTests;
 using static Host.ConstructSceneBuilder;
 
-// Repair choices, the auto-plot and the puzzle result's reaction in the host-built construct scene (issue 15, as far
-// as the C# goes: the repair panel and the quest scripts are hidden Lua).
+// Repair choices, the auto-plot and the puzzle result's reaction in the host-built construct scene (as far as the
+// C# goes: the repair panel and the quest scripts are hidden Lua).
 [Collection("Engine")]
 public class ConstructPlayTests
 {
