@@ -60,7 +60,7 @@ public class GameDataManager : SimpleSingleton<GameDataManager>
 
 	private void InitFetchedUserData(LoginResponse loginResponse)
 	{
-		bool flag = true;
+		bool finishNow = true;
 		switch (loginResponse.ReturnCode)
 		{
 		case Code.ForceServerData:
@@ -88,7 +88,7 @@ public class GameDataManager : SimpleSingleton<GameDataManager>
 			else if (loginResponse.UData != null)
 			{
 				ShowChooseData(loginResponse);
-				flag = false;
+				finishNow = false;
 			}
 			MailManager.Instance.UpdateMailDataList(loginResponse.Mails);
 			break;
@@ -96,7 +96,7 @@ public class GameDataManager : SimpleSingleton<GameDataManager>
 			UnityEngine.Debug.Log("loginresponse error ");
 			break;
 		}
-		if (flag && _onFinishFetchData != null)
+		if (finishNow && _onFinishFetchData != null)
 		{
 			_onFinishFetchData();
 			_onFinishFetchData = null;

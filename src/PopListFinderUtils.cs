@@ -9,16 +9,16 @@ public static class PopListFinderUtils
         {
             return;
         }
-        int flag = 0;
-        for (; flag < list.Count; ++flag)
+        int index = 0;
+        for (; index < list.Count; ++index)
         {
-            if (node.Coord.y > list[flag].Coord.y ||
-                (node.Coord.y == list[flag].Coord.y && node.Coord.x < list[flag].Coord.x))
+            if (node.Coord.y > list[index].Coord.y ||
+                (node.Coord.y == list[index].Coord.y && node.Coord.x < list[index].Coord.x))
             {
                 break;
             }
         }
-        list.Insert(flag, node);
+        list.Insert(index, node);
     }
 
 

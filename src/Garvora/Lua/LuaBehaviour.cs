@@ -93,9 +93,8 @@ namespace Garvora.Lua
 
 		public GameObject GetGameObject(string name)
         {
-			bool flag = scriptEnv.ContainsKey(name);
 			GameObject result = null;
-			if (flag)
+			if (scriptEnv.ContainsKey(name))
 			{
 				result = scriptEnv.Get<GameObject>(name);
 			}
