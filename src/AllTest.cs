@@ -45,10 +45,10 @@ public class AllTest : MonoBehaviour
             {
                 // The offset grows by _speed pixels per second; at _speed 30 after 1 s it is 30,
                 // so x=0 falls in square column 1 and the pattern has shifted one whole square.
-                int index = (x + offset) / 30;
-                int index2 = y / 30;
-                int flag = (index + index2) % 2;
-                Color c = flag == 1 ? Color.green : Color.red;
+                int column = (x + offset) / 30;
+                int row = y / 30;
+                int parity = (column + row) % 2;
+                Color c = parity == 1 ? Color.green : Color.red;
                 c.a = 0.5f;
                 texture2D.SetPixel(x, y, c);
             }

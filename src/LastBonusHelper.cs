@@ -162,14 +162,14 @@ public static class LastBonusHelper
 		{
 			return 0f;
 		}
-		float num = 0f;
+		float delay = 0f;
 		SortAlgorithm.Shuffle(blockList);
 		for (int i = 0; i < blockList.Count; i++)
 		{
-			PuzzlePopGroupSelf.CreateAndPop(blockList[i].StayingNode, forcePop: true, null, num);
-			num += config.PopItemDelay;
+			PuzzlePopGroupSelf.CreateAndPop(blockList[i].StayingNode, forcePop: true, null, delay);
+			delay += config.PopItemDelay;
 		}
-		return num;
+		return delay;
 	}
 
 	private static bool PopAllItemOnBoard(PuzzleBoard currentBoard)
@@ -238,14 +238,14 @@ public static class LastBonusHelper
 		PowerConfiguration powerConfiguration = RuntimeSingleton<PowerConfiguration>.Instance;
 		Vector3 position = bi.SceneBlock.transform.position;
 		Vector3 position2 = RuntimeSingleton<LevelInspectorManager>.Instance.LastBonusCoinEndPos.position;
-		Vector2 vector = new Vector2(position2.x - position.x, position2.y - position.y);
-		float num = (vector.normalized.y + 1f) / 2f;
+		Vector2 direction = new Vector2(position2.x - position.x, position2.y - position.y);
+		float heightRatio = (direction.normalized.y + 1f) / 2f;
 		int i = 0;
 		int num2 = 1;
 		for (; i < GetCoinCount(bi.StayingNode.Type) / num2; i++)
 		{
-			float num3 = (num + UnityEngine.Random.Range(-0.2f, 0.2f)) * powerConfiguration.CoinControlDis;
-			Vector3 item = new Vector3((position2.x + position.x) / 2f, (position2.y + position.y) / 2f + num3, position.z);
+			float heightOffset = (heightRatio + UnityEngine.Random.Range(-0.2f, 0.2f)) * powerConfiguration.CoinControlDis;
+			Vector3 item = new Vector3((position2.x + position.x) / 2f, (position2.y + position.y) / 2f + heightOffset, position.z);
 			List<Vector3> list = new List<Vector3>();
 			list.Add(position);
 			list.Add(item);

@@ -699,12 +699,12 @@ namespace Garvora.Construct
         public void SetDrawType(DrawType drawType)
         {
             this.FacilityDrawType = drawType;
-            if ((bool)FacilitySpriteRenderer)
+            if (FacilitySpriteRenderer)
             {
                 FacilitySpriteRenderer.gameObject.SetActive(this.FacilityDrawType == DrawType.Atlas || this.FacilityDrawType == DrawType.Texture);
             }
 
-            if ((bool)FacilityImage)
+            if (FacilityImage)
             {
                 FacilityImage.gameObject.SetActive(this.FacilityDrawType == DrawType.Atlas || this.FacilityDrawType == DrawType.Texture);
             }
