@@ -1615,6 +1615,18 @@ namespace Garvora.Construct
 			}
 		}
 
+		private void FinishGoTo()
+		{
+			PlayAnimation("zhanli");
+			_isRunning = false;
+			if (_onGoToFinish != null)
+			{
+				Action onGoToFinish = _onGoToFinish;
+				_onGoToFinish = null;
+				onGoToFinish();
+			}
+		}
+
 		/// <summary>
 		/// 寻路过程
 		/// </summary>
@@ -1645,14 +1657,7 @@ namespace Garvora.Construct
 
 				if (_currentPaths.Count == 0)
 				{
-					PlayAnimation("zhanli");
-					_isRunning = false;
-					if (_onGoToFinish != null)
-					{
-						Action onGoToFinish = _onGoToFinish;
-						_onGoToFinish = null;
-						onGoToFinish();
-					}
+					FinishGoTo();
 				}
 			}
 			
@@ -1723,14 +1728,7 @@ namespace Garvora.Construct
 				
 				if (_currentPaths.Count == 0)
 				{
-					PlayAnimation("zhanli");
-					_isRunning = false;
-					if (_onGoToFinish != null)
-					{
-						Action onGoToFinish = _onGoToFinish;
-						_onGoToFinish = null;
-						onGoToFinish();
-					}
+					FinishGoTo();
 				}
 				else
 				{
