@@ -15,9 +15,9 @@ public class AnimList  {
 
     public void StartAction(Action action)
     {
-        action();
-
         ++ _runningActionCount;
+
+        action();
     }
 
     public void AppendTween(Tween t)

@@ -454,7 +454,7 @@ public class PoolBossWorker
 
         string name = trans.name;
 
-        int found = name.IndexOf(" (", System.StringComparison.Ordinal);
+        int found = name.LastIndexOf(" (Clone ", System.StringComparison.Ordinal);
         if (found > -1)
         {
             // 还包含了其他的生成物

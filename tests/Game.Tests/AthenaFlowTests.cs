@@ -54,6 +54,25 @@ public class AthenaFlowTests : IClassFixture<GameServerFixture>, IDisposable
     }
 
     [Fact]
+    public void ASignInAfterTheSaveIsLoadedReportsThePlayersLevel()
+    {
+        Run();
+        try
+        {
+            UserInfoManager.Instance.Info.Level = 7;
+            LoginHelper.Login();
+            EngineLoop.Run(0.1f);
+
+            Assert.Contains(AthenaSDK.Calls, c => c.Func == "levelUp" && (int)c.Args["level"] == 7);
+            Assert.Contains(AthenaSDK.Calls, c => c.Func == "enterGame" && (int)c.Args["level"] == 7);
+        }
+        finally
+        {
+            UserInfoManager.Instance.Destroy();
+        }
+    }
+
+    [Fact]
     public void AFailedInitShowsTheDialogAndItsButtonQuits()
     {
         Environment.SetEnvironmentVariable(AthenaSDK.InitFailSetting, "1");

@@ -70,15 +70,21 @@ public class AudioTests
         }
     }
 
-    [Fact]
-    public void APositionalSoundFollowsItsTargetAndDespawnsAfterItsTime()
+    // A fresh engine with a pool that takes in prefabs it was not given.
+    static void NewPool()
     {
         EngineLoop.Reset();
-        CommonPrefabs.Register();
         var pool = new GameObject("PoolBoss");
         pool.SetActive(false);
         pool.AddComponent<PoolBoss>().autoAddMissingPoolItems = true;
         pool.SetActive(true);
+    }
+
+    [Fact]
+    public void APositionalSoundFollowsItsTargetAndDespawnsAfterItsTime()
+    {
+        NewPool();
+        CommonPrefabs.Register();
         var camera = new GameObject("GameCamera");
         camera.transform.SetParent(new GameObject("UIRoot").transform);
         camera.AddComponent<Camera>();
@@ -94,5 +100,19 @@ public class AudioTests
 
         EngineLoop.Run(1f);
         Assert.False(sound.gameObject.activeSelf);
+    }
+
+    // Clones are named "<prefab> (Clone N)"; a prefab's own name may hold " (" too.
+    [Fact]
+    public void ACloneOfAPrefabWithABracketInItsNameGoesBackToItsOwnPool()
+    {
+        NewPool();
+        var prefab = new GameObject("Sound (3D)");
+
+        var clone = PoolBoss.SpawnInPool(prefab.transform, Vector3.zero, Quaternion.identity);
+        PoolBoss.Despawn(clone);
+
+        Assert.Equal(1, PoolBoss.PrefabCount);
+        Assert.False(clone.gameObject.activeSelf);
     }
 }

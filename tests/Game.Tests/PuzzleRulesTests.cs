@@ -137,4 +137,21 @@ public class PuzzleRulesTests
 
         Assert.Equal(6, scene.GetTargetCounter(GameTargetType.DropCollect));
     }
+
+    // The merge twist waits on an AnimList; an action may end before StartAction returns.
+    [Fact]
+    public void AnAnimationListFinishesOnlyAfterItsLastAction()
+    {
+        var list = new AnimList();
+        int finished = 0;
+        list.SetAllFinishCallBack(() => finished++);
+        Action pending = null;
+
+        list.StartAction(list.FinishOneAction);
+        list.StartAction(() => pending = list.FinishOneAction);
+        Assert.Equal(1, finished);
+        pending();
+
+        Assert.Equal(2, finished);
+    }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Garvora.Construct;
 using Garvora.UI;
 using LitJson;
 using AthenaSDKV4;
@@ -40,7 +41,7 @@ namespace Garvora.Athena
 			Dictionary<string, object> dict = new Dictionary<string, object>();
 			dict.Add("role_id", AthenaVariable.role_id);
 			dict.Add("role_name", AthenaVariable.role_name);
-			dict.Add("level", 1);
+			dict.Add("level", UserInfoManager.Instance.Info.Level);
 			dict.Add("vip_grade", 0);
 			dict.Add("server_id", Config.ServerId);
 			dict.Add("opSid", Config.ServerId);
@@ -54,7 +55,7 @@ namespace Garvora.Athena
 			Dictionary<string, object> dict = new Dictionary<string, object>();
 			dict.Add("role_id", AthenaVariable.role_id);
 			dict.Add("role_name", AthenaVariable.role_name);
-			dict.Add("level", 1);
+			dict.Add("level", UserInfoManager.Instance.Info.Level);
 			dict.Add("vip_grade", 0);
 			dict.Add("server_id", Config.ServerId);
 			dict.Add("opSid", Config.ServerId);
